@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Move step whose target is the scene object movePoint1.
+/// </summary>
+public class BattleGuide2_2 : BattleGuideMoveTo
+{
+	public BattleGuide2_2(GameEventType ev, string title, string sub, int idx, float completePercent, bool completeNotify):
+		base(ev, title, sub, idx, completePercent, completeNotify)
+	{
+        movePoint = BattleGuideScene.instance.GetObject("movePoint1");
+	}
+}

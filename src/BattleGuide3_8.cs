@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Timed step with no extra behaviour beyond the two-second delay.
+/// </summary>
+public class BattleGuide3_8 : BattleGuideDelayShow
+{
+    public BattleGuide3_8(GameEventType ev, string title, string sub, int idx, float completePercent, bool completeNotify)
+        :
+        base(ev, title, sub, idx, completePercent, completeNotify)
+    {
+
+    }
+}

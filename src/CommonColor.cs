@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class CommonColor  {
+	public static Color orange=new Color(1f,0.52f,0);
+}

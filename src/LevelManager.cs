@@ -1,0 +1,10 @@
+using UnityEngine;
+using SuperTanks;
+using DortaLix;
+
+/// <summary>
+/// Every behaviour comes from LevelManagerBase.
+/// </summary>
+public class LevelManager : LevelManagerBase
+{
+}

@@ -1,0 +1,38 @@
+namespace TankProtocol
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"CoatingEquipOptionReq")]
+  public partial class CoatingEquipOptionReq : global::ProtoBuf.IExtensible
+  {
+    /// <summary>
+    /// Equip request with type, tankid and coatingid, all required. The values allowed for type are
+    /// not defined here.
+    /// </summary>
+    public CoatingEquipOptionReq() {}
+    
+    private uint _type;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"type", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint type
+    {
+      get { return _type; }
+      set { _type = value; }
+    }
+    private uint _tankid;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"tankid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint tankid
+    {
+      get { return _tankid; }
+      set { _tankid = value; }
+    }
+    private uint _coatingid;
+    [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"coatingid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint coatingid
+    {
+      get { return _coatingid; }
+      set { _coatingid = value; }
+    }
+    private ProtoBuf.IExtension extensionObject;
+    ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+  
+}
