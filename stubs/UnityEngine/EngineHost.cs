@@ -1,0 +1,85 @@
+// Host API of the Unity stand-in (NOT Unity's API): what the start program and the tests call to play Unity's role.
+//
+//   EngineHost.RegisterScene(name, createRoots)  what to create when the scene 'name' loads (build index = registration
+//                                                order); a load of any other name loads an empty scene.
+//   EngineHost.RunFrames(count)                  runs whole frames: pending scene load, Start, FixedUpdate, Update,
+//                                                Invoke, coroutines, LateUpdate, WaitForEndOfFrame, end-of-frame destroys.
+//   EngineHost.Reset()                           a fresh world: destroys every object (OnDisable/OnDestroy run), clears
+//                                                time, Invokes, coroutines, scene registrations, loaded Resources,
+//                                                input, screen size and physics; PlayerPrefs stay on disk and are reloaded.
+//   EngineHost.FrameStep                         seconds per frame (default 1/30); Time.* follow it, never the wall clock.
+//                                                Reset keeps it.
+// Small extras:
+//   EngineHost.SetKey(KeyCode, bool) / SetMouseButton(int, bool) / MousePosition / SetAxis(name, value) /
+//   SetTouches(params Touch[])                   the Input state seen from the next frame on (Down/Up are frame edges).
+//   EngineHost.InternetReachability              what Application.internetReachability answers (LAN by default).
+//   EngineHost.SendApplicationFocus(bool)        sends OnApplicationFocus(bool) to the scripts of active objects.
+//   EngineHost.QuitRequested                     set once the game called Application.Quit.
+//
+// Placeholders and prefab descriptions (Resources):
+//   - Resources.Load of a path with a "<path>.prefab" file under Resources/ gives a template GameObject outside the
+//     scene (no messages) built from its lines "path/below/root: ComponentType, ComponentType" (root = empty path;
+//     '#' lines and blank lines ignored; types by simple or full name over all loaded assemblies). No file, and no
+//     text file when no type or typeof(Object) is asked: a bare template named after the last path part.
+//   - Objects of a template (and their clones, and children made on them) are placeholders: transform.Find/FindChild
+//     makes a missing child; GetComponent<T>/GetComponent(Type)/GetComponentInChildren add a T to the object when
+//     none is found (concrete Component types only; interfaces and abstract types answer null).
+//   - A MonoBehaviour added to a placeholder gets its null serialized fields (public or [SerializeField], not
+//     static/readonly/[NonSerialized]) of a GameObject, Transform or concrete Component type filled with a placeholder
+//     child named after the field (an existing child of that name is reused) holding that component, before its
+//     Awake. Arrays and lists stay empty. This nests at most 4 levels of field-made children.
+//   - Objects made with new GameObject() are plain: Find and GetComponent answer null as in Unity.
+using System;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        public static void RegisterScene(string sceneName, Action createRoots)
+        {
+            Scenes.Register(sceneName, createRoots);
+        }
+
+        public static void RunFrames(int count)
+        {
+            for (int i = 0; i < count; i++) World.RunFrame();
+        }
+
+        public static void Reset()
+        {
+            World.Reset();
+            InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            QuitRequested = false;
+        }
+
+        public static float FrameStep
+        {
+            get { return World.FrameStep; }
+            set { World.FrameStep = value > 0f ? value : World.FrameStep; }
+        }
+
+        public static NetworkReachability InternetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+        public static bool QuitRequested { get; internal set; }
+
+        public static void SetKey(KeyCode key, bool down)
+        {
+            if (down) Input.s_HostKeys.Add(key);
+            else Input.s_HostKeys.Remove(key);
+        }
+
+        public static void SetMouseButton(int button, bool down) { SetKey(KeyCode.Mouse0 + button, down); }
+
+        public static Vector3 MousePosition
+        {
+            get { return Input.s_HostMouse; }
+            set { Input.s_HostMouse = value; }
+        }
+
+        public static void SetAxis(string axisName, float value) { Input.s_HostAxes[axisName] = value; }
+
+        public static void SetTouches(params Touch[] touches) { Input.s_HostTouches = touches == null ? new Touch[0] : (Touch[])touches.Clone(); }
+
+        public static void SendApplicationFocus(bool focus) { World.SendToAll("OnApplicationFocus", focus); }
+    }
+}
