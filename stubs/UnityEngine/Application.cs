@@ -79,8 +79,10 @@ namespace UnityEngine
 
         public static event LogCallback logMessageReceived;
 
+        // Unity raises logMessageReceived on the main thread only (the thread that runs the frames).
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {
+            if (!World.IsMainThread) return;
             LogCallback cb = logMessageReceived;
             if (cb == null) return;
             try

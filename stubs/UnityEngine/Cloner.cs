@@ -1,7 +1,8 @@
 // Stand-in for Unity's Object.Instantiate (engine not served here): clones a GameObject tree with every component.
 // Fields are copied (public and private, base classes too); references into the original tree are pointed into the
-// clone; arrays, lists and [Serializable] classes of the game are copied deeply. Fields of types Unity does not
-// serialize (dictionaries, delegates, other classes) keep what the clone's own constructor gave them, as in Unity.
+// clone; arrays, lists and [Serializable] classes of the game are copied deeply. [NonSerialized] fields and fields of
+// types Unity does not serialize (dictionaries, delegates, other classes) keep what the clone's own constructor gave
+// them, as in Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -140,7 +141,8 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsLiteral || f.IsInitOnly) continue;
+                    // As in Unity, [NonSerialized] fields keep the clone's own value.
+                    if (f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     list.Add(f);
                 }
             }

@@ -8,6 +8,7 @@ namespace UnityEngine
     {
         internal bool m_Enabled = true;
         internal Material m_SharedMaterial;
+        [System.NonSerialized]
         internal bool m_MaterialIsInstance;
 
         public bool enabled
@@ -72,7 +73,7 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        readonly List<Vector3> m_Positions = new List<Vector3>();
+        List<Vector3> m_Positions = new List<Vector3>();
 
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;
@@ -339,6 +340,7 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         Mesh m_Mesh;
+        [System.NonSerialized]
         bool m_IsInstance;
 
         public Mesh sharedMesh

@@ -125,10 +125,10 @@ namespace UnityEngine
                 if (file != null) return new TextAsset(name, File.ReadAllBytes(file));
                 if (type == typeof(TextAsset)) return null;
             }
-            if (type == typeof(Object) || type == typeof(GameObject)) return Prefabs.Load(path);
+            if (type == typeof(Object) || type == typeof(GameObject)) return Prefab(path);
             if (typeof(Component).IsAssignableFrom(type))
             {
-                GameObject prefab = Prefabs.Load(path);
+                GameObject prefab = Prefab(path);
                 return prefab.GetComponent(type);
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
@@ -139,6 +139,17 @@ namespace UnityEngine
                 return so;
             }
             return Placeholder(type, name);
+        }
+
+        // One template per prefab path, whatever type it was asked for as.
+        static GameObject Prefab(string path)
+        {
+            string key = "prefab|" + path;
+            Object cached;
+            if (s_Cache.TryGetValue(key, out cached) && cached) return (GameObject)cached;
+            GameObject go = Prefabs.Load(path);
+            s_Cache[key] = go;
+            return go;
         }
 
         // A blank asset of the type asked for (texture, sprite, audio clip, material, shader, font, mesh...).
@@ -216,7 +227,7 @@ namespace UnityEngine
                 GameObject go = entries[i].Key;
                 foreach (string typeName in entries[i].Value)
                 {
-                    Type t = TypeResolver.Find(typeName);
+                    Type t = TypeResolver.Find(typeName, typeof(Component));
                     if (t == null || !typeof(Component).IsAssignableFrom(t))
                     {
                         Debug.LogWarning("Prefab " + path + ": no component type named " + typeName);

@@ -10,18 +10,22 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Type> s_Cache = new Dictionary<string, Type>();
 
-        internal static Type Find(string name)
+        internal static Type Find(string name) { return Find(name, typeof(object)); }
+
+        // The type of that name deriving from 'baseType' (full name first, then simple name).
+        internal static Type Find(string name, Type baseType)
         {
             if (string.IsNullOrEmpty(name)) return null;
             Type found;
-            if (s_Cache.TryGetValue(name, out found) && found != null) return found;
+            string key = baseType.FullName + "|" + name;
+            if (s_Cache.TryGetValue(key, out found) && found != null) return found;
             EnsureGameAssembly();
             List<Assembly> assemblies = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
             assemblies.Sort((a, b) => Rank(a).CompareTo(Rank(b)));
             foreach (Assembly a in assemblies)
             {
                 Type t = a.GetType(name, false);
-                if (t != null) { found = t; break; }
+                if (t != null && baseType.IsAssignableFrom(t)) { found = t; break; }
             }
             if (found == null)
             {
@@ -38,12 +42,12 @@ namespace UnityEngine
                     }
                     foreach (Type t in types)
                     {
-                        if (t != null && t.Name == name && !t.IsNested) { found = t; break; }
+                        if (t != null && t.Name == name && !t.IsNested && baseType.IsAssignableFrom(t)) { found = t; break; }
                     }
                     if (found != null) break;
                 }
             }
-            if (found != null) s_Cache[name] = found;
+            if (found != null) s_Cache[key] = found;
             return found;
         }
 

@@ -19,6 +19,14 @@ namespace UnityEngine
 
         internal static float FrameStep = 1f / 30f;
 
+        // The thread that runs the frames (known from the first frame on).
+        static int s_MainThreadId;
+
+        internal static bool IsMainThread
+        {
+            get { return s_MainThreadId == 0 || s_MainThreadId == Environment.CurrentManagedThreadId; }
+        }
+
         // Placeholder fields are filled at most this many levels below the first placeholder script.
         const int MaxPlaceholderDepth = 4;
 
@@ -418,6 +426,7 @@ namespace UnityEngine
 
         internal static void RunFrame()
         {
+            s_MainThreadId = Environment.CurrentManagedThreadId;
             Time.BeginFrame(FrameStep);
             Input.BeginFrame();
             Scenes.ProcessLoads();
