@@ -162,13 +162,33 @@ namespace UnityEngine
             }
         }
 
-        static bool IsGameSerializableClass(Type t)
+        // A [Serializable] type of the game or of a stand-in library (not the framework's, not Unity's own values).
+        static bool IsGameSerializable(Type t)
         {
-            if (!t.IsClass || t.IsArray || typeof(Delegate).IsAssignableFrom(t) || typeof(Object).IsAssignableFrom(t)) return false;
             if (!t.IsDefined(typeof(SerializableAttribute), false)) return false;
             string ns = t.Namespace ?? "";
             if (t.Assembly == typeof(object).Assembly || ns == "System" || ns.StartsWith("System.")) return false;
+            if (t.IsValueType && (ns == "UnityEngine" || ns.StartsWith("UnityEngine."))) return false;
             return true;
+        }
+
+        static bool IsGameSerializableClass(Type t)
+        {
+            if (!t.IsClass || t.IsArray || typeof(Delegate).IsAssignableFrom(t) || typeof(Object).IsAssignableFrom(t)) return false;
+            return IsGameSerializable(t);
+        }
+
+        // The copy starts from the type's own constructor when it has one, so kept fields hold their initial values.
+        static object NewInstance(Type t)
+        {
+            try
+            {
+                return Activator.CreateInstance(t, true);
+            }
+            catch (Exception)
+            {
+                return RuntimeHelpers.GetUninitializedObject(t);
+            }
         }
 
         // keep = true: leave the clone's own (constructor) value.
@@ -184,7 +204,15 @@ namespace UnityEngine
                 return uo;
             }
             Type t = value.GetType();
-            if (t.IsPrimitive || t.IsEnum || value is string || t.IsValueType) return value;
+            if (t.IsPrimitive || t.IsEnum || value is string) return value;
+            if (t.IsValueType)
+            {
+                // A game struct may hold references into the tree: copy it field by field.
+                if (depth > 7 || !IsGameSerializable(t)) return value;
+                object box = RuntimeHelpers.GetUninitializedObject(t);
+                CopyFields(value, box, map, depth + 1);
+                return box;
+            }
             if (depth > 7)
             {
                 keep = true;
@@ -226,7 +254,7 @@ namespace UnityEngine
             }
             if (IsGameSerializableClass(t))
             {
-                object copy = RuntimeHelpers.GetUninitializedObject(t);
+                object copy = NewInstance(t);
                 map[value] = copy;
                 CopyFields(value, copy, map, depth + 1);
                 return copy;

@@ -114,6 +114,7 @@ namespace UnityEngine
             s_Names.Clear();
             s_Creators.Clear();
             s_Pending.Clear();
+            s_Loaded = false;
             ActiveName = "";
             ActiveIndex = -1;
         }
@@ -139,8 +140,13 @@ namespace UnityEngine
             }
         }
 
+        static bool s_Loaded;
+
         static void Load(string name, LoadSceneMode mode)
         {
+            // The player's first scene gets no OnLevelWasLoaded, as in Unity.
+            bool first = !s_Loaded;
+            s_Loaded = true;
             if (mode == LoadSceneMode.Single) World.UnloadSceneRoots();
             int index = IndexOf(name);
             if (mode == LoadSceneMode.Single)
@@ -161,7 +167,7 @@ namespace UnityEngine
                     Debug.LogException(e);
                 }
             }
-            World.SendToAll("OnLevelWasLoaded", index);
+            if (!first) World.SendToAll("OnLevelWasLoaded", index);
         }
     }
 
