@@ -29,6 +29,8 @@
 //     child named after the field (an existing child of that name is reused) holding that component, before its
 //     Awake. Arrays and lists stay empty. This nests at most 4 levels of field-made children.
 //   - Objects made with new GameObject() are plain: Find and GetComponent answer null as in Unity.
+//   - Any script made by AddComponent gets Unity's serializer defaults first: null serialized arrays and lists
+//     become empty, null serialized [Serializable] class fields of the game get a new instance.
 using System;
 
 namespace UnityEngine

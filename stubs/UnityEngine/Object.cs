@@ -34,10 +34,18 @@ namespace UnityEngine
         // True while the object exists (not destroyed); a destroyed object still referenced by C# is "null" to Unity code.
         internal bool IsAlive { get { return !m_Destroyed; } }
 
+        // Null to Unity code: no object, a destroyed one, or a component made with 'new' that is on no GameObject.
+        static bool IsNullish(Object o)
+        {
+            if ((object)o == null || o.m_Destroyed) return true;
+            Component c = o as Component;
+            return (object)c != null && (object)c.m_GameObject == null;
+        }
+
         static bool CompareBaseObjects(Object lhs, Object rhs)
         {
-            bool lhsNull = (object)lhs == null || lhs.m_Destroyed;
-            bool rhsNull = (object)rhs == null || rhs.m_Destroyed;
+            bool lhsNull = IsNullish(lhs);
+            bool rhsNull = IsNullish(rhs);
             if (lhsNull && rhsNull) return true;
             if (lhsNull || rhsNull) return false;
             return ReferenceEquals(lhs, rhs);

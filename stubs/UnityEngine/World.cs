@@ -104,6 +104,7 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if ((object)mb != null)
             {
+                InitSerializedFields(mb);
                 if (go.m_Placeholder) FillPlaceholderFields(mb);
                 if (!go.m_IsAsset)
                 {
@@ -339,6 +340,40 @@ namespace UnityEngine
         {
             if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+        }
+
+        // As Unity's serializer does for a new script: null serialized arrays and lists become empty, null
+        // [Serializable] class fields of the game get a new instance.
+        static void InitSerializedFields(MonoBehaviour mb)
+        {
+            for (Type t = mb.GetType(); !IsEngineBase(t); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerializedField(f) || f.GetValue(mb) != null) continue;
+                    Type ft = f.FieldType;
+                    object value = null;
+                    try
+                    {
+                        if (ft.IsArray && ft.GetArrayRank() == 1) value = Array.CreateInstance(ft.GetElementType(), 0);
+                        else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
+                        else if (IsGameSerializableClass(ft)) value = Activator.CreateInstance(ft, true);
+                    }
+                    catch (Exception)
+                    {
+                        value = null;
+                    }
+                    if (value != null) f.SetValue(mb, value);
+                }
+            }
+        }
+
+        static bool IsGameSerializableClass(Type t)
+        {
+            if (!t.IsClass || t.IsAbstract || typeof(Delegate).IsAssignableFrom(t) || typeof(Object).IsAssignableFrom(t)) return false;
+            if (!t.IsDefined(typeof(SerializableAttribute), false)) return false;
+            string ns = t.Namespace ?? "";
+            return t.Assembly != typeof(object).Assembly && ns != "System" && !ns.StartsWith("System.");
         }
 
         // Null serialized Component/GameObject fields of a script on a placeholder get a placeholder child named after the field.
