@@ -1,7 +1,11 @@
 // Host API of the Unity stand-in (NOT Unity's API): what the start program and the tests call to play Unity's role.
 //
 //   EngineHost.RegisterScene(name, createRoots)  what to create when the scene 'name' loads (build index = registration
-//                                                order); a load of any other name loads an empty scene.
+//                                                order); a load of any other name loads an empty scene. As in a Unity
+//                                                scene, Awake/OnEnable of what createRoots makes run only after it
+//                                                returns, so it may set the scripts' fields first (then
+//                                                OnLevelWasLoaded, except for the first scene; Start follows in that
+//                                                same frame).
 //   EngineHost.RunFrames(count)                  runs whole frames: pending scene load, Start, FixedUpdate, Update,
 //                                                Invoke, coroutines, LateUpdate, WaitForEndOfFrame, end-of-frame destroys.
 //   EngineHost.Reset()                           a fresh world: destroys every object (OnDisable/OnDestroy run), clears

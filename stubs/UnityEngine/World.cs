@@ -109,7 +109,7 @@ namespace UnityEngine
                 if (!go.m_IsAsset)
                 {
                     Register(mb);
-                    if (go.activeInHierarchy) AwakeAndEnable(mb);
+                    if (go.activeInHierarchy && !s_HoldAwake) AwakeAndEnable(mb);
                 }
             }
             return c;
@@ -156,7 +156,7 @@ namespace UnityEngine
         // The object (already active in the hierarchy) and its active children wake up: Awake, then OnEnable, per script.
         internal static void Activate(GameObject go)
         {
-            if (go.m_Destroyed || !go.activeInHierarchy) return;
+            if (s_HoldAwake || go.m_Destroyed || !go.activeInHierarchy) return;
             foreach (Component c in go.m_Components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;
@@ -188,7 +188,7 @@ namespace UnityEngine
         {
             MonoBehaviour mb = b as MonoBehaviour;
             if ((object)mb == null || mb.m_Destroyed || !mb.m_Registered) return;
-            if (!mb.gameObject.activeInHierarchy) return;
+            if (s_HoldAwake || !mb.gameObject.activeInHierarchy) return;
             if (mb.m_Enabled)
             {
                 if (!mb.m_Awoken) AwakeAndEnable(mb);
@@ -493,6 +493,27 @@ namespace UnityEngine
             }
         }
 
+        // While a scene's roots are made, Awake/OnEnable wait until all of them exist (as in a Unity scene load).
+        static bool s_HoldAwake;
+
+        internal static void RunSceneCreation(Action create)
+        {
+            s_HoldAwake = true;
+            try
+            {
+                create();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+            finally
+            {
+                s_HoldAwake = false;
+            }
+            foreach (GameObject root in s_Roots.ToArray()) Activate(root);
+        }
+
         // Drops every scene object not kept by DontDestroyOnLoad (a Single scene load).
         internal static void UnloadSceneRoots()
         {
@@ -518,6 +539,7 @@ namespace UnityEngine
             s_Behaviours.Clear();
             s_StartQueue.Clear();
             s_Later.Clear();
+            s_HoldAwake = false;
             s_PendingDestroy.Clear();
             s_DelayedDestroy.Clear();
             Invokes.Clear();

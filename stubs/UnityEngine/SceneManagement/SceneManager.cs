@@ -156,17 +156,7 @@ namespace UnityEngine
                 Time.MarkLevelLoad();
             }
             Action create;
-            if (s_Creators.TryGetValue(name, out create) && create != null)
-            {
-                try
-                {
-                    create();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
+            if (s_Creators.TryGetValue(name, out create) && create != null) World.RunSceneCreation(create);
             if (!first) World.SendToAll("OnLevelWasLoaded", index);
         }
     }
