@@ -1,4 +1,5 @@
-// Host API of the Unity stand-in (NOT Unity's API): what the start program and the tests call to play Unity's role.
+// Stand-in for the host that runs Unity's player (engine not served here): the host API (NOT Unity's own API) that the
+// start program and the tests call to play Unity's role.
 //
 //   EngineHost.RegisterScene(name, createRoots)  what to create when the scene 'name' loads (build index = registration
 //                                                order); a load of any other name loads an empty scene. As in a Unity
