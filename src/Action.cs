@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-public class AIAction
-{
-};
 public class ActionAttack:AIAction {
 	public enum State
 	{
@@ -48,6 +45,10 @@ public class ActionAttack:AIAction {
           
             
         }
+    }
+    public void PreAction()
+    {
+
     }
     public void Do()
     {

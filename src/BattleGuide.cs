@@ -21,7 +21,7 @@ public class BattleGuide
 	/// ending anything.
 	/// </summary>
 	protected static int stepIdx = -1;
-	public static List<BattleItem> battleItems = new List<BattleItem>();
+	public static List<Struct.BattleItem> battleItems = new List<Struct.BattleItem>();
 	public static bool openInput = false;
 	
 	public static int ai1ID = 100;
@@ -86,7 +86,7 @@ public class BattleGuide
 		Table.Tank tank = Table.Tank.Get(tankID);
 		basic = new BattleRoomPlayerInfo();
 		pro = new BattleRoomPlayerPro(); 
-		pro.items = new List<BattleItem>();
+		pro.items = new List<Struct.BattleItem>();
 		basic.tankID = (int)tankID;
 		basic.group = (byte)group;
 		Table.TankComponentBody body = Table.TankComponentBody.Get(tank.BodyID);
@@ -341,27 +341,27 @@ public class BattleGuide
 		InitAI(ai2ID,"birthPos2");
 		InitAI(ai3ID,"birthPos3");
 		
-		AddStep(new BattleGuide1_1(GameEventType.None,Common.Localized("保持设备上可见"),string.Empty, 0, 0.33f));
-		AddStep(new BattleGuide1_2(GameEventType.None,Common.Localized("使用屏幕右侧控制镜头"), string.Empty, 0, 0.66f));
+		AddStep(new BattleGuide1_1(GameEventType.None,Common.Localized("保持设备上可见"),string.Empty, 0, 0.33f, false));
+		AddStep(new BattleGuide1_2(GameEventType.None,Common.Localized("使用屏幕右侧控制镜头"), string.Empty, 0, 0.66f, false));
 		AddStep(new BattleGuide1_3(GameEventType.Guide_LockObject,Common.Localized("瞄准左侧的碉堡"),Common.Localized("炮塔跟随你的镜头转动"), 0, 0.66f, true));
 		AddStep(new BattleGuide1_4(GameEventType.Guide_LockObject,Common.Localized("瞄准右侧的坦克"), Common.Localized("炮塔跟随你的镜头转动"), 0, 1f, true));
-		AddStep(new BattleGuide2_1(GameEventType.None,Common.Localized("使用摇杆操控你的坦克"), string.Empty, 1, 0f));
+		AddStep(new BattleGuide2_1(GameEventType.None,Common.Localized("使用摇杆操控你的坦克"), string.Empty, 1, 0f, false));
 		AddStep(new BattleGuide2_2(GameEventType.None,Common.Localized("移动到指定位置"),Common.Localized("向箭头方向的位置移动"), 1, 1f, true));
 		AddStep(new BattleGuide2_3(GameEventType.None,Common.Localized("移动到指定位置"), Common.Localized("向箭头方向的位置移动"), 2, 0.4f, true));
 		AddStep(new BattleGuide2_4(GameEventType.PlayerCanHitTarget,Common.Localized("瞄准敌人"), Common.Localized("炮塔跟随你的镜头转动"), 2, 0.6f, true));
 		AddStep(new BattleGuide2_5(GameEventType.PlayerDead,Common.Localized("摧毁敌人装甲"), string.Empty, 2, 1f, true));
-		AddStep(new BattleGuide3_1(GameEventType.None,Common.Localized("注意!战车在战斗中受损"), Common.Localized("成员和模块损坏将影响坦克属性"), 3, 0f));
+		AddStep(new BattleGuide3_1(GameEventType.None,Common.Localized("注意!战车在战斗中受损"), Common.Localized("成员和模块损坏将影响坦克属性"), 3, 0f, false));
 		AddStep(new BattleGuide3_2(GameEventType.None,Common.Localized("驾驶员受伤"), Common.Localized("使用急救包治疗成员"), 3, 0.5f, true));
 		AddStep(new BattleGuide3_3(GameEventType.None,Common.Localized("引擎受损"), Common.Localized("使用修理箱修复模块"), 3, 1f, true));
 		AddStep(new BattleGuide3_4(GameEventType.None,Common.Localized("移动到指定位置"), Common.Localized("向箭头方向的位置移动"), 4, 0.2f, true));
 		AddStep(new BattleGuide3_5(GameEventType.Guide_Snipe,Common.Localized("切换到狙击模式进行精确瞄准"), string.Empty, 4, 0.4f, true));
-		AddStep(new BattleGuide3_6(GameEventType.None,Common.Localized("在狙击模式下攻击敌人"), string.Empty, 4, 0.4f));
-		AddStep(new BattleGuide3_7(GameEventType.None,Common.Localized("坦克前部拥有最后的装甲，不易被击穿"), string.Empty, 4, 0.4f));
-		AddStep(new BattleGuide3_8(GameEventType.None,Common.Localized("坦克两侧和后部更容易被击穿"), string.Empty, 4, 0.4f));
+		AddStep(new BattleGuide3_6(GameEventType.None,Common.Localized("在狙击模式下攻击敌人"), string.Empty, 4, 0.4f, false));
+		AddStep(new BattleGuide3_7(GameEventType.None,Common.Localized("坦克前部拥有最后的装甲，不易被击穿"), string.Empty, 4, 0.4f, false));
+		AddStep(new BattleGuide3_8(GameEventType.None,Common.Localized("坦克两侧和后部更容易被击穿"), string.Empty, 4, 0.4f, false));
 		AddStep(new BattleGuide3_9(GameEventType.None,Common.Localized("移动到指定地点攻击敌人侧面 "), Common.Localized("侧面和后面的装甲较为薄弱"), 4, 0.6f, true));
 		AddStep(new BattleGuide3_10(GameEventType.PlayerDead,Common.Localized("摧毁敌人装甲 "), Common.Localized("瞄准敌人装甲薄弱的部位"), 4, 1f, true));
 		AddStep(new BattleGuide4_1(GameEventType.PlayerDead,Common.Localized("攻击移动中的战车 "), Common.Localized("瞄准敌人自动锁定"), 5, 1f, true));
-		AddStep(new BattleGuide4_2(GameEventType.None,Common.Localized("恭喜您完成所有教程 "), string.Empty, 5, 1f));
+		AddStep(new BattleGuide4_2(GameEventType.None,Common.Localized("恭喜您完成所有教程 "), string.Empty, 5, 1f, false));
 	}
 	
 	/// <summary>
@@ -379,7 +379,7 @@ public class BattleGuide
 	
 	public static void AddBattleItem(int pos,int itemnum,int itemid)
 	{
-		BattleItem item = new BattleItem();
+		Struct.BattleItem item = new Struct.BattleItem();
 		item.pos = pos;
 		item.itemnum = itemnum;
 		item.itemid = itemid;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Message;
 using Struct;
 using UnityEngine;
-using Res;
 using Table;
 /// <summary>
 /// Loading screen singleton. It moves through none, loadScene, loadPlayers, initScene and alldone,

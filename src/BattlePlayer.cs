@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Table;
-using Cmd;
 
 /// <summary>
 /// One match participant: the tank, the server's room info and attribute data, and pilot skills.

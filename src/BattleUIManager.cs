@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using EZResUtility;
 using Table;
 using DortaLix;
 

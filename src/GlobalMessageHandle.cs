@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Message;
-using Common_Message;
 using DortaLix;
 using Table;
-using DortaLix.Sound;
 
 public class GlobalMessageHandle 
 {

@@ -18,10 +18,6 @@ public enum HurtInfoType
     MaxType,
 }
 
-public interface IObject
-{
-}
-
 public interface ICD
 {
 	//设置当前CD值

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SuperTanks;
 using DortaLix;
 
 /// <summary>

@@ -143,7 +143,7 @@ public class LevelManagerBase : MonoBehaviour
             }
             else
             {
-                tank.ActiveRigidBody();
+                tank.ActiveRigidBody(true);
             }
         }
         BattleSoundManager.PlayBeginMusic();

@@ -66,7 +66,7 @@ public class MessagePrompt : MonoBehaviour
 
         switch (m_style)
         {
-            case UIMessageBox.BUTTON_SHOW_STYLE.BUTTON_NONE:
+            case UIMessageBox.BUTTON_SHOW_STYLE.None:
                 ok.gameObject.SetActive(false);
                 cancel.gameObject.SetActive(false);
                 break;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PathologicalGames;
 
 /// <summary>
 /// Hands a hit to a Debris object's presentation. Colliders with other tags are ignored.

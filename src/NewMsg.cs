@@ -393,7 +393,7 @@ public enum TRoomChangeKey
 public enum TankAttrEnum
 {
 	/// <summary>
-	/// Numbering is explicit and contiguous from 0 to 29, so an attribute can be looked up by its
+	/// Numbering is explicit and contiguous from 0 to 31, so an attribute can be looked up by its
 	/// integer index.
 	/// </summary>
 	TANK_PRO_NONE = 0,					///< 无
@@ -429,6 +429,8 @@ public enum TankAttrEnum
 	TANK_PRO_TurretStrength = 27,          ///< 炮塔强度
 	TANK_PRO_EngineStrength = 28,          ///< 引擎强度
 	TANK_PRO_TrackStrength = 29,          ///< 履带强度
+	TANK_PRO_POWER = 30,          ///< Power
+	TANK_PRO_LayoutEffic = 31,          ///< LayoutEffic
 
 }
 

@@ -1,5 +1,4 @@
 using DortaLix;
-using GameMessage;
 using DataWrapper;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Battle;
 
 //倒下的树
 public class PresentationDown : PresentationBase

@@ -256,14 +256,14 @@ public class RoomModel
 
         switch ((RoomType)roomInfo.type)
         {
-            case RoomType.RoomType_Practice:
+            case RoomType.RoomType_Training:
                 {
                     GameObject obj = new GameObject("uihandler");
                     uiHandle = obj.AddComponent<PracticeRoomView>();
                     ALoader.current.AddLoads(obj);
                 }
                 break;
-            case RoomType.RoomType_Ciysee:
+            case RoomType.RoomType_Match:
                 {
                     GameObject obj = new GameObject("uihandler");
                     uiHandle = obj.AddComponent<MatchRoomView>();
@@ -283,7 +283,7 @@ public class RoomModel
 
     public bool IsPVPPractice()
     {
-        if ((RoomType)roomInfo.type == RoomType.RoomType_Practice)
+        if ((RoomType)roomInfo.type == RoomType.RoomType_Training)
             return true;
 
         return false;

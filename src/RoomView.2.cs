@@ -5,7 +5,6 @@ using Struct;
 using Table;
 using UnityEngine;
 using DortaLix;
-using Assets.Script.Common;
 
 /// <summary>
 /// Lobby room screen that drives the shared UIPVPRoom instance: friend and clan invite lists, the

@@ -6,7 +6,7 @@ public class MatchRoomView : RoomView
 	{
         if (ui != null)
         {
-            ui.Switch((uint)RoomType.RoomType_Ciysee);
+            ui.Switch((uint)RoomType.RoomType_Match);
         }
 
         base.Start();
@@ -63,7 +63,7 @@ public class PracticeRoomView : RoomView
         // Unlike the match view, this view switches only when the ui object is active.
         if(ui != null && ui.gameObject.activeSelf)
         {
-            ui.Switch((uint)RoomType.RoomType_Practice);
+            ui.Switch((uint)RoomType.RoomType_Training);
         }
         base.Start();
     }

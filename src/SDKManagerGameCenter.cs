@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SuperTanks;
 using DortaLix;
 
 public class SDKManagerGameCenter : SDKManagerInterface

@@ -79,7 +79,7 @@ public class ShopGiftItemView : UIScrollItemInterface<RechargeGift, ShopGiftView
 
         this.data = data;
         PriceInfo priceInfo = new PriceInfo();
-        ShopData.GetPriceInfo(data.IAPIDIOS, out priceInfo);
+        ShopData.GetPriceInfo(data.IAPIDIOS, ref priceInfo);
         giftName.text = data.Name;
         discount.text = string.Format("-{0}%", data.Discount);
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Table;
 using UnityEngine;
-using Assets.Script.Common;
 using DortaLix;
 public class ShopGiftView : MonoBehaviour
 {

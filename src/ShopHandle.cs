@@ -1,10 +1,7 @@
 using UnityEngine;
 
-using Common;
 using Message;
-using Protocol;
 using DortaLix;
-using Packet;
 
 /// <summary>
 /// Network handler for store recharge receipts and VIP purchase replies.

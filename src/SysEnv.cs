@@ -8,6 +8,13 @@ using DortaLix;
 
 public class SysEnv
 {
+	/// <summary>
+	/// Region values are Unity's SystemLanguage numbers; the mainland region is Chinese (6).
+	/// </summary>
+	public static class RegionType
+	{
+		public const int Mainland = 6;
+	}
 	public const string SettingDataKey = "settingDataKeyTo";
 	public const string SelectServerInfoKey = "selectServerInfoKeyTo";
 

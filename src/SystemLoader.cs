@@ -307,7 +307,7 @@ public class SystemLoader : MonoBehaviour
         Singleton<EventManager>.Instance.Update();
 		if(Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Home) || Input.GetKey(KeyCode.Menu))
 		{
-			if(LevelManagerBase.GetState() == EBattleState.Over)
+			if(LevelManagerBase.GetState() == LevelManagerBase.BattleState.none)
 			{
 				SDKManager.Exit();
 			}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Costom.DataHold;
 
 //分类保存attacker的命中结果
 public class NormalAttackResult

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Table;
 using DataWrapper;
 using Message;
-using Net;
 
 public class TankEquipDetailView : MonoBehaviour
 {

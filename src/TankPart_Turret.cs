@@ -74,7 +74,7 @@ public class TankPart_Turret : APart
         Vector3 direction = forwardDelta + upDelta;
         Quaternion r = Quaternion.LookRotation(direction, transform.up);
         // The crew skill may change paotaSpd in place.
-        CrewSkillManager.ProcessSkill(tank, (int)CrewSkillType.GUNNER_7, ref paotaSpd);
+        CrewSkillManager.ProcessSkill(tank, (byte)CrewSkillType.GUNNER_7, ref paotaSpd);
 
         // paotaSpd is multiplied in place, so the speed grows by 1.5 every frame until
         // UpdateParameters reloads it.

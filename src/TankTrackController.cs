@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Battlehub.MeshDeformer2;
 using Battlehub.SplineEditor;
 using System;
-using Global;
 
 public class TankTrackController : MonoBehaviour
 {

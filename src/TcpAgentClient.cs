@@ -5,7 +5,6 @@ using System.Collections;
 using System;
 using System.Net;
 using System.Net.Sockets;
-using Util;
 using RakNet;
 
 /// <summary>
@@ -78,7 +77,7 @@ public class TcpAgentClient : MonoBehaviour
             }
             catch (Exception e)
             {
-                Util.Util.LogError(e.ToString());
+                Util.LogError(e.ToString());
             }
         }
     }
@@ -353,12 +352,12 @@ public class TcpAgentClient : MonoBehaviour
                 streamToServer = sc.client.GetStream();
                 Debug.Log("TcpAgentClient---ConnectCallback---成功");
                 connectEvent = true;
-                Util.Util.LogError(string.Format("与{0}链接成功", sc.client.Client.RemoteEndPoint));
+                Util.LogError(string.Format("与{0}链接成功", sc.client.Client.RemoteEndPoint));
             }
             else
             {
                 Debug.LogError("TcpAgentClient---ConnectCallback---失败");
-                Util.Util.LogError(string.Format("与{0}链接失败", sc.client.Client.RemoteEndPoint));
+                Util.LogError(string.Format("与{0}链接失败", sc.client.Client.RemoteEndPoint));
                 sc.client.EndConnect(ar);
             }
         }

@@ -1,7 +1,4 @@
 using DortaLix;
-using DortaLix.Resource;
-using DortaLix.Sound;
-using DortaLix.UI;
 
 using UnityEngine;
 

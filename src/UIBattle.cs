@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Common;
 using DataWrapper;
 using Message;
 using Struct;
 using DortaLix;
-using DortaLix.Sound;
 using UnityEngine;
 
 

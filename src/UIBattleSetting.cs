@@ -52,7 +52,7 @@ public class UIBattleSetting : MonoBehaviour
 
         // In the EMPTY level state the panel opens at once and takes over the basic prop panel's
         // return button.
-        if (LevelManagerBase.GetState() == LevelManagerBase.State.EMPTY)
+        if (LevelManagerBase.GetState() == LevelManagerBase.BattleState.none)
         {
             // 是否在主城的尝试
             gameObject.SetActive(true);
@@ -250,7 +250,7 @@ public class UIBattleSetting : MonoBehaviour
         Activate(false);
         SaveSettings();
 
-        if (LevelManagerBase.GetState() == LevelManagerBase.State.EMPTY)
+        if (LevelManagerBase.GetState() == LevelManagerBase.BattleState.none)
         {
             SystemLoader.LoadScenerio(EScenario.main);
         }
@@ -449,7 +449,7 @@ public class UIBattleSetting : MonoBehaviour
     {
         if (currentSettingWidget != null) currentSettingWidget.alpha = 0;
         currentSettingWidget = null;
-        if (LevelManagerBase.GetState() == LevelManagerBase.State.EMPTY)
+        if (LevelManagerBase.GetState() == LevelManagerBase.BattleState.none)
         {
             UIPlayerBasicProp.instance.returnCallback = null;
         }
@@ -459,7 +459,7 @@ public class UIBattleSetting : MonoBehaviour
     {
         ActivateSetting(1);
 
-        if (LevelManagerBase.GetState() == LevelManagerBase.State.EMPTY)
+        if (LevelManagerBase.GetState() == LevelManagerBase.BattleState.none)
         {
             UIPlayerBasicProp.instance.returnCallback = OnClickExit;
         }

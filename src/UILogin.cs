@@ -5,9 +5,6 @@ using Message;
 using UnityEngine;
 using System;
 using DortaLix;
-using PBasic;
-using PMsg;
-using Stage;
 
 /// <summary>
 /// Login screen; the first instance to wake becomes the static instance.

@@ -27,7 +27,7 @@ public class UIMail : MonoBehaviour
     /// <summary>
     /// Holds a callback set elsewhere; unused here.
     /// </summary>
-    private static Action bty;
+    private static System.Action bty;
 
     void Awake()
     {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DataWrapper;
 using UnityEngine;
 using DortaLix;
-using Fantasy;
 
 
 

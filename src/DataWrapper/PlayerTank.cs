@@ -11,6 +11,13 @@ namespace DataWrapper
 	/// </summary>
 	public class PlayerTank
 	{
+		/// <summary>
+		/// Values of detail.State; 1 is a tank in battle (see isInBattle).
+		/// </summary>
+		public enum TankState
+		{
+			InBattleState = 1,
+		}
 		public float selectTime;
 		protected float distance;
 		private int _state;
@@ -213,7 +220,7 @@ namespace DataWrapper
 			}
 			for (int i = 0; i < nextTank.Length; i++)
 			{
-				TankTree tankTree = TankTree.Get((uint)nextTank[i]);
+				TankTree tankTree = TankTree.Get(nextTank[i]);
 				for (int j = 0; j < Player.instance.tanks.Count; j++)
 				{
 					if ((long)tankTree.TankID == Player.instance.tanks[j].id)
@@ -667,14 +674,14 @@ namespace DataWrapper
 			{
 				if (this.detail.supplyItem[i] > 0)
 				{
-					num += BattleItem.Get((uint)this.detail.supplyItem[i]).GetBuyPrice((uint)this.level);
+					num += Table.BattleItem.Get((uint)this.detail.supplyItem[i]).GetBuyPrice((uint)this.level);
 				}
 			}
 			for (int i = 0; i < this.detail.material.Count; i++)
 			{
 				if (this.detail.material[i] > 0)
 				{
-					num += BattleItem.Get((uint)this.detail.material[i]).GetBuyPrice((uint)this.level);
+					num += Table.BattleItem.Get((uint)this.detail.material[i]).GetBuyPrice((uint)this.level);
 				}
 			}
 			return num;

@@ -1,5 +1,4 @@
 using RakNet;
-using Network;
 using TankProtocol;
 
 

@@ -227,6 +227,10 @@ public class DBPlayerBaseInfo
 /// </summary>
 public class DailyTaskInfo
 {
+    public enum State
+    {
+        complete = 1,
+    }
     public int id;
     public int value;
     public byte state;
@@ -281,6 +285,17 @@ public class MailRewardInfo
 
 public class MailInfo
 {
+    /// <summary>
+    /// Values of state: the server's MailStatus numbers (unread 0, read 1, got 2), and Viewed, a
+    /// client-only step between opening a mail and reporting it read.
+    /// </summary>
+    public enum State
+    {
+        Received = 0,
+        Readed = 1,
+        PickedOff = 2,
+        Viewed = 4,
+    }
     /// <summary>
     /// The id is a long, unlike the int ids elsewhere; the reader uses the same width.
     /// </summary>
@@ -840,6 +855,10 @@ public class DBPlayerDetailInfo
 /// </summary>
 public class FriendInfo
 {
+    public enum State
+    {
+        OnLine = 1,
+    }
     public int uid;
     public RakString name = new RakString();
     public RakString clanShortName = new RakString();

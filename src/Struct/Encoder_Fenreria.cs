@@ -122,6 +122,10 @@ namespace Struct
     /// </summary>
     public class ClansMember
     {
+        public enum State
+        {
+            OnLine = 1,
+        }
         public int uid = 0;
         public RakNet.RakString name = new RakNet.RakString();
         public byte pos = 0;

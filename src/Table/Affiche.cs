@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using BinaryUtility;
 using UnityEngine;
 
 namespace Table

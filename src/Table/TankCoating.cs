@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using SLGTable;
-using LITJson;
 using UnityEngine;
 
 namespace Table

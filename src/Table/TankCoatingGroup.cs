@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SLGTable;
-using LITJson;
 using UnityEngine;
 
 namespace Table
