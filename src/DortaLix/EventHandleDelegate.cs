@@ -1,0 +1,4 @@
+namespace DortaLix
+{
+    public delegate void EventHandleDelegate(GameEventType type, object[] args);
+}
