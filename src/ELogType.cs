@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of remote log lines (NetLog).
+/// </summary>
+public enum ELogType
+{
+    Log = 0,
+}
