@@ -1,6 +1,7 @@
-// Stand-in for NGUI's UIInput (NGUI is not served here): a text field. Its value shows on its label (the UILabel on
-// the same object, else the first one below it); setting a new value runs onChange. OnSubmit (UICamera.Notify(go,
-// "OnSubmit", null), what pressing Enter in the field does) runs onSubmit. Typing is done by setting value.
+// Stand-in for NGUI's UIInput (NGUI is not served here): a text field. Its label (the UILabel on the same object, else
+// the first one below it) shows the value, or the label's first text (the hint) while the value is empty; setting a
+// new value runs onChange. OnSubmit (UICamera.Notify(go, "OnSubmit", null), what pressing Enter in the field does)
+// runs onSubmit. Typing is done by setting value.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,28 +10,28 @@ public class UIInput : MonoBehaviour
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
-    string mValue;
+    string mValue = "";
+    string mDefaultText;
 
     public string value
     {
-        get
-        {
-            if (mValue == null)
-            {
-                UILabel label = Label();
-                return label != null ? label.text : "";
-            }
-            return mValue;
-        }
+        get { return mValue; }
         set
         {
             string v = value ?? "";
             if (mValue == v) return;
-            mValue = v;
             UILabel label = Label();
-            if (label != null) label.text = v;
+            if (label != null && mDefaultText == null) mDefaultText = label.text;
+            mValue = v;
+            if (label != null) label.text = v.Length > 0 ? v : mDefaultText;
             EventDelegate.Execute(onChange);
         }
+    }
+
+    void Awake()
+    {
+        UILabel label = Label();
+        if (label != null && mDefaultText == null) mDefaultText = label.text;
     }
 
     UILabel Label()

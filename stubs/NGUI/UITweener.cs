@@ -39,6 +39,8 @@ public abstract class UITweener : MonoBehaviour
     float mDuration;
     float mAmountPerDelta = 1000f;
     float mFactor;
+    // The frame the factor last moved in: it moves once a frame (Start and Update may both run in one frame).
+    int mLastFrame = -1;
 
     // Factor change per second, signed by the direction (the duration may change between frames).
     float amountPerDelta
@@ -69,6 +71,8 @@ public abstract class UITweener : MonoBehaviour
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
+        if (Time.frameCount == mLastFrame) delta = 0f;
+        mLastFrame = Time.frameCount;
         if (!mStarted)
         {
             delta = 0f;
