@@ -1,10 +1,11 @@
 // Stand-in for NGUI's UICamera (NGUI is not served here): the UI's event system.
-//   UICamera.Notify(go, "OnClick" | "OnPress" | "OnDrag" | "OnDragStart" | "OnDragEnd" | "OnDragOver" | "OnSubmit"..., arg)
-//   delivers one event as NGUI does: go.SendMessage(name, arg, DontRequireReceiver) to the scripts of an active
-//   object, so UIEventListener, UIButton, UIToggle, UIInput, UIPlayTween, UIDragScrollView and the game's own
-//   handlers react. Outside an input event it supplies a touch for the time of the call (currentTouch: pos = the
-//   object's screen position, dragStarted/delta for drags) and sets currentCamera to the UI camera that sees the
-//   object. This is how the host and the tests click: UICamera.Notify(go, "OnClick", null).
+//   UICamera.Notify(go, "OnClick" | "OnPress" | "OnDrag" | "OnDragStart" | "OnDragEnd" | "OnDragOver" | "OnSubmit"...,
+//   arg) delivers one event as NGUI does: go.SendMessage(name, arg, DontRequireReceiver) to the scripts of an active
+//   object, so UIEventListener, UIButton, UIToggle, UIInput, UIPlayTween, UIDragScrollView and the game's own handlers
+//   react. Outside an input event it supplies a touch for the time of the call (currentTouch: pos = the object's
+//   screen position, moved by delta for "OnDrag" with a Vector2; dragStarted/dragged for drags) and sets
+//   currentCamera to the UI camera that sees the object. The host and the tests click with
+//   UICamera.Notify(go, "OnClick", null).
 // The first enabled UICamera also turns the engine's input (touches, else the left mouse button) into those events:
 // a press on the top-most widget with an enabled collider (OnPress), drags past a threshold (OnDragStart, OnDrag,
 // OnDragOver, OnDragEnd), and a click when released over the pressed object (OnClick). Raycast tests a screen point
@@ -149,8 +150,11 @@ public class UICamera : MonoBehaviour
             t.dragged = obj as GameObject ?? go;
             if (obj is Vector2)
             {
+                // The finger has moved by delta from the object.
                 t.delta = (Vector2)obj;
                 t.totalDelta = t.delta;
+                t.lastPos = t.pos;
+                t.pos += t.delta;
             }
         }
         return t;
