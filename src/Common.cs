@@ -176,9 +176,6 @@ public static class Common
         UIGrid uiGrid = grid as UIGrid;
         if (uiGrid != null)
             uiGrid.Reposition();
-        UITable uiTable = grid as UITable;
-        if (uiTable != null)
-            uiTable.Reposition();
     }
 
     /// <summary>
