@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Message;
 using DortaLix;
 using Table;
+using DataWrapper;
 
 public class GlobalMessageHandle 
 {
@@ -10,8 +11,9 @@ public class GlobalMessageHandle
     public static List<string> affichMsgs = new List<string>();
     public static void Register()
     {
-        // The static flag keeps handlers from being added to Dispatcher.const_handles twice.
-        // OnRegister runs only after every handler is in the list.
+        // The static flag keeps the global registrations from running twice. The handlers are
+        // added whenever Dispatcher.const_handles is empty (UIStart.enterGame empties it before
+        // each login). OnRegister runs only after every handler is in the list.
         if(!registered)
         {
             registered = true;
@@ -27,7 +29,9 @@ public class GlobalMessageHandle
             TaskManager.GlobalRegister();
 
             RedPointManager.Reg();
-
+        }
+        if (Dispatcher.const_handles.Count == 0)
+        {
             Dispatcher.const_handles.Add(new UserTankListHandle());
             Dispatcher.const_handles.Add(new DownHandlePlayer());
 
