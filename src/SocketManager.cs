@@ -57,8 +57,10 @@ public class SocketManager
     private volatile bool ioConnected;
     private volatile string lostReason;
 
-    // Main thread.
+    // Set by Close on the main thread, read by the I/O thread too.
     private volatile bool closed;
+
+    // Main thread only.
     private bool connectReported;
     private bool lostReported;
 
