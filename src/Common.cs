@@ -84,6 +84,26 @@ public static class Common
 
     #endregion
 
+    #region Network
+
+    /// <summary>
+    /// Sends msg to its server: battle messages on the battle socket, the others on the main one.
+    /// An unreliable message (position sync) may be dropped; funcId names the server function the
+    /// gate hands it to, and power_cost is passed on with it.
+    /// </summary>
+    public static void SendNewProto(Message.BaseMessage msg, bool reliable = true, bool power_cost = true, uint funcId = 254)
+    {
+        SocketManager socket = msg.majorCmd == Message.Battle.MAJOR_CMD ? SocketFactory.battleSocket : SocketFactory.mainSocket;
+        if (socket == null)
+        {
+            Util.LogError("no socket to send " + msg.GetType().Name);
+            return;
+        }
+        socket.Send(msg, reliable, power_cost, funcId);
+    }
+
+    #endregion
+
     #region Resources and UI placement
 
     public static UnityEngine.Object LoadResource(string path, object owner = null)
