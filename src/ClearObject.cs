@@ -22,7 +22,7 @@ public class ClearObject : MonoBehaviour {
 	}
 	
 	void endHandler() {
-		Common.HideLoading(false);
+		Common.HideLoading();
 		if(finishCallBack != null) {
 			finishCallBack();
 			// Cleared after the call, so the callback runs at most once.

@@ -400,6 +400,11 @@ public static class Common
     /// A span of seconds as days and hours, hours and minutes, or minutes and seconds; nothing left
     /// is 0.
     /// </summary>
+    public static string GetVIPTime()
+    {
+        return GetVIPTime((long)DataWrapper.Player.instance.VIP.vipTime - SysEnv.logicSrvTime);
+    }
+
     public static string GetVIPTime(long seconds)
     {
         if (seconds < 0)
@@ -534,6 +539,69 @@ public static class Common
     public static bool IsPlayer(Collider other)
     {
         return other.transform.root.gameObject.layer == LayerMask.NameToLayer("PlayerTank");
+    }
+
+    #endregion
+
+    #region Scenes and screens
+
+    /// <summary>
+    /// Loads the lobby's scene "Main"; its screens are preloaded and the main scenario opens when
+    /// they are ready (SystemLoader.OnPreLoadCompleted).
+    /// </summary>
+    public static void LoadMainScene()
+    {
+        SyncSceLoader.CreateInstance("Main");
+    }
+
+    public static void BackMain()
+    {
+        SystemLoader.LoadScenerio(EScenario.main);
+    }
+
+    public static void JumpUI(EScenario scenario, Parameters p)
+    {
+        SystemLoader.LoadScenerio(scenario, p);
+    }
+
+    /// <summary>
+    /// Opens a player's info (the achievement scenario) by user id, name and clan.
+    /// </summary>
+    public static void ShowCharactorInfoUI(uint uid, string name, int clanID)
+    {
+        SystemLoader.LoadScenerio(EScenario.achievement, new Parameters(string.Format("uid={0},name={1},clanID={2}", uid, name, clanID)));
+    }
+
+    public static bool InBattle()
+    {
+        return LevelManagerBase.instance != null;
+    }
+
+    public static bool IsBattleStarted()
+    {
+        return LevelManagerBase.GetState() == LevelManagerBase.BattleState.battling;
+    }
+
+    public static void closeAllTips()
+    {
+        UIDamageDescTips.Close();
+    }
+
+    /// <summary>
+    /// Starts a stage of the login with the login server: the server manager that talks to it,
+    /// then the login steps of that stage.
+    /// </summary>
+    public static void InitIpServerManager(LoginManager.Step step)
+    {
+        if (IPServerManager.Instance == null)
+            new GameObject("IPServerManager").AddComponent<IPServerManager>();
+        LoginManager.GetInstance().Active(step);
+    }
+
+    public static void DestroyIpServerManager()
+    {
+        if (IPServerManager.Instance != null)
+            UnityEngine.Object.Destroy(IPServerManager.Instance.gameObject);
     }
 
     #endregion
