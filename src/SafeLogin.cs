@@ -218,6 +218,15 @@ public class SafeLogin : Singleton<SafeLogin>
 
     void OnPlayerDetailInfo(Message.PlayerDetailInfoRsp p)
     {
+        // The account record fills the lobby's player data; later changes come as ResourceChangeRsp.
+        DataWrapper.Player player = DataWrapper.Player.instance;
+        player.baseInfo = p.baseInfo;
+        player.name = p.baseInfo.name.ToString();
+        player.goldNew = (uint)p.baseInfo.gold;
+        player.coinNew = (uint)p.baseInfo.coin;
+        player.globalexp = (uint)p.baseInfo.gExp;
+        player.VIP.vipTime = p.baseInfo.vip;
+        player.parking = p.baseInfo.parking;
         OnRecvProto("加载玩家信息");
     }
 

@@ -131,6 +131,12 @@ public class UserTankListHandle : NetInterface
                 ti.supplyItemAutoBuy = p.tank.supplyItemAutoBuy;
                 ti.expRate = p.tank.expRate;
                 ti.coinRate = p.tank.coinRate;
+                ti.coating = p.tank.coating;
+                ti.coatingAutoBuy = p.tank.coatingAutoBuy;
+                ti.equips = p.tank.equips;
+                ti.equip = p.tank.equip;
+                ti.strengthenGain = p.tank.strengthenGain;
+                ti.isSell = p.tank.isSell;
 
                 //更新弹药设置
                 TankItemInfo ttinfo = new TankItemInfo();
