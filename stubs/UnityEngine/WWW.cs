@@ -1,10 +1,13 @@
 // Stand-in for Unity's UnityEngine.WWW and WWWForm (engine not served here): real HTTP(S) with System.Net.Http (file://
 // reads the file), completing on a worker thread; isDone turns true when the reply is in, so coroutines that yield the
-// WWW and loops that poll isDone both see it.
+// WWW and loops that poll isDone both see it. The setting UNITY_WWW_TRUSTED_CERT (a PEM file) adds one certificate
+// that HTTPS servers may chain to, besides the machine's own roots: the stand-in servers' self-signed one.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -47,7 +50,31 @@ namespace UnityEngine
 
     public sealed class WWW : IDisposable
     {
-        static readonly HttpClient s_Client = new HttpClient();
+        static readonly HttpClient s_Client = new HttpClient(MakeHandler());
+
+        static HttpMessageHandler MakeHandler()
+        {
+            SocketsHttpHandler handler = new SocketsHttpHandler();
+            string pem = Environment.GetEnvironmentVariable("UNITY_WWW_TRUSTED_CERT");
+            if (string.IsNullOrEmpty(pem) || !File.Exists(pem))
+                return handler;
+            X509Certificate2 trusted = X509Certificate2.CreateFromPem(File.ReadAllText(pem));
+            handler.SslOptions.RemoteCertificateValidationCallback = (sender, cert, chain, errors) =>
+            {
+                if (errors == SslPolicyErrors.None)
+                    return true;
+                if (cert == null || (errors & SslPolicyErrors.RemoteCertificateNameMismatch) != 0)
+                    return false;
+                using (X509Chain custom = new X509Chain())
+                {
+                    custom.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+                    custom.ChainPolicy.CustomTrustStore.Add(trusted);
+                    custom.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+                    return custom.Build(new X509Certificate2(cert));
+                }
+            };
+            return handler;
+        }
 
         readonly string m_Url;
         volatile bool m_Done;
