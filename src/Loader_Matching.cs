@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Loader for the matching screen (scenario matching). It loads the player header and the matching
+/// window; the parameters hold the MatchingInfoRsp, for the window's script in OnInit.
+/// </summary>
+public class Loader_Matching : ALoader {
+
+    public override void LoadResources(Parameters p) {
+        AddResToAsyncLoad("UI/UIPlayerBasicProp", true);
+        AddResToAsyncLoad("UI/Matching/UIMatching", false);
+        SystemLoader.Instance.StartCoroutine(StartAsyncLoad(p));
+    }
+
+    public override void OnFinish(Parameters p) {
+        Done();
+        base.OnFinish(p);
+    }
+
+    /// <summary>
+    /// After loading, it only refreshes the shared header.
+    /// </summary>
+    public static void Done() {
+        UIPlayerBasicProp.Refresh();
+    }
+
+}
