@@ -325,37 +325,6 @@ public static class Common
 
     #endregion
 
-    #region Scenes and scenarios
-
-    /// <summary>
-    /// Loads the lobby scene "Main"; once it has loaded, SystemLoader.PreLoadUI makes the lobby's
-    /// screens and opens the scenario main.
-    /// </summary>
-    public static void LoadMainScene()
-    {
-        SyncSceLoader.CreateInstance("Main");
-    }
-
-    public static void BackMain()
-    {
-        SystemLoader.LoadScenerio(EScenario.main);
-    }
-
-    public static void JumpUI(EScenario scenario, Parameters p)
-    {
-        SystemLoader.LoadScenerio(scenario, p);
-    }
-
-    /// <summary>
-    /// Opens a player's records and medals (scenario achievement).
-    /// </summary>
-    public static void ShowCharactorInfoUI(uint uid, string name, int clanID)
-    {
-        SystemLoader.LoadScenerio(EScenario.achievement, new Parameters(string.Format("uid={0},name={1},clanID={2}", uid, name, clanID)));
-    }
-
-    #endregion
-
     #region Resources of the player
 
     /// <summary>

@@ -96,6 +96,14 @@ public class UIWidget : MonoBehaviour
 
     public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
+    // Puts the widget on whole pixels: its local position is rounded; its size is already whole. The picture's own
+    // size is not known here (atlases hold no art), so a sprite keeps its size.
+    public virtual void MakePixelPerfect()
+    {
+        Vector3 p = transform.localPosition;
+        transform.localPosition = new Vector3(Mathf.Round(p.x), Mathf.Round(p.y), p.z);
+    }
+
     public void SetDimensions(int w, int h)
     {
         w = Mathf.Max(w, 0);
