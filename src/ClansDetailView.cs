@@ -249,9 +249,9 @@ public class ClansDetailView : UIController
         clansIntroduction.text = info.notice.ToString();
         memberCount.text = string.Format("{0}/{1}", info.members.Count, info.maxPlayer);
         // Any join type other than Directly needs an application.
-        applyType.text = info.joinType != ProtoFriend.ClanJoinType.Directly ? Common.Localized("需要申请") : Common.Localized("任何人可以加入");
+        applyType.text = info.joinType != (byte)ClansInfoModel.ClanApplyType.Any ? Common.Localized("需要申请") : Common.Localized("任何人可以加入");
 
-        applyText.text = DataProxy.Get<ClansInfoModel>().detailInfo.joinType != ProtoFriend.ClanJoinType.Directly ? Common.Localized("申请") : Common.Localized("加入");
+        applyText.text = DataProxy.Get<ClansInfoModel>().detailInfo.joinType != (byte)ClansInfoModel.ClanApplyType.Any ? Common.Localized("申请") : Common.Localized("加入");
     }
 
     public override void OnSelectPage(GameObject go)

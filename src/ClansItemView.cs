@@ -25,7 +25,7 @@ public class ClansItemView : UIScrollItemInterface<Struct.ClansBriefInfo>
         pointTotal.text = p.totalScore.ToString();
         pointWeek.text = p.score.ToString();
         memberCount.text = string.Format("{0}/{1}", p.CurPlayer, p.maxPlayer);
-        applyText.text = p.joinType != ProtoFriend.ClanJoinType.Directly ? Common.Localized("申请") : Common.Localized("加入");
+        applyText.text = p.joinType != (byte)ClansInfoModel.ClanApplyType.Any ? Common.Localized("申请") : Common.Localized("加入");
 
         UIEventListener.Get(apply).onClick = OnClickApply;
         UIEventListener.Get(bg.gameObject).onClick = OnClickClanDetail;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DataWrapper;
 using UnityStandardAssets.ImageEffects;
 
 public class UIOpenBoxReward : MonoBehaviour 

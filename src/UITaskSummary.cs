@@ -1,4 +1,5 @@
 using UnityEngine;
+using DataWrapper;
 using System.Collections.Generic;
 using UnityStandardAssets.ImageEffects;
 
