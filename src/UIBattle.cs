@@ -1348,7 +1348,7 @@ public class UIBattle : MonoBehaviour
 		// Attribute changes apply to whichever player the update is for, including other players.
 		foreach (Struct.TankAttrPair tankAttrPair in p.attr)
 		{
-			BattlePlayerManager.GetPlayer((uint)p.uid).playerTank.dataManager.UpdateRuntimeData((uint)tankAttrPair.key, (long)tankAttrPair.value);
+			BattlePlayerManager.GetPlayer((uint)p.uid).playerTank.dataManager.UpdateRuntimeData((TankAttrEnum)tankAttrPair.key, (long)tankAttrPair.value);
 		}
 	}
 
@@ -1494,7 +1494,7 @@ public class UIBattle : MonoBehaviour
 		}
 		foreach (Struct.TankAttrPair tankAttrPair in p.attr)
 		{
-			BattlePlayerManager.GetPlayer((uint)p.uid).playerTank.dataManager.UpdateRuntimeData((uint)tankAttrPair.key, (long)tankAttrPair.value);
+			BattlePlayerManager.GetPlayer((uint)p.uid).playerTank.dataManager.UpdateRuntimeData((TankAttrEnum)tankAttrPair.key, (long)tankAttrPair.value);
 		}
 	}
 

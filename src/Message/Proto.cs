@@ -169,11 +169,23 @@ namespace Message
         public delegate void Delegate_AppaleRechargeRsp(AppaleRechargeRsp p);
         public static Delegate_AppaleRechargeRsp delegate_AppaleRechargeRsp;
 
+        public delegate void Delegate_BattleAttackRsp(BattleAttackRsp p);
+        public static Delegate_BattleAttackRsp delegate_BattleAttackRsp;
+
+        public delegate void Delegate_BattleChangeBulletRsp(BattleChangeBulletRsp p);
+        public static Delegate_BattleChangeBulletRsp delegate_BattleChangeBulletRsp;
+
         public delegate void Delegate_BattleFieldInfoRsp(BattleFieldInfoRsp p);
         public static Delegate_BattleFieldInfoRsp delegate_BattleFieldInfoRsp;
 
+        public delegate void Delegate_BattleFinishedStateRsp(BattleFinishedStateRsp p);
+        public static Delegate_BattleFinishedStateRsp delegate_BattleFinishedStateRsp;
+
         public delegate void Delegate_BattleHurtTipsRsp(BattleHurtTipsRsp p);
         public static Delegate_BattleHurtTipsRsp delegate_BattleHurtTipsRsp;
+
+        public delegate void Delegate_BattleKillInfoRsp(BattleKillInfoRsp p);
+        public static Delegate_BattleKillInfoRsp delegate_BattleKillInfoRsp;
 
         public delegate void Delegate_BattleLightInfoRsp(BattleLightInfoRsp p);
         public static Delegate_BattleLightInfoRsp delegate_BattleLightInfoRsp;
@@ -184,6 +196,9 @@ namespace Message
         public delegate void Delegate_BattleLoadStateRsp(BattleLoadStateRsp p);
         public static Delegate_BattleLoadStateRsp delegate_BattleLoadStateRsp;
 
+        public delegate void Delegate_BattleNotExistsRsp(BattleNotExistsRsp p);
+        public static Delegate_BattleNotExistsRsp delegate_BattleNotExistsRsp;
+
         public delegate void Delegate_BattlePlayerDeadRsp(BattlePlayerDeadRsp p);
         public static Delegate_BattlePlayerDeadRsp delegate_BattlePlayerDeadRsp;
 
@@ -192,6 +207,18 @@ namespace Message
 
         public delegate void Delegate_BattleResultRsp(BattleResultRsp p);
         public static Delegate_BattleResultRsp delegate_BattleResultRsp;
+
+        public delegate void Delegate_BattleStartStateRsp(BattleStartStateRsp p);
+        public static Delegate_BattleStartStateRsp delegate_BattleStartStateRsp;
+
+        public delegate void Delegate_BattleTankAttrChangeRsp(BattleTankAttrChangeRsp p);
+        public static Delegate_BattleTankAttrChangeRsp delegate_BattleTankAttrChangeRsp;
+
+        public delegate void Delegate_BattleTankBlastRsp(BattleTankBlastRsp p);
+        public static Delegate_BattleTankBlastRsp delegate_BattleTankBlastRsp;
+
+        public delegate void Delegate_BattleTankFireRsp(BattleTankFireRsp p);
+        public static Delegate_BattleTankFireRsp delegate_BattleTankFireRsp;
 
         public delegate void Delegate_BattleTankModuleRsp(BattleTankModuleRsp p);
         public static Delegate_BattleTankModuleRsp delegate_BattleTankModuleRsp;
@@ -204,6 +231,9 @@ namespace Message
 
         public delegate void Delegate_BattleUseItemRsp(BattleUseItemRsp p);
         public static Delegate_BattleUseItemRsp delegate_BattleUseItemRsp;
+
+        public delegate void Delegate_BattleWaitStateRsp(BattleWaitStateRsp p);
+        public static Delegate_BattleWaitStateRsp delegate_BattleWaitStateRsp;
 
         public delegate void Delegate_BuyVipReqRsp(BuyVipReqRsp p);
         public static Delegate_BuyVipReqRsp delegate_BuyVipReqRsp;
@@ -309,6 +339,9 @@ namespace Message
 
         public delegate void Delegate_PlayerDetailInfoRsp(PlayerDetailInfoRsp p);
         public static Delegate_PlayerDetailInfoRsp delegate_PlayerDetailInfoRsp;
+
+        public delegate void Delegate_PlayerFireRsp(PlayerFireRsp p);
+        public static Delegate_PlayerFireRsp delegate_PlayerFireRsp;
 
         public delegate void Delegate_PlayerRecordInfoRsp(PlayerRecordInfoRsp p);
         public static Delegate_PlayerRecordInfoRsp delegate_PlayerRecordInfoRsp;
