@@ -793,7 +793,7 @@ public class TankBase : ATank
     private IEnumerator ReviveDone()
     {
         yield return new WaitForSeconds(0.5f);
-        this.SetHP(this.maxHP, null);
+        this.SetHP(this.maxHP * 100, null);
         if (this.isPlayer)
         {
             LevelManagerBase.instance.OnBattleEvent(GameEventType.SystemRelive, null);

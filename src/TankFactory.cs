@@ -1,4 +1,5 @@
 using UnityEngine;
+using hamsterbyte.PoolMaster;
 
 public class TankFactory : MonoBehaviour
 {

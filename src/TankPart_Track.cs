@@ -6,4 +6,10 @@ public class TankPart_Track : APart {
 	public TankPart_Track(Transform t, IPart parent) : base(t, parent) {
 		base.SetType(TankPartEnum.track);
 	}
+
+	public override void Update() {
+	}
+
+	public override void UpdateParameters() {
+	}
 }

@@ -187,6 +187,9 @@ namespace Message
         public delegate void Delegate_BattlePlayerDeadRsp(BattlePlayerDeadRsp p);
         public static Delegate_BattlePlayerDeadRsp delegate_BattlePlayerDeadRsp;
 
+        public delegate void Delegate_BattlePositionSyncRsp(BattlePositionSyncRsp p);
+        public static Delegate_BattlePositionSyncRsp delegate_BattlePositionSyncRsp;
+
         public delegate void Delegate_BattleQuickTalkRsp(BattleQuickTalkRsp p);
         public static Delegate_BattleQuickTalkRsp delegate_BattleQuickTalkRsp;
 
