@@ -159,6 +159,11 @@ namespace UnityEngine
 
         public bool HasProperty(string propertyName) { return m_Props.ContainsKey(propertyName); }
 
+        readonly HashSet<string> m_Keywords = new HashSet<string>();
+
+        public void EnableKeyword(string keyword) { m_Keywords.Add(keyword); }
+        public void DisableKeyword(string keyword) { m_Keywords.Remove(keyword); }
+
         public void SetColor(string propertyName, Color color) { m_Props[propertyName] = color; }
         public Color GetColor(string propertyName)
         {
