@@ -135,6 +135,7 @@ namespace UnityEngine
             shader = source.shader;
             m_Name = source.m_Name;
             foreach (KeyValuePair<string, object> kv in source.m_Props) m_Props[kv.Key] = kv.Value;
+            m_Keywords.UnionWith(source.m_Keywords);
         }
 
         internal Material() { }
