@@ -212,31 +212,14 @@ public class UIIPServer : UnityEngine.MonoBehaviour
 
 	/// <summary>
 	/// A reply with m == 4 carries the user id, the server id and the token. It may also carry "s",
-	/// which replaces the selected server. The start screen is pushed only if it is not already
-	/// open.
+	/// which replaces the selected server (read by IPServerManager.ReadUserID). The start screen is
+	/// pushed only if it is not already open.
 	/// </summary>
 	private void OnGetData(byte[] data)
 	{
-		string str = Encoding.UTF8.GetString(data, 0, data.Length);
-		UnityEngine.Debug.Log(str + "       " + str.Length);
-		LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject(new LitJson.JsonReader(str));
-		int num = int.Parse(jsonData["m"].ToString());
-		if (num == 4)
+		if (IPServerManager.ReadUserID(data) && UIStart.instance == null)
 		{
-			if (jsonData["s"] != null)
-			{
-				LitJson.JsonData sd = jsonData["s"];
-				IPServerData data2 = new IPServerData(sd);
-				SysEnv.SetSelectedServer(data2);
-				SysEnv.showNotice = 0;
-			}
-			SysEnv.userID = uint.Parse(jsonData["uid"].ToString());
-			SysEnv.serverID = uint.Parse(jsonData["sid"].ToString());
-			SysEnv.setToKenStr(jsonData["tk"].ToString());
-			if (UIStart.instance == null)
-			{
-				UIManager.Instance.PushUI("UI/Start/UIStart");
-			}
+			UIManager.Instance.PushUI("UI/Start/UIStart");
 		}
 	}
 
@@ -379,24 +362,12 @@ public class UIIPServer : UnityEngine.MonoBehaviour
 
 	/// <summary>
 	/// The message body is opcode 3, then the channel id, the server id and the channel uuid
-	/// string. It is sent behind an int that gives the body's byte count.
+	/// string. It is sent behind an int that gives the body's byte count (built and sent by
+	/// IPServerManager, which LoginManager's steps use too).
 	/// </summary>
 	private void Send_ID_PLAYER_GETID(uint id)
 	{
-		BitStream bitStream = BitStreamPool.GetBitStream();
-		bitStream.Write((byte)3);
-		bitStream.Write(Common.IPSERVER_CHANNE_ID);
-		bitStream.Write(id);
-		Encoding encoding = Encoding.GetEncoding("UTF-8");
-		bitStream.Write(encoding.GetString(encoding.GetBytes(UILogin.m_channel_uuid)));
-		Util.Log(bitStream.GetNumberOfBytesUsed());
-		IPPackage iPPackage = new IPPackage();
-		iPPackage.GetBitStream().Write((int)bitStream.GetNumberOfBytesUsed());
-		iPPackage.GetBitStream().Write(bitStream);
-		SendMessage(iPPackage);
-		// The body stream goes back to the pool here. The outer package is returned by
-		// SendMessage.
-		BitStreamPool.Recall(bitStream);
+		IPServerManager.Send_ID_PLAYER_GETID(id);
 	}
 
 	private void OnDestroy()

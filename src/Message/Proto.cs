@@ -211,6 +211,15 @@ namespace Message
         public delegate void Delegate_ChangeBattleTankRsp(ChangeBattleTankRsp p);
         public static Delegate_ChangeBattleTankRsp delegate_ChangeBattleTankRsp;
 
+        public delegate void Delegate_ChatFriendRsp(ChatFriendRsp p);
+        public static Delegate_ChatFriendRsp delegate_ChatFriendRsp;
+
+        public delegate void Delegate_ChatRoomRsp(ChatRoomRsp p);
+        public static Delegate_ChatRoomRsp delegate_ChatRoomRsp;
+
+        public delegate void Delegate_ChatWorldRsp(ChatWorldRsp p);
+        public static Delegate_ChatWorldRsp delegate_ChatWorldRsp;
+
         public delegate void Delegate_ClansAgreeJoinRsp(ClansAgreeJoinRsp p);
         public static Delegate_ClansAgreeJoinRsp delegate_ClansAgreeJoinRsp;
 
@@ -274,6 +283,15 @@ namespace Message
         public delegate void Delegate_ExchangenGlobalExpReqRsp(ExchangenGlobalExpReqRsp p);
         public static Delegate_ExchangenGlobalExpReqRsp delegate_ExchangenGlobalExpReqRsp;
 
+        public delegate void Delegate_FriendsApplyAddRsp(FriendsApplyAddRsp p);
+        public static Delegate_FriendsApplyAddRsp delegate_FriendsApplyAddRsp;
+
+        public delegate void Delegate_FriendsListRsp(FriendsListRsp p);
+        public static Delegate_FriendsListRsp delegate_FriendsListRsp;
+
+        public delegate void Delegate_FriendsRemoveReqRsp(FriendsRemoveReqRsp p);
+        public static Delegate_FriendsRemoveReqRsp delegate_FriendsRemoveReqRsp;
+
         public delegate void Delegate_MailDeleteRsp(MailDeleteRsp p);
         public static Delegate_MailDeleteRsp delegate_MailDeleteRsp;
 
@@ -291,6 +309,9 @@ namespace Message
 
         public delegate void Delegate_MatchingTankRsp(MatchingTankRsp p);
         public static Delegate_MatchingTankRsp delegate_MatchingTankRsp;
+
+        public delegate void Delegate_MessageCodeRsp(MessageCodeRsp p);
+        public static Delegate_MessageCodeRsp delegate_MessageCodeRsp;
 
         public delegate void Delegate_NotifyMessageRsp(NotifyMessageRsp p);
         public static Delegate_NotifyMessageRsp delegate_NotifyMessageRsp;
@@ -312,6 +333,9 @@ namespace Message
 
         public delegate void Delegate_PlayerRecordInfoRsp(PlayerRecordInfoRsp p);
         public static Delegate_PlayerRecordInfoRsp delegate_PlayerRecordInfoRsp;
+
+        public delegate void Delegate_PlayerStateUpdateRsp(PlayerStateUpdateRsp p);
+        public static Delegate_PlayerStateUpdateRsp delegate_PlayerStateUpdateRsp;
 
         public delegate void Delegate_RankListRsp(RankListRsp p);
         public static Delegate_RankListRsp delegate_RankListRsp;
@@ -337,6 +361,9 @@ namespace Message
         public delegate void Delegate_RoomUpdateRoomInfoRsp(RoomUpdateRoomInfoRsp p);
         public static Delegate_RoomUpdateRoomInfoRsp delegate_RoomUpdateRoomInfoRsp;
 
+        public delegate void Delegate_TankBuyPilotExpReqRsp(TankBuyPilotExpReqRsp p);
+        public static Delegate_TankBuyPilotExpReqRsp delegate_TankBuyPilotExpReqRsp;
+
         public delegate void Delegate_TankComponentDevRsp(TankComponentDevRsp p);
         public static Delegate_TankComponentDevRsp delegate_TankComponentDevRsp;
 
@@ -355,7 +382,22 @@ namespace Message
         public delegate void Delegate_TankDevListRsp(TankDevListRsp p);
         public static Delegate_TankDevListRsp delegate_TankDevListRsp;
 
+        public delegate void Delegate_TankEquipBuyReqRsp(TankEquipBuyReqRsp p);
+        public static Delegate_TankEquipBuyReqRsp delegate_TankEquipBuyReqRsp;
+
+        public delegate void Delegate_TankEquipSetReqRsp(TankEquipSetReqRsp p);
+        public static Delegate_TankEquipSetReqRsp delegate_TankEquipSetReqRsp;
+
         public delegate void Delegate_TankInfoUpdateRsp(TankInfoUpdateRsp p);
         public static Delegate_TankInfoUpdateRsp delegate_TankInfoUpdateRsp;
+
+        public delegate void Delegate_TankItemSetReqRsp(TankItemSetReqRsp p);
+        public static Delegate_TankItemSetReqRsp delegate_TankItemSetReqRsp;
+
+        public delegate void Delegate_TankRecordInfoRsp(TankRecordInfoRsp p);
+        public static Delegate_TankRecordInfoRsp delegate_TankRecordInfoRsp;
+
+        public delegate void Delegate_TipsRsp(TipsRsp p);
+        public static Delegate_TipsRsp delegate_TipsRsp;
     }
 }
