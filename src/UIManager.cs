@@ -61,7 +61,7 @@ public class UIManager : MonoBehaviour
 
     public UIRoot GetUIRoot()
     {
-        return UIRoot.list.Count > 0 ? UIRoot.list[0] : FindObjectOfType<UIRoot>();
+        return FindObjectOfType<UIRoot>();
     }
 
     public UICamera GetUICamera()
