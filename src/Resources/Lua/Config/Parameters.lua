@@ -1,0 +1,21 @@
+-- The game's tunable numbers, read as globals by SystemConfig.
+
+-- Crew skills: the experience each skill level costs, level 1 first.
+PILOT_SKILL_LEVEL_EXP = { 1000, 2000, 4000, 8000, 16000, 32000, 64000 }
+
+-- Crew proficiency: what speeding it up costs, by tank level (index), and the share added to the
+-- main properties below 75 % and below 100 % proficiency.
+PILOT_PROFICIENCY_COST = {
+    { coin = 1000, gold = 10 }, { coin = 2000, gold = 20 }, { coin = 4000, gold = 40 },
+    { coin = 8000, gold = 80 }, { coin = 16000, gold = 160 }, { coin = 32000, gold = 320 },
+    { coin = 64000, gold = 640 }, { coin = 128000, gold = 1280 }, { coin = 256000, gold = 2560 },
+    { coin = 512000, gold = 5120 },
+}
+PILOT_PROFICIENCY_50_EFFECT = -0.2
+PILOT_PROFICIENCY_75_EFFECT = -0.1
+
+-- Weekly rank rewards (wins, kills) and the clans' monthly ones: entries {first rank, last rank,
+-- MailReward id}. None are set up.
+RANK_REWARD_WEEK_WIN = {}
+RANK_REWARD_WEEK_KILL = {}
+ClansRankRewards = {}
