@@ -277,9 +277,12 @@ public static class Common
     private static GameObject loadingMask;
     private static DortaLix.ActionDelay loadingTimeout;
 
+    /// <summary>
+    /// The mask for a request's reply, for at most ten seconds like the game's other waits.
+    /// </summary>
     public static void ShowLoading()
     {
-        ShowLoading(string.Empty, 0);
+        ShowLoading(string.Empty, 10);
     }
 
     public static void ShowLoading(float timeout)

@@ -56,7 +56,7 @@ public class UIController : MonoBehaviour, DortaLix.EventHandle
     /// <summary>
     /// Shows one item view per data in grid: the grid's own item views are reused in order, copies
     /// of template are added for the rest, and views left over are hidden. Each view gets its
-    /// parent, its index and its data, then the grid lays them out.
+    /// parent, its data and its index, then the grid lays them out.
     /// </summary>
     public static void Refresh<TItem, TData>(UIGrid grid, IEnumerable<TData> datas, TItem template, MonoBehaviour parent) where TItem : UIScrollItemInterface<TData>
     {
@@ -84,8 +84,8 @@ public class UIController : MonoBehaviour, DortaLix.EventHandle
             }
             view.gameObject.SetActive(true);
             view.SetParent(parent);
-            view.SetIndex(n);
             view.Refresh(data);
+            view.SetIndex(n);
             n++;
         }
         for (; n < views.Count; n++)

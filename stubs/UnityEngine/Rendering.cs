@@ -1,5 +1,6 @@
 // Stand-in for Unity's rendering types (engine not served here): renderers, materials, shaders, meshes and lights hold
 // their data and draw nothing. Renderer.material gives the renderer its own copy of the shared material, as in Unity.
+// A renderer of a placeholder object (made from a prefab) draws with a blank placeholder material: the art is missing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -24,7 +25,12 @@ namespace UnityEngine
 
         public Material sharedMaterial
         {
-            get { return m_SharedMaterial; }
+            get
+            {
+                if ((object)m_SharedMaterial == null && (object)gameObject != null && gameObject.m_Placeholder)
+                    m_SharedMaterial = new Material((Shader)null) { name = "placeholder" };
+                return m_SharedMaterial;
+            }
             set
             {
                 m_SharedMaterial = value;
@@ -37,7 +43,7 @@ namespace UnityEngine
         {
             get
             {
-                if ((object)m_SharedMaterial == null) return null;
+                if ((object)sharedMaterial == null) return null;
                 if (!m_MaterialIsInstance)
                 {
                     Material copy = new Material(m_SharedMaterial);
