@@ -4,7 +4,7 @@
 //   click <object path>        sends OnClick to the active object at that path (e.g. "UI Root/UILogin/btnStart")
 //   type <object path> <text>  puts text into the UIInput there (its onChange runs), then submits it
 //   frames <n>                 runs n frames at once
-//   dump                       prints the active objects with the texts of their labels
+//   dump                       prints the active objects with the texts of their labels, then a line "(end of dump)"
 //   quit                       ends the program
 // Between commands the frame loop runs in real time (one frame per frame step).
 using System;
@@ -135,6 +135,7 @@ public static class Program
                 break;
             case "dump":
                 Console.Write(Dump());
+                Console.WriteLine("(end of dump)");
                 break;
             default:
                 Console.WriteLine("commands: click <path>, type <path> <text>, frames <n>, dump, quit");
