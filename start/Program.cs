@@ -2,10 +2,21 @@
 // root scripts of each scene (by their script names, as a scene file names them), loads the first scene
 // ("Launcher") and runs the frame loop. Commands on standard input let a person play:
 //   click <object path>        sends OnClick to the active object at that path (e.g. "UI Root/UILogin/btnStart")
-//   type <object path> <text>  puts text into the UIInput there (its onChange runs), then submits it
+//   type <object path> <text>  puts text into the UIInput there (its onChange runs), then submits it; the text may
+//                              hold spaces (the path is the shortest one, up to a space, that names an input)
+//   press <object path>        presses the object and holds it (OnPress(true)), e.g. a "+" button that repeats
+//   drag <object path> <dx> <dy>
+//                              presses the object (unless it is held already) and drags it by dx, dy screen pixels
+//                              over five frames (OnDragStart, OnDrag), still holding it: the joystick, a slider
+//   release                    lets go of what press or drag holds (OnPress(false), OnDragEnd after a drag)
+//   keydown <key> / keyup <key>
+//                              holds or lets go of a key (Unity's KeyCode names: W, A, S, D, Space, Mouse0 ...),
+//                              as Input.GetKey/GetKeyDown/GetKeyUp see it from the next frame
 //   frames <n>                 runs n frames at once
 //   dump                       prints the active objects with the texts of their labels, then a line "(end of dump)"
 //   quit                       ends the program
+// A path names objects from a root down, as GameObject.Find does; "name#n" in it takes the n-th (from 1) of the
+// active objects of that name at that level (e.g. "UI Root/UIIPServer/tab_ref/UIIPServerData#2").
 // Between commands the frame loop runs in real time (one frame per frame step).
 using System;
 using System.Collections.Concurrent;
@@ -53,6 +64,64 @@ public static class Program
         {
             new GameObject("SystemLoader").AddComponent(Script("SystemLoader"));
         });
+        foreach (string map in MapScenes)
+            EngineHost.RegisterScene(map, () => BattleScene(false));
+        EngineHost.RegisterScene("Guide", () => BattleScene(true));
+    }
+
+    /// <summary>
+    /// The battle maps of the build: the scene names that the Map table's Scenes column gives.
+    /// </summary>
+    public static readonly string[] MapScenes = { "Map01" };
+
+    /// <summary>
+    /// What a battle scene holds for the game's code (the terrain and the rest of the map are art): the battle
+    /// settings (BattleEnv), the ground type (SceneTexture) and the AI's strategy points, each able to fire on the
+    /// others; the training scene "Guide" also holds BattleGuideScene with the named points its steps look up.
+    /// Positions lie on the blank 1000 x 1000 terrain.
+    /// </summary>
+    static void BattleScene(bool guide)
+    {
+        new GameObject("BattleEnv").AddComponent(Script("BattleEnv"));
+        new GameObject("SceneTexture").AddComponent(Script("SceneTexture"));
+
+        Type pointType = Script("SceneStragyPoint");
+        Vector3[] points = { new Vector3(300, 0, 300), new Vector3(500, 0, 500), new Vector3(700, 0, 700) };
+        Array all = Array.CreateInstance(pointType, points.Length);
+        for (int i = 0; i < points.Length; i++)
+        {
+            GameObject go = new GameObject("StragyPoint" + (i + 1));
+            go.transform.position = points[i];
+            all.SetValue(go.AddComponent(pointType), i);
+        }
+        for (int i = 0; i < points.Length; i++)
+        {
+            Array others = Array.CreateInstance(pointType, points.Length - 1);
+            for (int j = 0, k = 0; j < points.Length; j++)
+                if (j != i)
+                    others.SetValue(all.GetValue(j), k++);
+            pointType.GetField("attackableSSP").SetValue(all.GetValue(i), others);
+        }
+
+        if (!guide)
+            return;
+        GameObject scene = new GameObject("BattleGuideScene");
+        Component guideScene = scene.AddComponent(Script("BattleGuideScene"));
+        string[] names = { "birthPos", "birthPos1", "birthPos2", "birthPos3", "lookat1", "lookat2", "move1", "move2",
+            "moveAI1", "movePoint1", "movePoint2", "movePoint3", "movePoint4" };
+        Type objectType = Script("BattleGuideScene+BattleGuideObject");
+        Array objects = Array.CreateInstance(objectType, names.Length);
+        for (int i = 0; i < names.Length; i++)
+        {
+            GameObject point = new GameObject(names[i]);
+            point.transform.parent = scene.transform;
+            point.transform.position = new Vector3(450 + 20 * (i % 5), 0, 450 + 20 * (i / 5));
+            object entry = Activator.CreateInstance(objectType);
+            objectType.GetField("name").SetValue(entry, names[i]);
+            objectType.GetField("gameObject").SetValue(entry, point);
+            objects.SetValue(entry, i);
+        }
+        guideScene.GetType().GetField("sceneObjects").SetValue(guideScene, objects);
     }
 
     /// <summary>
@@ -121,9 +190,14 @@ public static class Program
                 break;
             case "type":
                 {
-                    int split = rest.LastIndexOf(' ');
-                    GameObject go = split > 0 ? Find(rest.Substring(0, split)) : null;
-                    UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+                    GameObject go = null;
+                    UIInput input = null;
+                    int split = -1;
+                    while (input == null && (split = rest.IndexOf(' ', split + 1)) > 0)
+                    {
+                        go = FindPath(rest.Substring(0, split));
+                        input = go != null ? go.GetComponent<UIInput>() : null;
+                    }
                     if (input == null)
                     {
                         Console.WriteLine("no input at " + rest);
@@ -133,12 +207,53 @@ public static class Program
                     UICamera.Notify(go, "OnSubmit", null);
                 }
                 break;
+            case "press":
+                {
+                    GameObject go = Find(rest);
+                    if (go != null)
+                        UICamera.HostPress(go, true);
+                }
+                break;
+            case "drag":
+                {
+                    string[] words = rest.Split(' ');
+                    float dx, dy;
+                    if (words.Length < 3 || !float.TryParse(words[words.Length - 2], out dx) || !float.TryParse(words[words.Length - 1], out dy))
+                    {
+                        Console.WriteLine("drag <path> <dx> <dy>");
+                        break;
+                    }
+                    GameObject go = Find(string.Join(" ", words, 0, words.Length - 2));
+                    if (go == null)
+                        break;
+                    if (UICamera.hostPressed != go)
+                        UICamera.HostPress(go, true);
+                    for (int i = 0; i < 5; i++)
+                    {
+                        UICamera.HostDrag(new Vector2(dx / 5, dy / 5));
+                        EngineHost.RunFrames(1);
+                    }
+                }
+                break;
+            case "release":
+                UICamera.HostPress(null, false);
+                break;
+            case "keydown":
+            case "keyup":
+                {
+                    KeyCode key;
+                    if (Enum.TryParse(rest, true, out key))
+                        EngineHost.SetKey(key, parts[0] == "keydown");
+                    else
+                        Console.WriteLine("no key named " + rest);
+                }
+                break;
             case "dump":
                 Console.Write(Dump());
                 Console.WriteLine("(end of dump)");
                 break;
             default:
-                Console.WriteLine("commands: click <path>, type <path> <text>, frames <n>, dump, quit");
+                Console.WriteLine("commands: click <path>, type <path> <text>, press <path>, drag <path> <dx> <dy>, release, keydown <key>, keyup <key>, frames <n>, dump, quit");
                 break;
         }
         return true;
@@ -146,10 +261,47 @@ public static class Program
 
     static GameObject Find(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = FindPath(path);
         if (go == null)
             Console.WriteLine("no active object at " + path);
         return go;
+    }
+
+    /// <summary>
+    /// The active object at a path, as GameObject.Find finds it; "name#n" takes the n-th of that name at its level.
+    /// </summary>
+    public static GameObject FindPath(string path)
+    {
+        if (path.IndexOf('#') < 0)
+            return GameObject.Find(path);
+        string[] names = path.Split('/');
+        System.Collections.Generic.List<Transform> level = new System.Collections.Generic.List<Transform>();
+        foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
+            level.Add(root.transform);
+        Transform found = null;
+        for (int depth = 0; depth < names.Length; depth++)
+        {
+            string name = names[depth];
+            int nth = 1;
+            int hash = name.LastIndexOf('#');
+            if (hash >= 0 && int.TryParse(name.Substring(hash + 1), out nth))
+                name = name.Substring(0, hash);
+            found = null;
+            foreach (Transform t in level)
+            {
+                if (t.name == name && t.gameObject.activeInHierarchy && --nth == 0)
+                {
+                    found = t;
+                    break;
+                }
+            }
+            if (found == null)
+                return null;
+            level.Clear();
+            for (int i = 0; i < found.childCount; i++)
+                level.Add(found.GetChild(i));
+        }
+        return found.gameObject;
     }
 
     /// <summary>

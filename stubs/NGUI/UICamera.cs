@@ -5,7 +5,8 @@
 //   react. Outside an input event it supplies a touch for the time of the call (currentTouch: pos = the object's
 //   screen position, moved by delta for "OnDrag" with a Vector2; dragStarted/dragged for drags) and sets
 //   currentCamera to the UI camera that sees the object. The host and the tests click with
-//   UICamera.Notify(go, "OnClick", null).
+//   UICamera.Notify(go, "OnClick", null), and press, drag and release with HostPress(go, true), HostDrag(delta) and
+//   HostPress(null, false): one touch that stays held, and moves, between those calls.
 // The first enabled UICamera also turns the engine's input (touches, else the left mouse button) into those events:
 // a press on the top-most widget with an enabled collider (OnPress), drags past a threshold (OnDragStart, OnDrag,
 // OnDragOver, OnDragEnd), and a click when released over the pressed object (OnClick). Raycast tests a screen point
@@ -169,6 +170,50 @@ public class UICamera : MonoBehaviour
             if (cam != null && (cam.cullingMask & bit) != 0) return c;
         }
         return s_List.Count > 0 ? s_List[0] : null;
+    }
+
+    // ---- The host's press and drag (start/ and tests): one touch held on an object from press to release ----
+
+    static MouseOrTouch s_Host;
+
+    // The object that the host's touch holds (null when none).
+    public static GameObject hostPressed { get { return s_Host != null ? s_Host.pressed : null; } }
+
+    // Presses go (OnPress(true)) and holds it, or releases what is held (OnPress(false), then OnDragEnd after a drag).
+    public static void HostPress(GameObject go, bool pressed)
+    {
+        if (pressed)
+        {
+            if (go == null || !go.activeInHierarchy) return;
+            if (s_Host != null) HostPress(null, false);
+            s_Host = TouchFor(go, "OnPress", true);
+            Deliver(s_Host, go, "OnPress", true);
+            return;
+        }
+        MouseOrTouch mt = s_Host;
+        if (mt == null) return;
+        s_Host = null;
+        mt.pressStarted = false;
+        Deliver(mt, mt.pressed, "OnPress", false);
+        if (mt.dragStarted) Deliver(mt, mt.dragged, "OnDragEnd", null);
+    }
+
+    // Moves the held touch by delta screen pixels (OnDragStart first, then OnDrag).
+    public static void HostDrag(Vector2 delta)
+    {
+        MouseOrTouch mt = s_Host;
+        if (mt == null) return;
+        if (!mt.dragStarted)
+        {
+            mt.dragStarted = true;
+            mt.dragged = mt.pressed;
+            Deliver(mt, mt.dragged, "OnDragStart", null);
+        }
+        mt.delta = delta;
+        mt.lastPos = mt.pos;
+        mt.pos += delta;
+        mt.totalDelta += delta;
+        Deliver(mt, mt.dragged, "OnDrag", delta);
     }
 
     // ---- Raycast ----

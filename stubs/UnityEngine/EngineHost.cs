@@ -23,19 +23,34 @@
 //
 // Placeholders and prefab descriptions (Resources):
 //   - Resources.Load of a path with a "<path>.prefab" file under Resources/ gives a template GameObject outside the
-//     scene (no messages) built from its lines "path/below/root: ComponentType, ComponentType" (root = empty path;
-//     '#' lines and blank lines ignored; types by simple or full name over all loaded assemblies). No file, and no
-//     text file when no type or typeof(Object) is asked: a bare template named after the last path part.
+//     scene (no messages) built from its lines (types by simple or full name over all loaded assemblies; '#' lines
+//     and blank lines ignored):
+//       path/below/root: ComponentType, ComponentType     the object (root = empty path) holds these components
+//       path: ComponentType.field = <value>               sets a serialized field of that component (added if missing)
+//       path: GameObject.active = false                   the object starts hidden (also GameObject.tag, .layer)
+//     A value is JSON (a bare word is a string): a number, string, true/false, an enum by name or number, a struct
+//     or [Serializable] class as an object of its fields ({"x": 1, "y": 2, "z": 0}), a list [ ... ]; a GameObject,
+//     Transform or Component field takes the path of an object of the prefab ("" is the root) and gets that object,
+//     its transform or its component of the field's type; null keeps the field null. Example:
+//       menuUI: UIMenu.buttons = ["tabs/main", "tabs/chat"]
+//     No file, and no text file when no type or typeof(Object) is asked: a bare template named after the last part.
+//   - Resources.Load of a path with a "<path>.asset" file gives a ScriptableObject: the first line names its type,
+//     the rest is a JSON object of its fields, as above (e.g. MapData/<ConfigFile>.asset holds a LevelMapData).
 //   - Objects of a template (and their clones, and children made on them) are placeholders: transform.Find/FindChild
 //     makes a missing child; GetComponent<T>/GetComponent(Type)/GetComponentInChildren add a T to the object when
 //     none is found (concrete Component types only; interfaces and abstract types answer null).
-//   - A MonoBehaviour added to a placeholder gets its null serialized fields (public or [SerializeField], not
-//     static/readonly/[NonSerialized]) of a GameObject, Transform or concrete Component type filled with a placeholder
-//     child named after the field (an existing child of that name is reused) holding that component, before its
-//     Awake. Arrays and lists stay empty. This nests at most 4 levels of field-made children.
+//   - A script that a description declares, or that GetComponent adds to a placeholder, gets the null serialized
+//     fields (public or [SerializeField], not static/readonly/[NonSerialized]) of a GameObject, Transform or concrete
+//     Component type that no line sets filled with a placeholder child named after the field (an existing child of
+//     that name is reused) holding that component. Arrays and lists stay empty. This nests at most 4 levels of
+//     field-made children. A script that the game's code adds with AddComponent keeps Unity's defaults.
 //   - Objects made with new GameObject() are plain: Find and GetComponent answer null as in Unity.
 //   - Any script made by AddComponent gets Unity's serializer defaults first: null serialized arrays and lists
 //     become empty, null serialized [Serializable] class fields of the game get a new instance.
+//
+// Scenes: every scene loads as Unity's default new scene, a "Main Camera" (tagged MainCamera, with an AudioListener),
+// then the roots that the host registered for its name. Terrain.activeTerrain answers a flat blank terrain when the
+// scene has none (the map's terrain is art).
 using System;
 
 namespace UnityEngine

@@ -107,7 +107,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            return World.AddComponent(this, componentType);
+            return World.AddComponent(this, componentType, false);
         }
 
         public T AddComponent<T>() where T : Component
@@ -138,7 +138,7 @@ namespace UnityEngine
         {
             if (type == null) return null;
             Component c = FindComponent(type);
-            if ((object)c == null && m_Placeholder && CanAutoAdd(type)) c = AddComponent(type);
+            if ((object)c == null && m_Placeholder && CanAutoAdd(type)) c = World.AddComponent(this, type, true);
             return c;
         }
 
@@ -157,7 +157,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             Component c = FindInChildren(this, type, includeInactive);
-            if ((object)c == null && m_Placeholder && CanAutoAdd(type)) c = AddComponent(type);
+            if ((object)c == null && m_Placeholder && CanAutoAdd(type)) c = World.AddComponent(this, type, true);
             return c;
         }
 

@@ -1,10 +1,11 @@
 // Stand-in for Unity's UnityEngine.Resources and TextAsset (engine not served here): loads from the Resources folder
 // next to the build (src/Resources is copied there). Text/bytes files come back as TextAsset; a "<path>.prefab" file
-// describes a prefab (see EngineHost.cs); missing art is a blank placeholder of the type asked for; a missing
+// describes a prefab and a "<path>.asset" file a ScriptableObject (see EngineHost.cs); missing art is a blank placeholder of the type asked for; a missing
 // TextAsset is null. The same path and type give the same asset object until Resources are reset.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -81,8 +82,9 @@ namespace UnityEngine
             return slash < 0 ? path : path.Substring(slash + 1);
         }
 
-        // The file for a Unity resource path (no extension); prefab descriptions only when 'prefab', else anything else.
-        internal static string FindFile(string path, bool prefab)
+        // The file for a Unity resource path (no extension): with 'kind' ".prefab" or ".asset" a description of that
+        // kind, with null any other file.
+        internal static string FindFile(string path, string kind)
         {
             string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
             string name = LastPart(path);
@@ -91,8 +93,9 @@ namespace UnityEngine
             string best = null;
             foreach (string f in Directory.GetFiles(dir))
             {
-                bool isPrefab = f.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase);
-                if (isPrefab != prefab || f.EndsWith(".meta", StringComparison.OrdinalIgnoreCase)) continue;
+                string ext = Path.GetExtension(f).ToLowerInvariant();
+                bool description = ext == ".prefab" || ext == ".asset";
+                if ((kind == null ? description : ext != kind) || ext == ".meta") continue;
                 string stem = Path.GetFileNameWithoutExtension(f);
                 if (stem == name) return f;
                 if (best == null && string.Equals(stem, name, StringComparison.OrdinalIgnoreCase)) best = f;
@@ -119,9 +122,18 @@ namespace UnityEngine
         static Object LoadUncached(string path, Type type)
         {
             string name = LastPart(path);
+            if (type == typeof(Object) || typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                string asset = FindFile(path, ".asset");
+                if (asset != null)
+                {
+                    ScriptableObject so = Assets.Load(asset, name);
+                    return (object)so != null && type.IsInstanceOfType(so) ? so : null;
+                }
+            }
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
-                string file = FindFile(path, false);
+                string file = FindFile(path, null);
                 if (file != null) return new TextAsset(name, File.ReadAllBytes(file));
                 if (type == typeof(TextAsset)) return null;
             }
@@ -187,20 +199,34 @@ namespace UnityEngine
     }
 
     // Prefab descriptions: "<path>.prefab" holds one line per object, "path/below/root: Type, Type" (the root is the
-    // empty path, a line starting with ':'); blank lines and '#' lines are ignored. The loaded prefab is a template
-    // outside the scene, a placeholder; Instantiate makes the live copy.
+    // empty path, a line starting with ':'), and lines that set a serialized field of one of its components,
+    // "path/below/root: Type.field = <value>" (the component is added if the object has none; see SerializedData
+    // for the values: a reference field takes the path of an object of the prefab, "" for the root, or a list of
+    // paths; null keeps it null) or of the object itself, "path: GameObject.active = false" (also tag, layer).
+    // Blank lines and '#' lines are ignored. The declared components' reference fields that no line sets are then
+    // filled with placeholder children. The loaded prefab is a template outside the scene, a placeholder;
+    // Instantiate makes the live copy.
     internal static class Prefabs
     {
+        sealed class Setting
+        {
+            public GameObject go;
+            public string type;
+            public string field;
+            public string value;
+        }
+
         internal static GameObject Load(string path)
         {
             int slash = path.LastIndexOf('/');
             string name = slash < 0 ? path : path.Substring(slash + 1);
             GameObject root = new GameObject(name, true);
             root.m_Placeholder = true;
-            string file = Resources.FindFile(path, true);
+            string file = Resources.FindFile(path, ".prefab");
             if (file == null) return root;
 
-            List<KeyValuePair<GameObject, string[]>> entries = new List<KeyValuePair<GameObject, string[]>>();
+            List<KeyValuePair<GameObject, string>> declared = new List<KeyValuePair<GameObject, string>>();
+            List<Setting> settings = new List<Setting>();
             foreach (string raw in File.ReadAllLines(file, Encoding.UTF8))
             {
                 string line = raw.Trim();
@@ -208,36 +234,113 @@ namespace UnityEngine
                 int colon = line.IndexOf(':');
                 string objPath = colon < 0 ? line : line.Substring(0, colon).Trim();
                 string list = colon < 0 ? "" : line.Substring(colon + 1);
-                GameObject go = objPath.Length == 0 ? root : root.m_Transform.FindPath(objPath, true).m_GameObject;
-                List<string> types = new List<string>();
+                GameObject go = Object(root, objPath);
+                int equals = list.IndexOf('=');
+                if (equals >= 0)
+                {
+                    string target = list.Substring(0, equals).Trim();
+                    int dot = target.LastIndexOf('.');
+                    Setting s = new Setting();
+                    s.go = go;
+                    s.type = dot < 0 ? "" : target.Substring(0, dot);
+                    s.field = target.Substring(dot + 1);
+                    s.value = list.Substring(equals + 1);
+                    settings.Add(s);
+                    if (s.type != "GameObject") declared.Add(new KeyValuePair<GameObject, string>(go, s.type));
+                    continue;
+                }
                 foreach (string t in list.Split(','))
-                    if (t.Trim().Length > 0) types.Add(t.Trim());
-                entries.Add(new KeyValuePair<GameObject, string[]>(go, types.ToArray()));
+                    if (t.Trim().Length > 0) declared.Add(new KeyValuePair<GameObject, string>(go, t.Trim()));
             }
-            // Deepest objects first, so a script's fields find the children's own components.
+            // Deepest objects first, so a script's filled fields find the children's own components.
             List<int> order = new List<int>();
-            for (int i = 0; i < entries.Count; i++) order.Add(i);
+            for (int i = 0; i < declared.Count; i++) order.Add(i);
             order.Sort((a, b) =>
             {
-                int da = Depth(entries[a].Key), db = Depth(entries[b].Key);
+                int da = Depth(declared[a].Key), db = Depth(declared[b].Key);
                 return da != db ? db.CompareTo(da) : a.CompareTo(b);
             });
+            List<MonoBehaviour> scripts = new List<MonoBehaviour>();
             foreach (int i in order)
             {
-                GameObject go = entries[i].Key;
-                foreach (string typeName in entries[i].Value)
+                GameObject go = declared[i].Key;
+                Type t = TypeResolver.Find(declared[i].Value, typeof(Component));
+                if (t == null || !typeof(Component).IsAssignableFrom(t))
                 {
-                    Type t = TypeResolver.Find(typeName, typeof(Component));
-                    if (t == null || !typeof(Component).IsAssignableFrom(t))
-                    {
-                        Debug.LogWarning("Prefab " + path + ": no component type named " + typeName);
-                        continue;
-                    }
-                    if ((object)go.FindComponent(t) != null) continue;
-                    go.AddComponent(t);
+                    Debug.LogWarning("Prefab " + path + ": no component type named " + declared[i].Value);
+                    continue;
+                }
+                if ((object)go.FindComponent(t) != null) continue;
+                MonoBehaviour mb = World.AddComponent(go, t, false) as MonoBehaviour;
+                if ((object)mb != null) scripts.Add(mb);
+            }
+            Dictionary<MonoBehaviour, List<FieldInfo>> keep = new Dictionary<MonoBehaviour, List<FieldInfo>>();
+            foreach (Setting s in settings)
+            {
+                try
+                {
+                    Set(root, s, keep);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogWarning("Prefab " + path + ": " + s.type + "." + s.field + ": " + e.Message);
                 }
             }
+            foreach (MonoBehaviour mb in scripts)
+            {
+                List<FieldInfo> kept;
+                keep.TryGetValue(mb, out kept);
+                World.FillPlaceholderFields(mb, kept);
+            }
             return root;
+        }
+
+        // The object at a path below the root ("" or "." is the root), made when missing.
+        static GameObject Object(GameObject root, string objPath)
+        {
+            objPath = objPath.Trim().Trim('/');
+            if (objPath.Length == 0 || objPath == ".") return root;
+            return root.m_Transform.FindPath(objPath, true).m_GameObject;
+        }
+
+        static void Set(GameObject root, Setting s, Dictionary<MonoBehaviour, List<FieldInfo>> keep)
+        {
+            System.Text.Json.JsonElement value = SerializedData.Parse(s.value);
+            if (s.type == "GameObject")
+            {
+                switch (s.field)
+                {
+                    case "active": s.go.m_ActiveSelf = (bool)SerializedData.Read(value, typeof(bool), null); return;
+                    case "tag": s.go.tag = (string)SerializedData.Read(value, typeof(string), null); return;
+                    case "layer": s.go.layer = (int)SerializedData.Read(value, typeof(int), null); return;
+                }
+                throw new FormatException("a GameObject line sets active, tag or layer");
+            }
+            Type t = TypeResolver.Find(s.type, typeof(Component));
+            Component c = t == null ? null : s.go.FindComponent(t);
+            if ((object)c == null) throw new FormatException("no component " + s.type + " on " + s.go.name);
+            FieldInfo f = SerializedData.Field(c.GetType(), s.field);
+            if (f == null) throw new FormatException(c.GetType().Name + " has no field " + s.field);
+            object v = SerializedData.Read(value, f.FieldType, (objPath, type) => Reference(root, objPath, type));
+            f.SetValue(c, v);
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (v == null && (object)mb != null)
+            {
+                if (!keep.ContainsKey(mb)) keep[mb] = new List<FieldInfo>();
+                keep[mb].Add(f);
+            }
+        }
+
+        // What a reference field gets for the object at a path: the object, its transform or its component of that type.
+        static object Reference(GameObject root, string objPath, Type type)
+        {
+            GameObject go = Object(root, objPath);
+            if (type == typeof(GameObject) || type == typeof(Object)) return go;
+            if (type == typeof(Transform)) return go.m_Transform;
+            if (!typeof(Component).IsAssignableFrom(type)) throw new FormatException("a " + type.Name + " is not an object of the prefab");
+            Component c = go.GetComponent(type);
+            if ((object)c == null) throw new FormatException(objPath + " has no " + type.Name);
+            return c;
         }
 
         static int Depth(GameObject go)
@@ -245,6 +348,30 @@ namespace UnityEngine
             int d = 0;
             for (Transform t = go.m_Transform.m_Parent; (object)t != null; t = t.m_Parent) d++;
             return d;
+        }
+    }
+
+    // Asset descriptions: "<path>.asset" gives a ScriptableObject, as a Unity .asset file does: its first line names
+    // the type, the rest is a JSON object of its serialized fields (see SerializedData).
+    internal static class Assets
+    {
+        internal static ScriptableObject Load(string file, string name)
+        {
+            string[] lines = File.ReadAllLines(file, Encoding.UTF8);
+            int first = 0;
+            while (first < lines.Length && (lines[first].Trim().Length == 0 || lines[first].Trim().StartsWith("#"))) first++;
+            if (first == lines.Length) return null;
+            Type t = TypeResolver.Find(lines[first].Trim(), typeof(ScriptableObject));
+            if (t == null || t.IsAbstract)
+            {
+                Debug.LogWarning("Asset " + file + ": no ScriptableObject type named " + lines[first].Trim());
+                return null;
+            }
+            ScriptableObject so = ScriptableObject.CreateInstance(t);
+            so.name = name;
+            string json = string.Join("\n", lines, first + 1, lines.Length - first - 1);
+            if (json.Trim().Length > 0) SerializedData.ReadFields(SerializedData.Parse(json), so, null);
+            return so;
         }
     }
 }

@@ -117,13 +117,18 @@ namespace UnityEngine
         internal override void OnAttachedInternal() { s_Terrains.Add(this); }
         internal override void OnDetachedInternal() { s_Terrains.Remove(this); }
 
-        // The first enabled terrain on an active object.
+        // The first enabled terrain on an active object. A scene without one gets a flat blank terrain (the map's
+        // terrain is art, which stays a placeholder).
         public static Terrain activeTerrain
         {
             get
             {
                 foreach (Terrain t in s_Terrains) if (t.isActiveAndEnabled) return t;
-                return null;
+                GameObject go = new GameObject("Terrain");
+                Terrain blank = go.AddComponent<Terrain>();
+                blank.terrainData = new TerrainData { name = "New Terrain" };
+                go.AddComponent<TerrainCollider>().terrainData = blank.terrainData;
+                return blank;
             }
         }
 

@@ -74,7 +74,9 @@ namespace UnityEngine
             s_Behaviours.Remove(mb);
         }
 
-        internal static Component AddComponent(GameObject go, Type type)
+        // 'fill': a component that a placeholder is taken to hold (GetComponent on it) gets its null reference fields
+        // filled; one that the game's code adds keeps Unity's defaults.
+        internal static Component AddComponent(GameObject go, Type type, bool fill)
         {
             if ((object)go == null || go.m_Destroyed) return null;
             if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface)
@@ -87,7 +89,7 @@ namespace UnityEngine
             {
                 foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                 {
-                    if (t != null && (object)go.FindComponent(t) == null && GameObject.CanAutoAdd(t)) AddComponent(go, t);
+                    if (t != null && (object)go.FindComponent(t) == null && GameObject.CanAutoAdd(t)) AddComponent(go, t, fill);
                 }
             }
             Component c;
@@ -105,7 +107,7 @@ namespace UnityEngine
             if ((object)mb != null)
             {
                 InitSerializedFields(mb);
-                if (go.m_Placeholder) FillPlaceholderFields(mb);
+                if (go.m_Placeholder && fill) FillPlaceholderFields(mb, null);
                 if (!go.m_IsAsset)
                 {
                     Register(mb);
@@ -376,8 +378,9 @@ namespace UnityEngine
             return t.Assembly != typeof(object).Assembly && ns != "System" && !ns.StartsWith("System.");
         }
 
-        // Null serialized Component/GameObject fields of a script on a placeholder get a placeholder child named after the field.
-        static void FillPlaceholderFields(MonoBehaviour mb)
+        // Null serialized Component/GameObject fields of a script on a placeholder get a placeholder child named after the
+        // field, but for those in 'keep' (set to null by a prefab description).
+        internal static void FillPlaceholderFields(MonoBehaviour mb, ICollection<FieldInfo> keep)
         {
             GameObject go = mb.m_GameObject;
             if (go.m_PlaceholderDepth >= MaxPlaceholderDepth) return;
@@ -385,7 +388,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!IsSerializedField(f)) continue;
+                    if (!IsSerializedField(f) || (keep != null && keep.Contains(f))) continue;
                     Type ft = f.FieldType;
                     bool isGo = ft == typeof(GameObject);
                     bool isTransform = ft == typeof(Transform);

@@ -156,7 +156,20 @@ namespace UnityEngine
                 Time.MarkLevelLoad();
             }
             Action create;
-            if (s_Creators.TryGetValue(name, out create) && create != null) World.RunSceneCreation(create);
+            s_Creators.TryGetValue(name, out create);
+            World.RunSceneCreation(() =>
+            {
+                // Unity's default new scene: a main camera with the audio listener.
+                if (mode == LoadSceneMode.Single)
+                {
+                    GameObject cam = new GameObject("Main Camera");
+                    cam.tag = "MainCamera";
+                    cam.transform.position = new Vector3(0f, 1f, -10f);
+                    cam.AddComponent<Camera>();
+                    cam.AddComponent<AudioListener>();
+                }
+                if (create != null) create();
+            });
             if (!first) World.SendToAll("OnLevelWasLoaded", index);
         }
     }
