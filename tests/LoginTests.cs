@@ -1,9 +1,5 @@
 using System;
-using System.Diagnostics;
-using System.IO;
-using System.Text;
 using System.Threading;
-using GameServer;
 using Xunit;
 
 /// <summary>
@@ -13,116 +9,19 @@ using Xunit;
 /// </summary>
 public class LoginTests
 {
-    static readonly string Root = FindRoot();
-
-    static string FindRoot()
+    static void PickTheServer(Session player)
     {
-        string dir = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(dir, "src", "Assembly-CSharp.csproj")))
-            dir = Path.GetDirectoryName(dir);
-        return dir;
-    }
-
-    /// <summary>
-    /// The game, driven through the host's commands.
-    /// </summary>
-    sealed class Player : IDisposable
-    {
-        readonly Process game;
-        readonly StringBuilder output = new StringBuilder();
-
-        public Player(Host servers)
-        {
-            ProcessStartInfo start = new ProcessStartInfo("dotnet", "run --no-build --project \"" + Path.Combine(Root, "start") + "\"");
-            start.RedirectStandardInput = true;
-            start.RedirectStandardOutput = true;
-            start.Environment["UNITY_WWW_TRUSTED_CERT"] = servers.CertificatePath;
-            start.Environment["UNITY_PERSISTENT_DATA_PATH"] = Path.Combine(Path.GetTempPath(), "tank-tests-" + Guid.NewGuid());
-            game = Process.Start(start);
-            game.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
-            game.BeginOutputReadLine();
-        }
-
-        public void Do(string command)
-        {
-            game.StandardInput.WriteLine(command);
-        }
-
-        /// <summary>
-        /// Dumps the screen until a dump shows what is wanted; that dump.
-        /// </summary>
-        public string WaitFor(Func<string, bool> seen, double seconds = 20)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (clock.Elapsed.TotalSeconds < seconds)
-            {
-                Do("dump");
-                Thread.Sleep(300);
-                string dump = LastDump();
-                if (dump != null && seen(dump))
-                    return dump;
-            }
-            throw new TimeoutException("not seen in " + seconds + " s; last screen:\n" + LastDump());
-        }
-
-        string LastDump()
-        {
-            lock (output)
-            {
-                string all = output.ToString();
-                int end = all.LastIndexOf("(end of dump)", StringComparison.Ordinal);
-                if (end < 0)
-                    return null;
-                int start = all.LastIndexOf("(end of dump)", end - 1, StringComparison.Ordinal);
-                return all.Substring(start < 0 ? 0 : start, end - (start < 0 ? 0 : start));
-            }
-        }
-
-        public void Dispose()
-        {
-            try
-            {
-                Do("quit");
-                if (!game.WaitForExit(5000))
-                    game.Kill(true);
-            }
-            catch (InvalidOperationException)
-            {
-            }
-        }
-    }
-
-    /// <summary>
-    /// The stand-in servers with the example input, or with one made from it (beside the example,
-    /// so it names the same certificate).
-    /// </summary>
-    static Host Servers(Func<string, string> changeInput = null)
-    {
-        string input = Path.Combine(Root, "stubs", "GameServer", "example.json");
-        if (changeInput != null)
-        {
-            string changed = Path.Combine(Root, "stubs", "GameServer", "test-input.json");
-            File.WriteAllText(changed, changeInput(File.ReadAllText(input)));
-            input = changed;
-        }
-        return Host.Start(input, TextWriter.Null);
-    }
-
-    static void PickTheServer(Player player)
-    {
-        player.WaitFor(screen => screen.Contains("UIIPServerData"));
+        player.WaitFor("UIIPServerData");
         player.Do("click UI Root/UIIPServer/tab_ref/UIIPServerData");
-        player.WaitFor(screen => screen.Contains("UIStart"));
+        player.WaitFor("UIStart");
     }
 
     [Fact]
     public void The_player_reaches_the_lobby_with_the_gold_and_tank_the_server_gave()
     {
-        using (Host servers = Servers())
-        using (Player player = new Player(servers))
+        using (Session player = new Session())
         {
-            PickTheServer(player);
-            player.Do("click UI Root/UIStart/onStart");
+            player.ToLobby();
             string lobby = player.WaitFor(screen => screen.Contains("lb_tankName: \"M4"));
 
             Assert.Contains("    UIMain: \"\"", lobby);
@@ -134,10 +33,9 @@ public class LoginTests
     [Fact]
     public void A_refused_sign_in_shows_the_sign_in_servers_message_and_goes_no_further()
     {
-        using (Host servers = Servers(input => input.Replace(
+        using (Session player = new Session(input => input.Replace(
             "\"POST /api/login_with_device\", \"send\": { \"status\": 200, \"json\": { \"id\": \"stand-in-player-1\" } }",
             "\"POST /api/login_with_device\", \"send\": { \"status\": 200, \"json\": { \"message\": \"wrong password\" } }")))
-        using (Player player = new Player(servers))
         {
             player.WaitFor(screen => screen.Contains("msg: \"wrong password\""));
             Thread.Sleep(1000);
@@ -148,8 +46,7 @@ public class LoginTests
     [Fact]
     public void A_server_in_maintenance_does_not_let_the_player_in()
     {
-        using (Host servers = Servers(input => input.Replace("\"st\": 1", "\"st\": 4")))
-        using (Player player = new Player(servers))
+        using (Session player = new Session(input => input.Replace("\"st\": 1", "\"st\": 4")))
         {
             PickTheServer(player);
             player.Do("click UI Root/UIStart/onStart");
@@ -161,8 +58,7 @@ public class LoginTests
     [Fact]
     public void A_login_reply_that_never_comes_ends_in_the_time_out_message()
     {
-        using (Host servers = Servers(input => input.Replace("\"on\": [\"gate:PlayerLoginReq\", \"gate:CreateRoleReq\"]", "\"on\": \"gate:CreateRoleReq\"")))
-        using (Player player = new Player(servers))
+        using (Session player = new Session(input => input.Replace("\"on\": [\"gate:PlayerLoginReq\", \"gate:CreateRoleReq\"]", "\"on\": \"gate:CreateRoleReq\"")))
         {
             PickTheServer(player);
             player.Do("click UI Root/UIStart/onStart");
