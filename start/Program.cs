@@ -268,18 +268,27 @@ public static class Program
     }
 
     /// <summary>
-    /// The active object at a path, as GameObject.Find finds it; "name#n" takes the n-th of that name at its level.
+    /// The active object at a path, as GameObject.Find finds it; "name#n" takes the n-th of that name at its level
+    /// (the part of the path above the first such name is found as GameObject.Find finds it).
     /// </summary>
     public static GameObject FindPath(string path)
     {
         if (path.IndexOf('#') < 0)
             return GameObject.Find(path);
         string[] names = path.Split('/');
+        int first = Array.FindIndex(names, n => n.IndexOf('#') >= 0);
         System.Collections.Generic.List<Transform> level = new System.Collections.Generic.List<Transform>();
-        foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
-            level.Add(root.transform);
+        GameObject above = first > 0 ? GameObject.Find(string.Join("/", names, 0, first)) : null;
+        if (first > 0 && above == null)
+            return null;
+        if (above != null)
+            foreach (Transform child in above.transform)
+                level.Add(child);
+        else
+            foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
+                level.Add(root.transform);
         Transform found = null;
-        for (int depth = 0; depth < names.Length; depth++)
+        for (int depth = first; depth < names.Length; depth++)
         {
             string name = names[depth];
             int nth = 1;
