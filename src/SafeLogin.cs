@@ -23,9 +23,11 @@ public class SafeLogin : Singleton<SafeLogin>
             UIStart.instance.progress.transform.FindChild("Label").GetComponent<UILabel>().text = string.Empty;
         }
         // Both counters are reset because a login test run calls BeginLogin again after all nine
-        // replies arrive.
+        // replies arrive. A retry after a time-out drops the first attempt's handlers first, so
+        // that each reply is counted once.
         protoRecved = 0;
         count = 0;
+        UnRegister();
         Register();
 
         Message.PlayerLoginReq p = new Message.PlayerLoginReq();
