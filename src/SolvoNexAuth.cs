@@ -172,7 +172,9 @@ public class SolvoNexAuth : MonoBehaviour
 	{
 		Common.ShowLoading(10);
 		WWWForm form = new WWWForm();
-		pwd = SHA1_Hash(email + ':' + pwd);
+		// The saved e-mail and password are kept as typed: the form's hash is made of them trimmed and lower-cased.
+		email = email.Trim().ToLower();
+		pwd = SHA1_Hash(email + ':' + pwd.Trim().ToLower());
 		form.AddField("email",email);
 		form.AddField("passwd",pwd);
 		form.AddField("device",deviceID);
