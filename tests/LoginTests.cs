@@ -50,7 +50,7 @@ public class LoginTests
         {
             PickTheServer(player);
             player.Do("click UI Root/UIStart/onStart");
-            string screen = player.WaitFor(s => s.Contains("MessageLittleWindow: \"服务器维护中\""));
+            string screen = player.WaitFor(s => s.Contains("MessageLittleWindow: \"The server is under maintenance\""));
             Assert.DoesNotContain("SocketManager", screen);
         }
     }
@@ -62,7 +62,7 @@ public class LoginTests
         {
             PickTheServer(player);
             player.Do("click UI Root/UIStart/onStart");
-            string screen = player.WaitFor(s => s.Contains("msg: \"LOGIN_TIME_OUT\""), 40);
+            string screen = player.WaitFor(s => s.Contains("msg: \"The login timed out\""), 40);
             Assert.DoesNotContain("UIMain", screen);
         }
     }

@@ -28,9 +28,10 @@ public sealed class Session : IDisposable
     readonly StringBuilder output = new StringBuilder();
 
     /// <summary>
-    /// Starts the servers (changeInput rewrites the example's text first) and the game.
+    /// Starts the servers (changeInput rewrites the example's text first) and the game; savedPrefs, when given, is
+    /// what the game finds saved from an earlier run (GamePlayerPrefs' file: a "key\tvalue" line a setting).
     /// </summary>
-    public Session(Func<string, string> changeInput = null)
+    public Session(Func<string, string> changeInput = null, string savedPrefs = null)
     {
         string input = Path.Combine(Root, "stubs", "GameServer", "example.json");
         if (changeInput != null)
@@ -46,7 +47,13 @@ public sealed class Session : IDisposable
         start.RedirectStandardInput = true;
         start.RedirectStandardOutput = true;
         start.Environment["UNITY_WWW_TRUSTED_CERT"] = Servers.CertificatePath;
-        start.Environment["UNITY_PERSISTENT_DATA_PATH"] = Path.Combine(Path.GetTempPath(), "tank-tests-" + Guid.NewGuid());
+        string data = Path.Combine(Path.GetTempPath(), "tank-tests-" + Guid.NewGuid());
+        if (savedPrefs != null)
+        {
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "prefs.dat"), savedPrefs);
+        }
+        start.Environment["UNITY_PERSISTENT_DATA_PATH"] = data;
         game = Process.Start(start);
         game.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
         game.BeginOutputReadLine();

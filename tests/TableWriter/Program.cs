@@ -2,7 +2,9 @@
 // Each file Data/<path>/<Table>.json is a JSON array of rows, each an object of the table's field values by field
 // name (fields left out are 0 or empty). It is written to src/Resources/<path>/<Table>.bytes in the layout that the
 // table's LoadFromBinanry reads (the field order is taken from that method in src/Table/<Table>.cs), then read back
-// with LoadFromBinanry and compared.
+// with LoadFromBinanry and compared. A table under Data/Localization/TableBin_<n>/ is written, from the same data,
+// to the file that its LoadBinFromResources reads for each language the game offers: TableBin/<Table>.bytes for the
+// region its condition names, Localization/TableBin_<region>/<Table>.bytes for the others.
 //   dotnet run --project tests/TableWriter
 using System;
 using System.Collections;
@@ -24,11 +26,16 @@ public static class Program
         {
             string relative = Path.GetRelativePath(data, source);
             string table = Path.GetFileNameWithoutExtension(source);
-            string output = Path.Combine(root, "src", "Resources", Path.ChangeExtension(relative, ".bytes"));
             try
             {
-                Write(root, table, File.ReadAllText(source), output);
-                Console.WriteLine("wrote " + Path.GetRelativePath(root, output));
+                List<string> outputs = Regex.IsMatch(Path.GetDirectoryName(relative).Replace('\\', '/'), @"^Localization/TableBin_\d+$")
+                    ? Languages(root, table)
+                    : new List<string> { Path.ChangeExtension(relative, ".bytes") };
+                foreach (string output in outputs)
+                {
+                    Write(root, table, File.ReadAllText(source), Path.Combine(root, "src", "Resources", output));
+                    Console.WriteLine("wrote src/Resources/" + output);
+                }
             }
             catch (Exception e)
             {
@@ -83,6 +90,57 @@ public static class Program
         loaded.Clear();
         Directory.CreateDirectory(Path.GetDirectoryName(output));
         File.WriteAllBytes(output, bytes);
+    }
+
+    /// <summary>
+    /// The languages the game offers (SysEnv.InitLanguage and the settings screen, UIBattleSetting), by region.
+    /// </summary>
+    static readonly int[] Regions = { 1, 6, 10, 22, 30, 41 };
+
+    /// <summary>
+    /// The files LoadBinFromResources in src/Table/<Table>.cs reads for each language: its base file
+    /// for the region that its "SysEnv.region == ..." names (a number or a constant), its region's folder else.
+    /// </summary>
+    static List<string> Languages(string root, string table)
+    {
+        string source = File.ReadAllText(Path.Combine(root, "src", "Table", table + ".cs"));
+        int start = source.IndexOf("void LoadBinFromResources(", StringComparison.Ordinal);
+        int end = source.IndexOf("public static", start, StringComparison.Ordinal);
+        string body = source.Substring(start, (end < 0 ? source.Length : end) - start);
+        Match m = Regex.Match(body, @"SysEnv\.region\s*==\s*(?:\(int\))?\s*([\w.]+)\s*\)");
+        if (!m.Success || !body.Contains("\"TableBin/") || !body.Contains("\"Localization/TableBin_\""))
+            throw new InvalidOperationException("no language folders found in LoadBinFromResources");
+        int baseRegion = Constant(table, m.Groups[1].Value);
+        List<string> files = new List<string>();
+        foreach (int region in Regions)
+            files.Add((region == baseRegion ? "TableBin" : "Localization/TableBin_" + region) + "/" + table + ".bytes");
+        return files;
+    }
+
+    /// <summary>
+    /// A number, or a constant of the game (Type.Name, Outer.Inner.Name, or a Name of the table's class).
+    /// </summary>
+    static int Constant(string table, string name)
+    {
+        int value;
+        if (int.TryParse(name, out value))
+            return value;
+        Assembly game = typeof(Table.Tank).Assembly;
+        int dot = name.LastIndexOf('.');
+        Type type = dot < 0 ? game.GetType("Table." + table, true) : null;
+        for (string owner = dot < 0 ? null : name.Substring(0, dot); type == null; )
+        {
+            type = game.GetType(owner) ?? game.GetType("Table." + owner);
+            int inner = owner.LastIndexOf('.');
+            if (type == null && inner < 0)
+                throw new InvalidOperationException("no type " + name.Substring(0, dot));
+            if (type == null)
+                owner = owner.Substring(0, inner) + "+" + owner.Substring(inner + 1);
+        }
+        FieldInfo field = type.GetField(name.Substring(dot + 1), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
+        if (field == null)
+            throw new InvalidOperationException("no constant " + name);
+        return Convert.ToInt32(field.GetValue(null));
     }
 
     /// <summary>
