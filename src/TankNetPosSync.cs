@@ -35,7 +35,11 @@ public class TankNetPosSync : MonoBehaviour, INetObject
     // Metres per second, negative when reversing.
     protected float speed;
 
-    void Awake()
+    /// <summary>
+    /// The tank script is added after this one (TankFactory, TankAIOnline.AddShadowPlayer), so it is
+    /// looked up at Start.
+    /// </summary>
+    void Start()
     {
         tank = GetComponent<TankBase>();
     }

@@ -6,8 +6,29 @@ using UnityEngine;
 /// </summary>
 public class TankPlayerOnline : TankBase
 {
+    /// <summary>
+    /// Another player's tank has no attribute entry (BattleRoomPlayerPro) in the battle info: it
+    /// gets its gun but no shell stock of its own; its shots come as PlayerFireRsp.
+    /// </summary>
+    protected override void InitWeapon()
+    {
+        if (player.pro != null)
+        {
+            base.InitWeapon();
+            return;
+        }
+        turret = new NormalTurret(this);
+        AddWeapon(turret);
+    }
+
     public override void Activate()
     {
+        // The shadow of an AI tank (TankAIOnline.AddShadowPlayer) is activated while still disabled,
+        // before its Start has found the model's parts.
+        if (tankParts == null)
+        {
+            Start();
+        }
         base.Activate();
         Rigidbody body = GetComponent<Rigidbody>();
         if (body != null)

@@ -42,8 +42,9 @@
 //   - A script that a description declares, or that GetComponent adds to a placeholder, gets the null serialized
 //     fields (public or [SerializeField], not static/readonly/[NonSerialized]) of a GameObject, Transform or concrete
 //     Component type that no line sets filled with a placeholder child named after the field (an existing child of
-//     that name is reused) holding that component. Arrays and lists stay empty. This nests at most 4 levels of
-//     field-made children. A script that the game's code adds with AddComponent keeps Unity's defaults.
+//     that name is reused) holding that component; a field of a game script type that the object itself holds gets
+//     that script. Arrays and lists stay empty. This nests at most 4 levels of field-made children. A script that the
+//     game's code adds with AddComponent keeps Unity's defaults.
 //   - Objects made with new GameObject() are plain: Find and GetComponent answer null as in Unity.
 //   - Any script made by AddComponent gets Unity's serializer defaults first: null serialized arrays and lists
 //     become empty, null serialized [Serializable] class fields of the game get a new instance.

@@ -379,7 +379,8 @@ namespace UnityEngine
         }
 
         // Null serialized Component/GameObject fields of a script on a placeholder get a placeholder child named after the
-        // field, but for those in 'keep' (set to null by a prefab description).
+        // field, but for those in 'keep' (set to null by a prefab description); a field of a game script type that the
+        // object itself holds gets that script.
         internal static void FillPlaceholderFields(MonoBehaviour mb, ICollection<FieldInfo> keep)
         {
             GameObject go = mb.m_GameObject;
@@ -395,6 +396,17 @@ namespace UnityEngine
                     if (!isGo && !isTransform && !GameObject.CanAutoAdd(ft)) continue;
                     if (f.GetValue(mb) != null) continue;
                     if (mb.m_Destroyed || go.m_Destroyed) return;
+                    // A field of one of the game's own script types that the object itself holds refers to that one
+                    // (a tank's helper script pointing at the tank), as the prefab's author would have wired it.
+                    if (!isGo && !isTransform && ft.Assembly != typeof(GameObject).Assembly)
+                    {
+                        Component own = go.FindComponent(ft);
+                        if ((object)own != null)
+                        {
+                            f.SetValue(mb, own);
+                            continue;
+                        }
+                    }
                     Transform existing = go.m_Transform.FindPath(f.Name, false);
                     GameObject child;
                     if ((object)existing != null) child = existing.m_GameObject;
