@@ -126,6 +126,8 @@ public class SafeLogin : Singleton<SafeLogin>
 
         yield return new WaitForSeconds(1f);
 
+        // The player is in the game: the SDK's own start (the store, for purchases) runs now.
+        SDKManager.EnterGame();
 
         // A nonzero instanceID from the battle server reply means joining a battle, so both guide
         // flags are cleared.

@@ -4,11 +4,15 @@ using UnityEngine;
 /// <summary>
 /// The base of a screen that UIManager pushes: it gets its parameters in OnInit and leaves in
 /// OnExit, takes the bus's events in OnEvent, and switches pages with the buttons it holds (index
-/// is the shown page, -1 before any).
+/// is the shown page, -1 before any): the view of the chosen button shows, the others hide.
 /// </summary>
 public class UIController : MonoBehaviour, DortaLix.EventHandle
 {
     public GameObject[] buttons = new GameObject[0];
+    /// <summary>
+    /// The content of each page, in the order of buttons (a screen may hold none).
+    /// </summary>
+    public GameObject[] views = new GameObject[0];
     public int index = -1;
 
     public virtual void Awake()
@@ -41,11 +45,18 @@ public class UIController : MonoBehaviour, DortaLix.EventHandle
     }
 
     /// <summary>
-    /// The page of the button go is now the shown one.
+    /// The page of the button go is now the shown one: its view shows, the other views hide.
     /// </summary>
     public virtual void OnSelectPage(GameObject go)
     {
         index = System.Array.IndexOf(buttons, go);
+        for (int i = 0; i < views.Length; i++)
+        {
+            if (views[i] != null && i != index)
+                views[i].SetActive(false);
+        }
+        if (index >= 0 && index < views.Length && views[index] != null)
+            views[index].SetActive(true);
     }
 
     public void HandleEvent(GameEventType type, object[] args)

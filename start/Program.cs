@@ -276,8 +276,13 @@ public static class Program
             return GameObject.Find(path);
         string[] names = path.Split('/');
         System.Collections.Generic.List<Transform> level = new System.Collections.Generic.List<Transform>();
-        foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
-            level.Add(root.transform);
+        // As GameObject.Find takes it, the first name may be an object below a root (UI Root sits below SystemLoader).
+        GameObject first = names[0].IndexOf('#') < 0 ? GameObject.Find(names[0]) : null;
+        if (first != null)
+            level.Add(first.transform);
+        else
+            foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
+                level.Add(root.transform);
         Transform found = null;
         for (int depth = 0; depth < names.Length; depth++)
         {

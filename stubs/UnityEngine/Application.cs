@@ -1,5 +1,6 @@
-// Stand-in for Unity's UnityEngine.Application (engine not served here): the player's paths, platform, language and
-// network state on this machine; LoadLevel goes through the scene stand-in.
+// Stand-in for Unity's UnityEngine.Application (engine not served here): the player's paths, language and network
+// state on this machine; the platform is the game's own target, Android (a mobile platform); LoadLevel goes through
+// the scene stand-in.
 using System;
 using System.Globalization;
 using System.IO;
@@ -139,19 +140,12 @@ namespace UnityEngine
             get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets").Replace('\\', '/'); }
         }
 
-        public static RuntimePlatform platform
-        {
-            get
-            {
-                if (OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
-                if (OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;
-                return RuntimePlatform.LinuxPlayer;
-            }
-        }
+        // The game is built for Android: the player it runs in reports that platform.
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
+        public static bool isMobilePlatform { get { return true; } }
 
         public static SystemLanguage systemLanguage
         {

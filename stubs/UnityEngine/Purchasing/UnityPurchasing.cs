@@ -1,7 +1,7 @@
 // Stand-in for Unity IAP, UnityEngine.Purchasing (engine not served here): a store that never takes money.
-// Initialize reports OnInitializeFailed(PurchasingUnavailable) on the next frame. Only a test may open the store
-// (StandInStore.Available = true): then initialization succeeds and a purchase ends with ProcessPurchase carrying
-// StandInStore.Receipt, or OnPurchaseFailed(PurchasingUnavailable) when no receipt is set.
+// Initialize reports OnInitialized on the next frame, and every purchase ends unpaid there:
+// OnPurchaseFailed(PaymentDeclined) on the next frame. Only a test may make a purchase go through
+// (StandInStore.Available = true and StandInStore.Receipt set): then it ends with ProcessPurchase carrying that receipt.
 using System;
 using System.Collections.Generic;
 
@@ -148,7 +148,7 @@ namespace UnityEngine.Purchasing
                         p.transactionID = Guid.NewGuid().ToString("N");
                         l.ProcessPurchase(new PurchaseEventArgs(p));
                     }
-                    else l.OnPurchaseFailed(p, PurchaseFailureReason.PurchasingUnavailable);
+                    else l.OnPurchaseFailed(p, PurchaseFailureReason.PaymentDeclined);
                 });
             }
         }
@@ -159,11 +159,7 @@ namespace UnityEngine.Purchasing
             Controller c = new Controller();
             c.listener = listener;
             c.products = builder == null ? new List<Product>() : builder.m_Products;
-            World.Later(() =>
-            {
-                if (StandInStore.Available) listener.OnInitialized(c, c);
-                else listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable);
-            });
+            World.Later(() => listener.OnInitialized(c, c));
         }
     }
 }

@@ -19,3 +19,7 @@ PILOT_PROFICIENCY_75_EFFECT = -0.1
 RANK_REWARD_WEEK_WIN = {}
 RANK_REWARD_WEEK_KILL = {}
 ClansRankRewards = {}
+
+-- Exchange: the coin one gold buys, and the tank experience one gold turns into global experience.
+GoldExchangeCoinRatio = 400
+GlobalExpChangeLocalExp = 40
