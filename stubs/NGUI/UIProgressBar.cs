@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIProgressBar (NGUI is not served here): a bar whose value (0..1) shows as the drawn part of its
-// foreground widget (left to right). A new value runs onChange.
+// foreground widget (left to right), or as the fill amount of a sprite foreground. A new value runs onChange.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -36,6 +36,8 @@ public class UIProgressBar : MonoBehaviour
     protected void ShowValue()
     {
         if (foregroundWidget != null) foregroundWidget.drawRegion = new Vector4(0f, 0f, mValue, 1f);
+        UISprite sprite = foregroundWidget as UISprite;
+        if (sprite != null) sprite.fillAmount = mValue;
     }
 
     protected virtual void Start() { ShowValue(); }
