@@ -92,6 +92,7 @@ public class UICrewSkill : MonoBehaviour, GameEventHandle
     void Awake()
     {
         BindSkills();
+        ProcessTankType();
 
         //选中当前训练的兵种技能
         var player = DataWrapper.Player.instance.currentSelectedTank;

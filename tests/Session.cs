@@ -133,6 +133,14 @@ public sealed class Session : IDisposable
     }
 
     /// <summary>
+    /// What the servers have printed since the mark, as it stands now (e.g. that no request came).
+    /// </summary>
+    public string ServerLogSince(int mark)
+    {
+        lock (serverLog) return serverLog.ToString(mark, serverLog.Length - mark);
+    }
+
+    /// <summary>
     /// Sends what a person would type on the servers' standard input (e.g. "gate {...}", "battle {...}").
     /// </summary>
     public void ServerSays(string line)
