@@ -1,6 +1,6 @@
 // Stand-in for Unity IAP, UnityEngine.Purchasing (engine not served here): a store that never takes money.
-// Initialize reports OnInitialized on the next frame, and every purchase ends unpaid there:
-// OnPurchaseFailed(PaymentDeclined) on the next frame. Only a test may make a purchase go through
+// Initialize reports OnInitialized on the next frame; every purchase ends unpaid, with OnPurchaseFailed(PaymentDeclined)
+// on the next frame. Only a test may make a purchase go through
 // (StandInStore.Available = true and StandInStore.Receipt set): then it ends with ProcessPurchase carrying that receipt.
 using System;
 using System.Collections.Generic;
