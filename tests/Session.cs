@@ -47,6 +47,8 @@ public sealed class Session : IDisposable
         start.RedirectStandardInput = true;
         start.RedirectStandardOutput = true;
         start.Environment["UNITY_WWW_TRUSTED_CERT"] = Servers.CertificatePath;
+        // The machine's language chooses the game's texts: English here, whatever the machine's own.
+        start.Environment["LC_ALL"] = "C.UTF-8";
         string data = Path.Combine(Path.GetTempPath(), "tank-tests-" + Guid.NewGuid());
         if (savedPrefs != null)
         {
@@ -137,6 +139,14 @@ public sealed class Session : IDisposable
         string all;
         lock (serverLog) all = serverLog.ToString(mark, serverLog.Length - mark);
         throw new TimeoutException("no request with " + string.Join(", ", texts) + " in 15 s; the servers got:\n" + all);
+    }
+
+    /// <summary>
+    /// What the servers have printed since the mark, as it stands now (e.g. that no request came).
+    /// </summary>
+    public string ServerLogSince(int mark)
+    {
+        lock (serverLog) return serverLog.ToString(mark, serverLog.Length - mark);
     }
 
     /// <summary>
