@@ -276,8 +276,9 @@ public static class Program
             return GameObject.Find(path);
         string[] names = path.Split('/');
         System.Collections.Generic.List<Transform> level = new System.Collections.Generic.List<Transform>();
+        // The first name, as GameObject.Find takes it, may name an object below a root (UI Root is SystemLoader's child).
         foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
-            level.Add(root.transform);
+            level.AddRange(root.GetComponentsInChildren<Transform>());
         Transform found = null;
         for (int depth = 0; depth < names.Length; depth++)
         {

@@ -19,3 +19,7 @@ PILOT_PROFICIENCY_75_EFFECT = -0.1
 RANK_REWARD_WEEK_WIN = {}
 RANK_REWARD_WEEK_KILL = {}
 ClansRankRewards = {}
+
+-- Reward boxes: the gold that opens the large (2) and the huge (3) box before its timer has run out.
+ContainerOpenType2Price = 50
+ContainerOpenType3Price = 150

@@ -1,0 +1,87 @@
+using System;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// The screens run from the lobby's side menu and top bar, as a player runs them against the example input: daily
+/// tasks and reward boxes, mail, news, activities, clans, rankings, friends and the server's notices. The tests
+/// share one login; each one starts and ends in the lobby.
+/// </summary>
+public class LobbyScreensTests : IClassFixture<Lobby>
+{
+    readonly Session game;
+
+    public LobbyScreensTests(Lobby lobby)
+    {
+        game = lobby.Game;
+    }
+
+    /// <summary>
+    /// Opens a tab of the side menu (the menu button shows the menu when it is hidden).
+    /// </summary>
+    void MenuTab(string tab)
+    {
+        if (!game.WaitFor(s => true).Contains("      menuUI: "))
+            game.Do("click UI Root/UIPlayerBasicProp/menuBtn");
+        game.Do("click UI Root/UIPlayerBasicProp/menuUI/" + tab);
+    }
+
+    /// <summary>
+    /// The top bar's back button until the lobby shows.
+    /// </summary>
+    void BackToLobby()
+    {
+        for (int i = 0; i < 5 && !game.WaitFor(s => true).Contains("    UIMain: "); i++)
+            game.Do("click UI Root/UIPlayerBasicProp/backBtn");
+        game.WaitFor("    UIMain: ");
+    }
+
+    /// <summary>
+    /// "name#n" of the row (a copy named name at one level) whose label shows text, as the dump lists the rows.
+    /// </summary>
+    static string Row(string screen, string name, string text)
+    {
+        int n = 0;
+        foreach (string line in screen.Split('\n'))
+        {
+            if (Regex.IsMatch(line, "^\\s*" + Regex.Escape(name) + ": "))
+                n++;
+            if (line.Contains(text))
+                return name + "#" + n;
+        }
+        throw new InvalidOperationException(text + " not shown:\n" + screen);
+    }
+
+    [Fact]
+    public void Daily_tasks_list_the_players_tasks_and_a_tasks_go_button_asks_for_a_quick_match()
+    {
+        MenuTab("task");
+        string tasks = game.WaitFor("taskName: \"Win battles\"");
+        Assert.Contains("taskName: \"Destroy tanks\"", tasks);
+        Assert.Contains("progressLabel: \"1/3\"", tasks);
+        Assert.DoesNotContain("Heavy hitter", tasks);
+
+        game.Do("click UI Root/UITaskSummary/scroll/grid/" + Row(tasks, "item(Clone)", "\"Win battles\"") + "/btnbg");
+        string detail = game.WaitFor("    UITaskDetail: ");
+        Assert.Contains("tankName: \"M4\"", detail);
+        int mark = game.Mark();
+        game.Do("click UI Root/UITaskDetail/tanks/51080");
+        game.WaitForRequest(mark, "QuickMatchReq");
+        BackToLobby();
+    }
+
+    [Fact]
+    public void Opening_a_reward_box_sends_its_slot_and_shows_what_it_gave()
+    {
+        MenuTab("rewards");
+        string boxes = game.WaitFor("    UIOpenBox: ");
+        Assert.Contains("lblSpendNum: \"150\"", boxes);
+        int mark = game.Mark();
+        game.Do("click UI Root/UIOpenBox/grid/box2/btnOpen");
+        game.WaitForRequest(mark, "ContainerOpenReq", "\"type\":2");
+        string reward = game.WaitFor("lblCoinNum: \"12000\"");
+        Assert.Contains("lblGoldNum: \"30\"", reward);
+        game.Do("click UI Root/UIOpenBox/rewardRsp/btnExit");
+        BackToLobby();
+    }
+}
