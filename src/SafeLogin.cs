@@ -227,6 +227,9 @@ public class SafeLogin : Singleton<SafeLogin>
         player.globalexp = (uint)p.baseInfo.gExp;
         player.VIP.vipTime = p.baseInfo.vip;
         player.parking = p.baseInfo.parking;
+        // The server's clock at this moment: SysEnv.logicSrvTime counts on from it by the local clock.
+        SysEnv.logicSrvStartTime = (uint)p.time;
+        SysEnv.logicClientStartTime = Common.DateTimeToStamp(System.DateTime.Now);
         OnRecvProto("加载玩家信息");
     }
 

@@ -84,4 +84,39 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         game.Do("click UI Root/UIOpenBox/rewardRsp/btnExit");
         BackToLobby();
     }
+
+    [Fact]
+    public void Mail_lists_by_age_takes_an_attachment_once_takes_all_until_none_is_left_and_deletes_the_read_ones()
+    {
+        game.Do("click UI Root/UIMain/btn_mail");
+        string mail = game.WaitFor("title: \"Welcome, commander\"");
+        // Ages from the server's clock at login (PlayerDetailInfoRsp.time).
+        Assert.Matches("title: \"Welcome, commander\"\\s+time: \"今天\"", mail);
+        Assert.Matches("title: \"Weekly rank reward\"\\s+time: \"2天前\"", mail);
+        Assert.Matches("title: \"Maintenance notice\"\\s+time: \"1月前\"", mail);
+
+        game.Do("click UI Root/UIMail/list/grid/item(Clone)");
+        string read = game.WaitFor("mailContent: \"Your first supplies are attached.\"");
+        Assert.Contains("Num: \"5000\"", read);
+        int mark = game.Mark();
+        game.Do("click UI Root/UIMail/detail/btn_pickOne");
+        game.WaitForRequest(mark, "recv MailGetRewardReqRsp", "\"id\":1");
+        game.WaitFor("Label: \"已领取\"");
+        // The taken attachment's button does nothing more; take-all asks for the rest.
+        mark = game.Mark();
+        game.Do("click UI Root/UIMail/detail/btn_pickOne");
+        game.Do("click UI Root/UIMail/btn_pickAll");
+        Assert.Contains("\"id\":0", game.WaitForRequest(mark, "recv MailGetRewardReqRsp"));
+
+        // Nothing left to take: a tip and no request; the next request is the delete.
+        mark = game.Mark();
+        game.Do("click UI Root/UIMail/btn_pickAll");
+        game.WaitFor("MessageWind: \"没有可以领取的邮件\"");
+        game.Do("click UI Root/UIMail/btn_delete");
+        game.WaitFor("msg: \"确定删除所有已读邮件\"");
+        game.Do("click UI Root/MessagePrompt/ok");
+        Assert.Contains("MailDeleteReq", game.WaitForRequest(mark, "recv Mail"));
+        game.WaitFor(s => !s.Contains("Maintenance notice"));
+        BackToLobby();
+    }
 }
