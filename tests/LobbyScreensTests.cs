@@ -119,4 +119,28 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         game.WaitFor(s => !s.Contains("Maintenance notice"));
         BackToLobby();
     }
+
+    [Fact]
+    public void Activities_list_the_open_ones_take_a_reward_and_the_seven_day_board_takes_todays()
+    {
+        MenuTab("activity");
+        string list = game.WaitFor("rewardDesc: \"Own a level 5 tank\"");
+        Assert.Contains("name: \"Winter offensive\"", list);
+        Assert.DoesNotContain("Last spring", list);
+        Assert.Matches("progressLabel: \"5/5\"\\s+rewardDesc: \"Win 5 battles\"\\s+button: \"领取\"", list);
+        int mark = game.Mark();
+        game.Do("click UI Root/UIActivityMain/right/scroll/rewards/reward/button");
+        game.WaitForRequest(mark, "ActiveRewardReq", "\"id\":11");
+        game.WaitFor(s => Regex.IsMatch(s, "rewardDesc: \"Win 5 battles\"\\s+button: \"已领取\""));
+
+        game.Do("click UI Root/UIActivityMain/sevendayActivity");
+        string board = game.WaitFor("    UIActivitySevenDays: ");
+        Assert.Matches("day: \"2\"(\\s+\\w+: \"[^\"]*\")*\\s+stateGot", board);
+        Assert.Matches("day: \"3\"(\\s+\\w+: \"[^\"]*\")*\\s+stateAvailable", board);
+        mark = game.Mark();
+        game.Do("click UI Root/UIActivitySevenDays/grid/3");
+        game.WaitForRequest(mark, "ActiveSevenLoginReq", "\"day\":3");
+        game.WaitFor(s => Regex.IsMatch(s, "day: \"3\"(\\s+\\w+: \"[^\"]*\")*\\s+stateGot"));
+        BackToLobby();
+    }
 }

@@ -153,13 +153,14 @@ public sealed class Session : IDisposable
     }
 
     /// <summary>
-    /// The lobby once its pop-ups are closed with the top bar's back button: with the example, the daily tasks
-    /// open by themselves six seconds after login, then the reward boxes six seconds after the lobby shows again.
+    /// The lobby once its pop-ups are closed with the top bar's back button: with the example, the seven-day login
+    /// board opens by itself six seconds after login, then the daily tasks and the reward boxes, each six seconds
+    /// after the lobby shows again.
     /// </summary>
     public string ToSettledLobby()
     {
         ToLobby();
-        foreach (string popUp in new[] { "    UITaskSummary", "    UIOpenBox" })
+        foreach (string popUp in new[] { "    UIActivitySevenDays", "    UITaskSummary", "    UIOpenBox" })
         {
             WaitFor(popUp);
             Do("click UI Root/UIPlayerBasicProp/backBtn");
