@@ -143,4 +143,64 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         game.WaitFor(s => Regex.IsMatch(s, "day: \"3\"(\\s+\\w+: \"[^\"]*\")*\\s+stateGot"));
         BackToLobby();
     }
+
+    [Fact]
+    public void Clans_are_listed_an_unknown_name_finds_none_and_a_found_clan_takes_an_application_and_shows_its_members()
+    {
+        MenuTab("clans");
+        string list = game.WaitFor("clansName: \"Desert Foxes\"");
+        Assert.Contains("clansName: \"Iron Wolves\"", list);
+
+        int mark = game.Mark();
+        game.Do("type UI Root/UIClans/searchName Nobody Here");
+        game.Do("click UI Root/UIClans/searchBtn");
+        game.WaitForRequest(mark, "ClansSearchReq", "\"name\":\"Nobody Here\"");
+        game.WaitFor(s => s.Contains("    UIClans: ") && !s.Contains("clansShortName: \"["));
+
+        game.Do("type UI Root/UIClans/searchName Iron Wolves");
+        game.Do("click UI Root/UIClans/searchBtn");
+        list = game.WaitFor("clansName: \"Iron Wolves\"");
+        Assert.DoesNotContain("Desert Foxes", list);
+        mark = game.Mark();
+        game.Do("click UI Root/UIClans/list/grid/item(Clone)/apply");
+        game.WaitForRequest(mark, "ClansApplyJoinReqRsp", "\"id\":901");
+        game.WaitFor("applyText: \"已经申请\"");
+
+        game.Do("click UI Root/UIClans/list/grid/item(Clone)/bg");
+        game.WaitFor("clansIntroduction: \"Wolves hunt in packs.\"");
+        game.Do("click UI Root/UIClansDetail/tabs/members");
+        string members = game.WaitFor("memberName: \"Howler\"");
+        Assert.Matches("memberName: \"Greywolf\"\\s+positionName: \"军士长\"", members);
+        BackToLobby();
+    }
+
+    [Fact]
+    public void A_created_clan_opens_as_the_players_own_its_first_weekly_reward_is_taken_and_leaving_returns_to_the_lobby()
+    {
+        MenuTab("clans");
+        game.WaitFor("    UIClans: ");
+        int mark = game.Mark();
+        game.Do("type UI Root/UIClans/clansName Steel Rain");
+        game.Do("type UI Root/UIClans/clansShortName SR");
+        game.Do("click UI Root/UIClans/createBtn");
+        game.WaitForRequest(mark, "ClansCreateReq", "\"name\":\"Steel Rain\"", "\"shortName\":\"SR\"");
+        string own = game.WaitFor("clansName1: \"Steel Rain\"");
+        Assert.Contains("processLabel: \"150/500\"", own);
+        Assert.Contains("quitBtn: ", own);
+
+        game.Do("click UI Root/UIClansDetail/iconReward");
+        game.WaitFor("okLabel: \"领取\"");
+        mark = game.Mark();
+        game.Do("click UI Root/UIClansDetail/rewardPanel/grid/item(Clone)/ok");
+        game.WaitForRequest(mark, "ClansGetRewardReq", "\"reward\":0");
+        game.WaitFor("okLabel: \"已领取\"");
+        game.Do("click UI Root/UIClansDetail/closeReward");
+
+        game.Do("click UI Root/UIClansDetail/quitBtn");
+        game.WaitFor("msg: \"是否确认退出军团\"");
+        mark = game.Mark();
+        game.Do("click UI Root/MessagePrompt/ok");
+        game.WaitForRequest(mark, "ClansQuitReq");
+        game.WaitFor("    UIMain: ");
+    }
 }

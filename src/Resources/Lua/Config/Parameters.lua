@@ -23,3 +23,7 @@ ClansRankRewards = {}
 -- Reward boxes: the gold that opens the large (2) and the huge (3) box before its timer has run out.
 ContainerOpenType2Price = 50
 ContainerOpenType3Price = 150
+
+-- Clans: how many members may hold each of the middle ranks (sergeant, corporal).
+ClansZhongShiMaxNum = 5
+ClansXiaShiMaxNum = 10
