@@ -203,4 +203,29 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         game.WaitForRequest(mark, "ClansQuitReq");
         game.WaitFor("    UIMain: ");
     }
+
+    [Fact]
+    public void Rankings_show_each_board_the_players_place_the_weekly_rewards_and_the_clans()
+    {
+        int mark = game.Mark();
+        MenuTab("rank");
+        game.WaitForRequest(mark, "RankListReq", "\"type\":0", "\"limit\":9");
+        string board = game.WaitFor(s => s.Contains("playerName: \"[FFC600FF][IW][-]Greywolf\"") && s.Contains("selfRank: \"3\""));
+        Assert.Matches("playerName: \"Tom\"\\s+score: \"7\"\\s+self: ", board);
+
+        mark = game.Mark();
+        game.Do("click UI Root/UIRankWin/buttonGrid/2");
+        game.WaitForRequest(mark, "RankListReq", "\"type\":2");
+        game.WaitFor(s => s.Contains("score: \"31\"") && s.Contains("selfRank: \"2\""));
+        game.Do("click UI Root/UIRankWin/btn_ShowRewards");
+        string rewards = game.WaitFor("rank: \"4-10\"");
+        Assert.Matches("count: \"200\"\\s+reward\\(Clone\\): \"\"\\s+count: \"50000\"\\s+rank: \"2-3\"", rewards);
+
+        mark = game.Mark();
+        game.Do("click UI Root/UIRankWin/buttonGrid/4");
+        game.WaitForRequest(mark, "ClansRankReq");
+        string clans = game.WaitFor("clansName: \"Desert Foxes\"");
+        Assert.Matches("clansName: \"Iron Wolves\"\\s+clansShortName: \"\\[IW\\]\"\\s+memberCount: \"3/30\"\\s+score: \"640\"", clans);
+        BackToLobby();
+    }
 }

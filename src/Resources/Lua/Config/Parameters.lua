@@ -15,10 +15,10 @@ PILOT_PROFICIENCY_50_EFFECT = -0.2
 PILOT_PROFICIENCY_75_EFFECT = -0.1
 
 -- Weekly rank rewards (wins, kills) and the clans' monthly ones: entries {first rank, last rank,
--- MailReward id}. None are set up.
-RANK_REWARD_WEEK_WIN = {}
-RANK_REWARD_WEEK_KILL = {}
-ClansRankRewards = {}
+-- MailReward id}.
+RANK_REWARD_WEEK_WIN = { { 1, 1, 1 }, { 2, 3, 2 }, { 4, 10, 3 } }
+RANK_REWARD_WEEK_KILL = { { 1, 1, 1 }, { 2, 3, 2 }, { 4, 10, 3 } }
+ClansRankRewards = { { 1, 1, 4 }, { 2, 5, 5 } }
 
 -- Reward boxes: the gold that opens the large (2) and the huge (3) box before its timer has run out.
 ContainerOpenType2Price = 50
