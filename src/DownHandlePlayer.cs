@@ -36,7 +36,7 @@ public class DownHandlePlayer : NetInterface
         }
         else
         {
-            UIMessageBox.ShowTip(UIMessageBox.GetMsg(code));
+            UIMessageBox.ShowTip(code.ToString());
         }
     }
 

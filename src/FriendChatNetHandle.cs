@@ -4,9 +4,11 @@ using Message;
 using Struct;
 
 /// <summary>
-/// The social replies that fill FriendChatModel: the friend list, friend requests and removals,
-/// players' online states, and the friend, world and room chat lines. Registered once for the
-/// session by GlobalMessageHandle; fires FriendsUpdate, FriendChat, WorldChat and RoomChat.
+/// The social replies that fill FriendChatModel: the friend list, the players a search by name
+/// found, friend requests and removals, players' online states, and the friend, world and room chat
+/// lines. Registered once for the session by GlobalMessageHandle; fires FriendsUpdate, FriendChat,
+/// WorldChat and RoomChat. The senders ask for a friend, say a line to the world and search players
+/// by name.
 /// </summary>
 public static class FriendChatNetHandle
 {
@@ -29,6 +31,8 @@ public static class FriendChatNetHandle
         Proto.delegate_FriendsApplyAddRsp += OnFriendApply;
         Proto.delegate_FriendsRemoveReqRsp -= OnFriendRemoved;
         Proto.delegate_FriendsRemoveReqRsp += OnFriendRemoved;
+        Proto.delegate_FriendsSearchByNameRsp -= OnSearchByName;
+        Proto.delegate_FriendsSearchByNameRsp += OnSearchByName;
         Proto.delegate_PlayerStateUpdateRsp -= OnPlayerState;
         Proto.delegate_PlayerStateUpdateRsp += OnPlayerState;
         Proto.delegate_ChatFriendRsp -= OnFriendChat;
@@ -48,6 +52,26 @@ public static class FriendChatNetHandle
         req.uid = uid;
         Common.SendNewProto(req);
         UIMessageBox.ShowTip(Common.Localized("好友申请已发送"));
+    }
+
+    /// <summary>
+    /// Says a line to every player (the world chat); it comes back in a ChatWorldRsp.
+    /// </summary>
+    public static void SendWorldChatReq(string content)
+    {
+        ChatWorldReq req = new ChatWorldReq();
+        req.content.CopyData(content);
+        Common.SendNewProto(req);
+    }
+
+    /// <summary>
+    /// Looks for players by name; they come back in a FriendsSearchByNameRsp.
+    /// </summary>
+    public static void SendSearchByNameReq(string name)
+    {
+        FriendsSearchByNameReq req = new FriendsSearchByNameReq();
+        req.name.CopyData(name);
+        Common.SendNewProto(req);
     }
 
     static void OnFriendsList(FriendsListRsp p)
@@ -72,6 +96,22 @@ public static class FriendChatNetHandle
             req.uid = uid;
             Common.SendNewProto(req);
         }, null);
+    }
+
+    /// <summary>
+    /// The players found join the list with the relation their state gives (a stranger, 200, until
+    /// they are friends); a friend already listed stays as it is.
+    /// </summary>
+    static void OnSearchByName(FriendsSearchByNameRsp p)
+    {
+        foreach (FriendInfo player in p.list)
+        {
+            if (player.uid != (int)SysEnv.userID && !FriendChatModel.friendList.ContainsKey(player.uid))
+            {
+                FriendChatModel.friendList[player.uid] = player;
+            }
+        }
+        Fire(GameEventType.FriendsUpdate);
     }
 
     static void OnFriendRemoved(FriendsRemoveReqRsp p)
@@ -126,7 +166,7 @@ public static class FriendChatNetHandle
             FriendChatModel.unreadChats[p.friendUid] = before + unread;
             RedPointManager.Trigger(RedPointModule.friend, true);
         }
-        Fire(GameEventType.FriendChat, p.friendUid, p.list);
+        Fire(GameEventType.FriendChat, p);
     }
 
     static void OnWorldChat(ChatWorldRsp p)

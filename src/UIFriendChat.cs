@@ -7,7 +7,9 @@ using Struct;
 /// <summary>
 /// The friend chat screen: the friend list (one UIFriendState row per friend, online friends
 /// first), the lines said with the chosen friend, and an input that sends to that friend.
-/// Choosing a friend clears that friend's unread count.
+/// Choosing a friend clears that friend's unread count. The world channel, chosen instead of a
+/// friend, shows the world chat and sends to it; a search by name adds the players found to the
+/// list, and the chosen one may be asked to be a friend.
 /// </summary>
 public class UIFriendChat : MonoBehaviour
 {
@@ -18,6 +20,15 @@ public class UIFriendChat : MonoBehaviour
     public UILabel chatContent;
     public UIInput input;
     public GameObject send;
+    public GameObject world;
+    public UIInput searchName;
+    public GameObject search;
+    public GameObject addFriend;
+
+    /// <summary>
+    /// The world channel is chosen (no friend is).
+    /// </summary>
+    bool worldChosen;
 
     /// <summary>
     /// The rows by friend uid; a row adds itself when it is given this screen as parent, so the
@@ -34,12 +45,16 @@ public class UIFriendChat : MonoBehaviour
     void Awake()
     {
         UIEventListener.Get(send).onClick = OnClickSend;
+        UIEventListener.Get(world).onClick = OnClickWorld;
+        UIEventListener.Get(search).onClick = OnClickSearch;
+        UIEventListener.Get(addFriend).onClick = OnClickAddFriend;
     }
 
     void OnEnable()
     {
         Singleton<EventManager>.Instance.Reg(GameEventType.FriendsUpdate, OnEvent);
         Singleton<EventManager>.Instance.Reg(GameEventType.FriendChat, OnEvent);
+        Singleton<EventManager>.Instance.Reg(GameEventType.WorldChat, OnEvent);
         Refresh();
     }
 
@@ -47,11 +62,12 @@ public class UIFriendChat : MonoBehaviour
     {
         Singleton<EventManager>.Instance.UnReg(GameEventType.FriendsUpdate, OnEvent);
         Singleton<EventManager>.Instance.UnReg(GameEventType.FriendChat, OnEvent);
+        Singleton<EventManager>.Instance.UnReg(GameEventType.WorldChat, OnEvent);
     }
 
     /// <summary>
     /// Rebuilds the friend list. The chosen friend stays chosen (UIFriendState keeps the uid);
-    /// with none chosen, the first friend is.
+    /// with none chosen and not the world, the first friend is. A row is chosen by a click.
     /// </summary>
     public void Refresh()
     {
@@ -66,11 +82,12 @@ public class UIFriendChat : MonoBehaviour
             row.SetData(friends[i]);
             row.OnSelected(false);
             row.SetParent(this);
+            UIEventListener.Get(row.gameObject).onClick = OnClickFriend;
         }
         friendGrid.Reposition();
         friendScroll.ResetPosition();
 
-        if (!friendMap.ContainsKey(UIFriendState.currentFriendUID))
+        if (!worldChosen && !friendMap.ContainsKey(UIFriendState.currentFriendUID))
         {
             UIFriendState.current = null;
             if (friends.Count > 0)
@@ -93,6 +110,7 @@ public class UIFriendChat : MonoBehaviour
         }
         UIFriendState.current = row;
         row.OnSelected(true);
+        worldChosen = false;
 
         int uid = row.GetData().uid;
         FriendChatModel.unreadChats.Remove(uid);
@@ -109,6 +127,11 @@ public class UIFriendChat : MonoBehaviour
         if (type == GameEventType.FriendsUpdate)
         {
             Refresh();
+            return;
+        }
+        if (type == GameEventType.WorldChat)
+        {
+            ShowChat();
             return;
         }
 
@@ -142,22 +165,32 @@ public class UIFriendChat : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the chosen friend's name and lines, one "name: text" line each, oldest first.
+    /// Shows the chosen friend's name and lines, or the world chat's, one "name: text" line each,
+    /// oldest first.
     /// </summary>
     void ShowChat()
     {
         UIFriendState row = UIFriendState.current;
-        if (row == null)
+        List<ChatContentInfo> lines = null;
+        if (worldChosen)
+        {
+            chatName.text = string.Empty;
+            lines = FriendChatModel.worldChats;
+        }
+        else if (row == null)
         {
             chatName.text = string.Empty;
             chatContent.text = string.Empty;
             return;
         }
+        else
+        {
+            chatName.text = row.GetData().name.ToString();
+            chats.TryGetValue(row.GetData().uid, out lines);
+        }
 
-        chatName.text = row.GetData().name.ToString();
         StringBuilder text = new StringBuilder();
-        List<ChatContentInfo> lines;
-        if (chats.TryGetValue(row.GetData().uid, out lines))
+        if (lines != null)
         {
             foreach (ChatContentInfo line in lines)
             {
@@ -172,11 +205,18 @@ public class UIFriendChat : MonoBehaviour
     }
 
     /// <summary>
-    /// Sends the input's text to the chosen friend; blank text or no friend sends nothing.
+    /// Sends the input's text to the chosen friend or to the world; blank text or neither sends
+    /// nothing.
     /// </summary>
     void OnClickSend(GameObject go)
     {
         string text = input.value == null ? string.Empty : input.value.Trim();
+        if (text.Length > 0 && worldChosen)
+        {
+            FriendChatNetHandle.SendWorldChatReq(text);
+            input.value = string.Empty;
+            return;
+        }
         if (text.Length == 0 || UIFriendState.current == null)
         {
             return;
@@ -187,5 +227,47 @@ public class UIFriendChat : MonoBehaviour
         req.content.CopyData(text);
         Common.SendNewProto(req);
         input.value = string.Empty;
+    }
+
+    void OnClickFriend(GameObject go)
+    {
+        SelectFriend(go.GetComponent<UIFriendState>());
+    }
+
+    /// <summary>
+    /// Chooses the world channel: no friend is chosen while it is.
+    /// </summary>
+    void OnClickWorld(GameObject go)
+    {
+        if (UIFriendState.current != null)
+        {
+            UIFriendState.current.OnSelected(false);
+            UIFriendState.current = null;
+        }
+        worldChosen = true;
+        ShowChat();
+    }
+
+    /// <summary>
+    /// Looks for players by the name typed; a blank name sends nothing.
+    /// </summary>
+    void OnClickSearch(GameObject go)
+    {
+        string name = searchName.value == null ? string.Empty : searchName.value.Trim();
+        if (name.Length > 0)
+        {
+            FriendChatNetHandle.SendSearchByNameReq(name);
+        }
+    }
+
+    /// <summary>
+    /// Asks the chosen player to be a friend.
+    /// </summary>
+    void OnClickAddFriend(GameObject go)
+    {
+        if (UIFriendState.current != null)
+        {
+            FriendChatNetHandle.SendAddFriendReq(UIFriendState.current.GetData().uid);
+        }
     }
 }

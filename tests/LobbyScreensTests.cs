@@ -228,4 +228,52 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         Assert.Matches("clansName: \"Iron Wolves\"\\s+clansShortName: \"\\[IW\\]\"\\s+memberCount: \"3/30\"\\s+score: \"640\"", clans);
         BackToLobby();
     }
+
+    [Fact]
+    public void Notices_pushed_by_the_server_roll_or_pop_up_as_their_table_rows_say_and_an_unknown_code_shows_its_number()
+    {
+        game.WaitFor("    UIMain: ");
+        game.ServerSays("gate {\"type\":\"AfficheRsp\",\"fields\":{\"name\":\"Greywolf\",\"msgID\":1,\"value\":51080}}");
+        game.WaitFor("MessageRollItem: \"Greywolf found a M4 in a reward box!\"");
+
+        game.ServerSays("gate {\"type\":\"MessageCodeRsp\",\"fields\":{\"code\":1002}}");
+        game.WaitFor("MessageLittleWindow: \"The server will restart in 10 minutes.\"");
+        game.ServerSays("gate {\"type\":\"MessageCodeRsp\",\"fields\":{\"code\":1001}}");
+        game.WaitFor("MessageWind: \"Not enough gold.\"");
+        game.ServerSays("gate {\"type\":\"MessageCodeRsp\",\"fields\":{\"code\":77}}");
+        game.WaitFor("MessageWind: \"77\"");
+    }
+
+    [Fact]
+    public void Friends_chat_with_a_friend_and_the_world_and_a_player_found_by_name_is_asked_to_be_a_friend()
+    {
+        MenuTab("friend");
+        string chat = game.WaitFor("chatName: \"Anna\"");
+        Assert.Contains("name: \"[FFC600FF][IW][-]Fang\"", chat);
+
+        int mark = game.Mark();
+        game.Do("type UI Root/UIFriendChat/input Ready for a battle?");
+        game.Do("click UI Root/UIFriendChat/send");
+        game.WaitForRequest(mark, "ChatFriendReq", "\"friendUid\":10004", "\"content\":\"Ready for a battle?\"");
+        game.WaitFor("Anna: Sure, invite me!");
+
+        mark = game.Mark();
+        game.Do("click UI Root/UIFriendChat/world");
+        game.Do("type UI Root/UIFriendChat/input Anyone up for a 5v5?");
+        game.Do("click UI Root/UIFriendChat/send");
+        game.WaitForRequest(mark, "ChatWorldReq", "\"content\":\"Anyone up for a 5v5?\"");
+        game.WaitFor("Greywolf: Count me in.");
+
+        mark = game.Mark();
+        game.Do("type UI Root/UIFriendChat/searchName Greywolf");
+        game.Do("click UI Root/UIFriendChat/search");
+        game.WaitForRequest(mark, "FriendsSearchByNameReq", "\"name\":\"Greywolf\"");
+        string found = game.WaitFor("name: \"[FFC600FF][IW][-]Greywolf\"");
+        game.Do("click UI Root/UIFriendChat/friends/grid/" + Row(found, "friendItem(Clone)", "Greywolf"));
+        game.WaitFor("chatName: \"Greywolf\"");
+        mark = game.Mark();
+        game.Do("click UI Root/UIFriendChat/addFriend");
+        game.WaitForRequest(mark, "FriendsApplyAddReq", "\"uid\":20001");
+        BackToLobby();
+    }
 }

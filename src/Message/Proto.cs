@@ -325,6 +325,9 @@ namespace Message
         public delegate void Delegate_FriendsRemoveReqRsp(FriendsRemoveReqRsp p);
         public static Delegate_FriendsRemoveReqRsp delegate_FriendsRemoveReqRsp;
 
+        public delegate void Delegate_FriendsSearchByNameRsp(FriendsSearchByNameRsp p);
+        public static Delegate_FriendsSearchByNameRsp delegate_FriendsSearchByNameRsp;
+
         public delegate void Delegate_MailDeleteRsp(MailDeleteRsp p);
         public static Delegate_MailDeleteRsp delegate_MailDeleteRsp;
 
