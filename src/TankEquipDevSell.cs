@@ -46,12 +46,14 @@ public class TankEquipDevSell : MonoBehaviour
     void OnEnable()
     {
         Singleton<EventManager>.Instance.Reg(GameEventType.TankListUpdateRsp, OnTankListUpdate);
+        Message.Proto.delegate_TankDevListRsp += OnTankDevList;
         Show();
     }
 
     void OnDisable()
     {
         Singleton<EventManager>.Instance.UnReg(GameEventType.TankListUpdateRsp, OnTankListUpdate);
+        Message.Proto.delegate_TankDevListRsp -= OnTankDevList;
     }
 
     /// <summary>
@@ -99,6 +101,17 @@ public class TankEquipDevSell : MonoBehaviour
     void OnTankListUpdate(GameEventType type, object[] args)
     {
         Show();
+    }
+
+    /// <summary>
+    /// A tank researched may be the one on the research / buy page: the page offers its buy.
+    /// </summary>
+    void OnTankDevList(Message.TankDevListRsp p)
+    {
+        if (devSellPage.activeSelf)
+        {
+            ShowDevSell();
+        }
     }
 
     void ShowDevSell()

@@ -565,7 +565,7 @@ current.gameObject.SetActive(false);
                 case "5":
                     if (i.m_isNew)
                     {
-                        news[4].gameObject.SetActive(true);
+                        news[3].gameObject.SetActive(true);
                     }
 
                     break;
