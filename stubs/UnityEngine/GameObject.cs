@@ -156,7 +156,9 @@ namespace UnityEngine
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            Component c = FindInChildren(this, type, includeInactive);
+            // As in Unity, the object itself is searched whether it is active or not; its children only when active.
+            Component c = FindComponent(type);
+            if ((object)c == null) c = FindInChildren(this, type, includeInactive);
             if ((object)c == null && m_Placeholder && CanAutoAdd(type)) c = World.AddComponent(this, type, true);
             return c;
         }
