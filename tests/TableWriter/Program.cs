@@ -91,7 +91,8 @@ public static class Program
     static List<KeyValuePair<FieldInfo, string>> Layout(string root, string table, Type type)
     {
         string source = File.ReadAllText(Path.Combine(root, "src", "Table", table + ".cs"));
-        int start = Regex.Match(source, @"LoadFromBinanry\s*\(\s*byte\[\]").Index;
+        Match method = Regex.Match(source, @"LoadFromBinanry\s*\(\s*byte\[\]");
+        int start = method.Success ? method.Index : -1;
         int end = source.IndexOf(".Close", start, StringComparison.Ordinal);
         List<KeyValuePair<FieldInfo, string>> layout = new List<KeyValuePair<FieldInfo, string>>();
         foreach (Match m in Regex.Matches(source.Substring(start, end - start), @"\w+\.(\w+)\s*=\s*\w+\s*\.\s*(Read\w+)\s*\(\s*\)"))
