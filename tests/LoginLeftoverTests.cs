@@ -34,7 +34,7 @@ public class LoginLeftoverTests
             // An emoji is all the name holds: nothing is left of it.
             player.Do("type UI Root/UIStart/m_inputNameFrame/name \U0001F600");
             player.Do("click UI Root/UIStart/m_inputNameFrame/onCreate");
-            player.WaitFor("msg: \"The name is empty\"");
+            player.WaitFor("msg: \"昵称为空\"");
             player.Do("click UI Root/MessagePrompt/okCenter");
             player.Do("click UI Root/UIStart/m_inputNameFrame/onRandomName");
             Match name = Regex.Match(player.WaitFor(s => Regex.IsMatch(s, RolledName) && !s.Contains("MessagePrompt")), RolledName);
@@ -52,13 +52,13 @@ public class LoginLeftoverTests
         using (Session player = new Session())
         {
             PickTheServer(player, "Busy server", 3);
-            player.WaitFor("msg: \"The login timed out\"", 40);
+            player.WaitFor("msg: \"LOGIN_TIME_OUT\"", 40);
             player.Do("click UI Root/MessagePrompt/okCenter");
             player.Do("click UI Root/UIStart/onStart");
             player.WaitFor("playerName: \"Kim\"");
 
             // The ninth reply counted is the last one, the battle server's address, not the fifth counted twice.
-            Assert.Contains("Logged in, entering the game9", player.Output);
+            Assert.Contains("登陆完成，进入游戏9", player.Output);
             Assert.DoesNotContain("Loading the tasks9", player.Output);
         }
     }

@@ -47,8 +47,9 @@ public sealed class Session : IDisposable
         start.RedirectStandardInput = true;
         start.RedirectStandardOutput = true;
         start.Environment["UNITY_WWW_TRUSTED_CERT"] = Servers.CertificatePath;
-        // The machine's language chooses the game's texts: English here, whatever the machine's own.
-        start.Environment["LC_ALL"] = "C.UTF-8";
+        // The machine's language chooses the game's texts: the tests read them in the game's own language,
+        // Chinese, whatever the machine's.
+        start.Environment["LC_ALL"] = "zh_CN.UTF-8";
         string data = Path.Combine(Path.GetTempPath(), "tank-tests-" + Guid.NewGuid());
         if (savedPrefs != null)
         {

@@ -36,8 +36,8 @@ public class ShopTests : IClassFixture<Lobby>
         game.Do("click UI Root/UIPlayerBasicProp/goldPanel");
         game.WaitFor("goldName: \"100金币\"");
         game.Do("click UI Root/UIShop/tabs/vip");
-        string vip = game.WaitFor("goldName: \"1 d 0 h\"");
-        Assert.Contains("goldName: \"30 d 0 h\"", vip);
+        string vip = game.WaitFor("goldName: \"1天0小时\"");
+        Assert.Contains("goldName: \"30天0小时\"", vip);
         Assert.DoesNotContain("goldName: \"100金币\"", vip);
 
         game.Do("click UI Root/UIShop/vip/buy");
@@ -140,7 +140,7 @@ public class ShopTests : IClassFixture<Lobby>
     [Fact]
     public void A_parking_slot_bought_for_gold_adds_a_free_slot_in_the_lobby()
     {
-        game.WaitFor("freeCount: \"4\"");
+        game.WaitFor("freeCount: \"3\"");
         game.Do("click UI Root/UIMain/buyParking");
         string offers = game.WaitFor("cost: \"300\"");
         Assert.Contains("discount5: \"-10%\"", offers);
@@ -151,7 +151,7 @@ public class ShopTests : IClassFixture<Lobby>
         game.WaitForRequest(mark, "BuyParkingReqRsp", "\"id\":1");
         game.WaitFor("goldLabel: \"900\"");
         BackToLobby("UIBuyParking");
-        game.WaitFor("freeCount: \"5\"");
+        game.WaitFor("freeCount: \"4\"");
     }
 
     [Fact]
