@@ -6,7 +6,8 @@
 //   screen position, moved by delta for "OnDrag" with a Vector2; dragStarted/dragged for drags) and sets
 //   currentCamera to the UI camera that sees the object. The host and the tests click with
 //   UICamera.Notify(go, "OnClick", null), and press, drag and release with HostPress(go, true), HostDrag(delta) and
-//   HostPress(null, false): one touch that stays held, and moves, between those calls.
+//   HostPress(null, false): one touch that stays held, and moves, between those calls (one of activeTouches; its
+//   delta is the move of the last drag step until the frame after it).
 // The first enabled UICamera also turns the engine's input (touches, else the left mouse button) into those events:
 // a press on the top-most widget with an enabled collider (OnPress), drags past a threshold (OnDragStart, OnDrag,
 // OnDragOver, OnDragEnd), and a click when released over the pressed object (OnClick). Raycast tests a screen point
@@ -175,6 +176,7 @@ public class UICamera : MonoBehaviour
     // ---- The host's press and drag (start/ and tests): one touch held on an object from press to release ----
 
     static MouseOrTouch s_Host;
+    static int s_HostDragFrame;
 
     // The object that the host's touch holds (null when none).
     public static GameObject hostPressed { get { return s_Host != null ? s_Host.pressed : null; } }
@@ -187,12 +189,14 @@ public class UICamera : MonoBehaviour
             if (go == null || !go.activeInHierarchy) return;
             if (s_Host != null) HostPress(null, false);
             s_Host = TouchFor(go, "OnPress", true);
+            activeTouches.Add(s_Host);
             Deliver(s_Host, go, "OnPress", true);
             return;
         }
         MouseOrTouch mt = s_Host;
         if (mt == null) return;
         s_Host = null;
+        activeTouches.Remove(mt);
         mt.pressStarted = false;
         Deliver(mt, mt.pressed, "OnPress", false);
         if (mt.dragStarted) Deliver(mt, mt.dragged, "OnDragEnd", null);
@@ -210,6 +214,7 @@ public class UICamera : MonoBehaviour
             Deliver(mt, mt.dragged, "OnDragStart", null);
         }
         mt.delta = delta;
+        s_HostDragFrame = Time.frameCount;
         mt.lastPos = mt.pos;
         mt.pos += delta;
         mt.totalDelta += delta;
@@ -308,6 +313,8 @@ public class UICamera : MonoBehaviour
         if (s_List.Count == 0 || s_List[0] != this) return;
         ProcessTouches();
         if (Input.touchCount == 0) ProcessMouse();
+        // The host's touch moved only in the frame after its drag step.
+        if (s_Host != null && Time.frameCount > s_HostDragFrame + 1) s_Host.delta = Vector2.zero;
     }
 
     void ProcessTouches()

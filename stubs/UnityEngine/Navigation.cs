@@ -1,6 +1,6 @@
 // Stand-in for Unity 5's navigation (namespace UnityEngine; engine not served here): no navmesh is baked here, so
-// queries find nothing (CalculatePath/SamplePosition/FindClosestEdge answer false) and agents hold their settings
-// and destination without moving.
+// CalculatePath answers the straight line between two points over the active terrain, the other queries find nothing
+// (SamplePosition/FindClosestEdge answer false) and agents hold their settings and destination without moving.
 namespace UnityEngine
 {
     public enum NavMeshPathStatus
@@ -39,10 +39,24 @@ namespace UnityEngine
     {
         public const int AllAreas = -1;
 
+        // The map's navmesh is art that is not here; the active terrain's ground counts as walkable, so a path between
+        // two points over it is the straight line.
         public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
         {
             if (path != null) path.ClearCorners();
-            return false;
+            if (path == null || !OnTerrain(sourcePosition) || !OnTerrain(targetPosition)) return false;
+            path.m_Corners = new Vector3[] { sourcePosition, targetPosition };
+            path.status = NavMeshPathStatus.PathComplete;
+            return true;
+        }
+
+        static bool OnTerrain(Vector3 p)
+        {
+            Terrain t = Terrain.activeTerrain;
+            if ((object)t == null || (object)t.terrainData == null) return false;
+            Vector3 o = t.transform.position;
+            Vector3 s = t.terrainData.size;
+            return p.x >= o.x && p.x <= o.x + s.x && p.z >= o.z && p.z <= o.z + s.z;
         }
 
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)

@@ -1,6 +1,8 @@
-// Stand-in for Unity's physics (engine not served here): rigidbodies, colliders and joints hold their data and simulate
-// nothing (no forces, gravity or collision messages). Physics.Raycast/Linecast test real rays against the enabled
-// colliders of active objects: boxes, spheres, capsules (as their box) and mesh colliders (as their mesh's box).
+// Stand-in for Unity's physics (engine not served here): colliders and joints hold their data; a rigidbody that is not
+// kinematic takes its forces, gravity and drag into its velocity and its velocity into its position at each fixed step,
+// resting on the active terrain; nothing else is simulated (no collisions between bodies, torque or collision messages).
+// Physics.Raycast/Linecast test real rays against the enabled colliders of active objects: boxes, spheres, capsules (as
+// their box) and mesh colliders (as their mesh's box).
 using System;
 using System.Collections.Generic;
 
@@ -74,12 +76,55 @@ namespace UnityEngine
         public void MovePosition(Vector3 position) { transform.position = position; }
         public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
 
-        // No simulation: forces move nothing.
-        public void AddForce(Vector3 force) { }
-        public void AddForce(Vector3 force, ForceMode mode) { }
-        public void AddForceAtPosition(Vector3 force, Vector3 position) { }
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { }
+        // Forces change the velocity at the next fixed step (Physics.Step); no torque is simulated.
+        Vector3 m_Push;
+
+        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+
+        public void AddForce(Vector3 force, ForceMode mode)
+        {
+            float m = mass > 0f ? mass : 1f;
+            switch (mode)
+            {
+                case ForceMode.Force: m_Push += force / m * Time.fixedDeltaTime; break;
+                case ForceMode.Acceleration: m_Push += force * Time.fixedDeltaTime; break;
+                case ForceMode.Impulse: m_Push += force / m; break;
+                default: m_Push += force; break;
+            }
+        }
+
+        public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
+        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
         public void AddTorque(Vector3 torque) { }
+
+        internal override void OnAttachedInternal() { Physics.s_Bodies.Add(this); }
+        internal override void OnDetachedInternal() { Physics.s_Bodies.Remove(this); }
+
+        // One fixed step of a free body: forces, gravity and drag into the velocity, the velocity into the position; it
+        // rests on the active terrain.
+        internal void Step(float dt)
+        {
+            Vector3 v = velocity + m_Push;
+            m_Push = Vector3.zero;
+            if (isKinematic)
+                return;
+            if (useGravity)
+                v += Physics.gravity * dt;
+            v *= Mathf.Clamp01(1f - drag * dt);
+            Vector3 p = transform.position + v * dt;
+            Terrain ground = Terrain.activeTerrain;
+            if ((object)ground != null)
+            {
+                float h = ground.SampleHeight(p) + ground.transform.position.y;
+                if (p.y < h)
+                {
+                    p.y = h;
+                    if (v.y < 0f) v.y = 0f;
+                }
+            }
+            velocity = v;
+            transform.position = p;
+        }
     }
 
     public class PhysicMaterial : Object
@@ -415,10 +460,20 @@ namespace UnityEngine
         public const int AllLayers = -1;
 
         internal static readonly List<Collider> s_Colliders = new List<Collider>();
+        internal static readonly List<Rigidbody> s_Bodies = new List<Rigidbody>();
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
-        internal static void Reset() { s_Colliders.Clear(); }
+        internal static void Reset() { s_Colliders.Clear(); s_Bodies.Clear(); }
+
+        // The physics part of a fixed step, after the scripts' FixedUpdate: the free bodies of active objects move.
+        internal static void Step(float dt)
+        {
+            foreach (Rigidbody b in s_Bodies.ToArray())
+            {
+                if (!b.m_Destroyed && b.gameObject.activeInHierarchy) b.Step(dt);
+            }
+        }
 
         static bool Cast(Ray ray, float maxDistance, int layerMask, out RaycastHit hit)
         {

@@ -485,6 +485,7 @@ namespace UnityEngine
             while (Time.NextFixedStep())
             {
                 CallAll("FixedUpdate");
+                Physics.Step(Time.fixedDeltaTime);
                 Coroutines.Run(Coroutines.Pass.FixedUpdate);
             }
             Time.EndFixedSteps();
