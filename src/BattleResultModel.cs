@@ -62,8 +62,8 @@ public class BattleResultModel{
 		string saveKey = GetSaveKey(earliestIndex);
 		BitStream bs = new BitStream ();
 		bs.Reset ();
-		// The leading id is read back in LoadBattleResultData as the message id. After it the
-		// loader also expects a BaseMessage, which this writer does not write.
+		// The leading id is read back in LoadBattleResultData as the message id; the message's
+		// header (BaseMessage), which rsp.Serialize writes first, follows it.
 		bs.WriteCompressed (6); // msgId
 		rsp.Serialize (bs);
 

@@ -15,7 +15,7 @@ using Message;
 ///   (BattleKillInfoRsp);
 /// - the local player's items (BattleUseItemRsp) and shell type (BattleChangeBulletRsp);
 /// - tank attributes the server changes: attribute updates, burning and ammo blasts (Hp among
-///   them goes through SetHP).
+///   them goes through SetHP; Hp given back to a destroyed tank revives it at its start point).
 /// The offline guide feeds the same handlers through the Proto delegates.
 /// SendBattleScore is the HUD's record button: the team rosters are brought up to date and
 /// switched between their detailed and short layout.
@@ -339,7 +339,7 @@ public class PVP_NetHandler : MonoBehaviour
     }
 
     // Hp goes through SetHP (blood bar, hit smoke, who hit last); any other attribute straight into
-    // the tank's data.
+    // the tank's data. Hp given back to a destroyed tank is its revive.
     private static void ApplyAttrs(int uid, int attackerId, List<Struct.TankAttrPair> attrs)
     {
         TankBase tank = LevelManagerBase.GetPlayerTank((uint)uid);
@@ -353,13 +353,33 @@ public class PVP_NetHandler : MonoBehaviour
             TankAttrEnum key = (TankAttrEnum)attrs[i].key;
             if (key == TankAttrEnum.TANK_PRO_Hp)
             {
+                bool dead = !tank.IsAlive();
                 tank.SetHP(attrs[i].value, attacker);
+                if (dead && attrs[i].value > 0)
+                {
+                    Revive(tank);
+                }
             }
             else
             {
                 tank.dataManager.UpdateRuntimeData(key, (long)attrs[i].value);
             }
         }
+    }
+
+    // The wreck (hidden some seconds after its death) is shown again, and the PlayerRevive event
+    // puts the tank back at its start point (the level, the death screen and the minimap take it).
+    private static void Revive(TankBase tank)
+    {
+        BattlePlayer player = BattlePlayerManager.GetPlayer(tank.GetPlayerID());
+        Vector3 pos = new Vector3(Common.PVP_ConvertFloat(player.basic.x), 0, Common.PVP_ConvertFloat(player.basic.z));
+        pos.y = Common.GetTerrainHeight(pos) + 1f;
+        tank.gameObject.SetActive(true);
+        if (tank.tankUI != null)
+        {
+            tank.tankUI.gameObject.SetActive(true);
+        }
+        EventManager.Instance.FireEvent(GameEventType.PlayerRevive, tank.GetPlayerID(), pos);
     }
 
     #endregion
