@@ -259,7 +259,7 @@ public static class Common
         for (int i = 0; i < root.childCount; i++)
         {
             GameObject go = root.GetChild(i).gameObject;
-            if (go.GetComponent<PreLoaded>() == null && go.GetComponent<Camera>() == null && go != UIManager.Instance.currentUI)
+            if (go.GetComponents<PreLoaded>().Length == 0 && go.GetComponents<Camera>().Length == 0 && go != UIManager.Instance.currentUI)
                 unused.Add(go);
         }
         foreach (GameObject go in unused)
