@@ -19,3 +19,8 @@ PILOT_PROFICIENCY_75_EFFECT = -0.1
 RANK_REWARD_WEEK_WIN = {}
 RANK_REWARD_WEEK_KILL = {}
 ClansRankRewards = {}
+
+-- The fire button's hard press (3D Touch): the press strength, in percent of the most the screen
+-- reads, that fires.
+EffortsMin = 30
+EffortsMax = 80
