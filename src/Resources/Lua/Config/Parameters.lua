@@ -31,3 +31,8 @@ ClansXiaShiMaxNum = 10
 -- Exchange: the coin one gold buys, and the tank experience one gold turns into global experience.
 GoldExchangeCoinRatio = 400
 GlobalExpChangeLocalExp = 40
+
+-- The fire button's hard press (3D Touch): the press strength, in percent of the most the screen
+-- reads, that fires.
+EffortsMin = 30
+EffortsMax = 80
