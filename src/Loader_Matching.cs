@@ -18,9 +18,11 @@ public class Loader_Matching : ALoader {
     }
 
     /// <summary>
-    /// After loading, it only refreshes the shared header.
+    /// After loading, the wait for the server (the room's start) is over and the shared header is
+    /// refreshed.
     /// </summary>
     public static void Done() {
+        Common.HideLoading();
         UIPlayerBasicProp.Refresh();
     }
 

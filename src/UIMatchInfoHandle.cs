@@ -3,19 +3,44 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// The panel of the matching screen that shows the tanks matched so far (MatchingTankRsp): how many
-/// of each type, and of each tier.
+/// The matching screen ("UI/Matching/UIMatching"): the players of the match (MatchingInfoRsp, the
+/// scenario's parameter), one row each with the name and the tank, and the tanks matched so far
+/// (MatchingTankRsp): how many of each type, and of each tier.
 /// </summary>
-public class UIMatchInfoHandle : MonoBehaviour
+public class UIMatchInfoHandle : UIController
 {
     public static UIMatchInfoHandle instance;
 
     public UILabel typeInfo;
     public UILabel levelInfo;
+    public UIGrid grid;
+    /// <summary>
+    /// Row template: the grid shows a copy of it for each player.
+    /// </summary>
+    public UIGrpMatchInfo item;
 
-    void Awake()
+    public override void Awake()
     {
+        base.Awake();
         instance = this;
+    }
+
+    public override void OnInit(Parameters p)
+    {
+        Message.MatchingInfoRsp info = p == null ? null : p.obj as Message.MatchingInfoRsp;
+        if (info == null)
+        {
+            return;
+        }
+        Common.SmartGrid(grid, info.playerInfo.Count, item.gameObject);
+        for (int i = 0; i < info.playerInfo.Count; i++)
+        {
+            Struct.MatchingPlayerInfo player = info.playerInfo[i];
+            UIGrpMatchInfo row = grid.transform.GetChild(i).GetComponent<UIGrpMatchInfo>();
+            row.LabelName.text = player.name.ToString();
+            row.LabelState.text = Table.Tank.datas.ContainsKey((uint)player.tankid) ? Table.Tank.Get((uint)player.tankid).Name : string.Empty;
+        }
+        BindData(info.tankInfo);
     }
 
     void OnDestroy()

@@ -24,8 +24,22 @@ public class UIRoomPlayerSetting : UIScrollItemInterface<RoomPlayerInfo>
     /// Shown while nobody sits here.
     /// </summary>
     public GameObject empty;
+    /// <summary>
+    /// Shown to the host on another player's seat: removes that player from the room.
+    /// </summary>
+    public GameObject kick;
 
     public RoomPlayerInfo data;
+
+    void Awake()
+    {
+        UIEventListener.Get(kick).onClick = OnClickKick;
+    }
+
+    void OnClickKick(GameObject go)
+    {
+        RoomHandle.SendKickPlayer(data.uid);
+    }
 
     public override void Refresh(RoomPlayerInfo data)
     {
@@ -37,6 +51,7 @@ public class UIRoomPlayerSetting : UIScrollItemInterface<RoomPlayerInfo>
         tankName.gameObject.SetActive(seated);
         host.SetActive(seated && data.host);
         ready.SetActive(seated && data.ready);
+        kick.SetActive(seated && data.uid != SysEnv.userID && RoomModel.Instance.IsSelfHost());
         if (!seated)
         {
             return;
