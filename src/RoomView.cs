@@ -37,7 +37,7 @@ public class MatchRoomView : RoomView
         {
             if (RoomModel.Instance.IsAllReady() == true)
             {
-                // A loading indicator covers the wait for the server. OnBattleServerInfo hides it.
+                // A loading indicator covers the wait for the server. The matching screen hides it.
                 Common.ShowLoading(10);
                 RoomHandle.SendBeginMatch();
             }
