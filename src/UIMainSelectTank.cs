@@ -700,6 +700,10 @@ public class UIMainSelectTank : MonoBehaviour
         {
             UIMainTankStates.instance.Refresh(playerTank);           
         }
+        if (UIMainTankTasks.instance != null)
+        {
+            UIMainTankTasks.instance.SetTank(playerTank.id);
+        }
     }
 
 
