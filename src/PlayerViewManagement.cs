@@ -59,6 +59,8 @@ public class PlayerViewManagement : MonoBehaviour
     protected float nextUpdateTime;
     protected static List<PlayerViewTester> testers = new List<PlayerViewTester>();
     public static bool actived = true;
+    // Whether this battle has spotted an enemy yet: the first one is the guide's cue.
+    protected static bool enemyDetected;
 
     public static void AddViewTester(PlayerViewTester pvt)
     {
@@ -78,6 +80,10 @@ public class PlayerViewManagement : MonoBehaviour
                 UIBattle.instance.Lightened();
             } else {
                 UIBattle.instance.AddDiscover(other.playerTank.data);
+                if (!enemyDetected) {
+                    enemyDetected = true;
+                    UIBattleGuideSimple.FireEvent(GameEventType.PlayerFirstEnemyDetected);
+                }
             }
         }
 
@@ -115,6 +121,7 @@ public class PlayerViewManagement : MonoBehaviour
         // OnDestroy clears them.
         Proto.delegate_BattleLightTankRsp = OnRecvLightTank;
         Proto.delegate_BattleLightInfoRsp = OnRecvLightInfo;
+        enemyDetected = false;
 
         SetPlayer(TankPlayer.instance);
     }

@@ -128,6 +128,10 @@ public class SafeLogin : Singleton<SafeLogin>
 
         yield return new WaitForSeconds(1f);
 
+        // The login is answered: the start screen's time-out is over (the lobby destroys that screen, a battle
+        // entered from here keeps it).
+        UIStart.instance.resetHandler();
+
         // The player is in the game: the SDK's own start (the store, for purchases) runs now.
         SDKManager.EnterGame();
 
@@ -231,6 +235,8 @@ public class SafeLogin : Singleton<SafeLogin>
         player.globalexp = (uint)p.baseInfo.gExp;
         player.VIP.vipTime = p.baseInfo.vip;
         player.parking = p.baseInfo.parking;
+        // The guide steps done so far: 0 (a new player) turns on the battle guide that Login starts.
+        UIGuideManager.SetGuideMaskNum(p.baseInfo.guide);
         // The server's clock at this moment: SysEnv.logicSrvTime counts on from it by the local clock.
         SysEnv.logicSrvStartTime = (uint)p.time;
         SysEnv.logicClientStartTime = Common.DateTimeToStamp(System.DateTime.Now);

@@ -149,6 +149,7 @@ public class UIJoyStick_Fire : MonoBehaviour {
             if (!TankPlayer.instance.part_gun.broken && TankPlayer.instance.IsBulletRemains() && TankPlayer.instance.GetWeapon(0).CanFire())
             {
                 TankPlayer.instance.Fire();
+                UIBattleGuideSimple.FireEvent(GameEventType.PlayerControl_Fire);
             }
 
             if (TankPlayer.instance.part_gun.broken)

@@ -65,8 +65,8 @@ public static class Program
             new GameObject("SystemLoader").AddComponent(Script("SystemLoader"));
         });
         foreach (string map in MapScenes)
-            EngineHost.RegisterScene(map, () => BattleScene(false));
-        EngineHost.RegisterScene("Guide", () => BattleScene(true));
+            EngineHost.RegisterScene(map, BattleScene);
+        EngineHost.RegisterScene("Guide", BattleScene);
     }
 
     /// <summary>
@@ -77,10 +77,10 @@ public static class Program
     /// <summary>
     /// What a battle scene holds for the game's code (the terrain and the rest of the map are art): the battle
     /// settings (BattleEnv), the ground type (SceneTexture) and the AI's strategy points, each able to fire on the
-    /// others; the training scene "Guide" also holds BattleGuideScene with the named points its steps look up.
-    /// Positions lie on the blank 1000 x 1000 terrain.
+    /// others, and BattleGuideScene with the named points that the guides' steps look up (in the training scene "Guide"
+    /// and on the maps of the guided battles, Battlefield 7 and 2). Positions lie on the blank 1000 x 1000 terrain.
     /// </summary>
-    static void BattleScene(bool guide)
+    static void BattleScene()
     {
         new GameObject("BattleEnv").AddComponent(Script("BattleEnv"));
         new GameObject("SceneTexture").AddComponent(Script("SceneTexture"));
@@ -103,8 +103,6 @@ public static class Program
             pointType.GetField("attackableSSP").SetValue(all.GetValue(i), others);
         }
 
-        if (!guide)
-            return;
         GameObject scene = new GameObject("BattleGuideScene");
         Component guideScene = scene.AddComponent(Script("BattleGuideScene"));
         string[] names = { "birthPos", "birthPos1", "birthPos2", "birthPos3", "lookat1", "lookat2", "move1", "move2",

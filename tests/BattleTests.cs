@@ -85,7 +85,7 @@ public class BattleTests : IClassFixture<Lobby>
         Start();
 
         int mark = game.Mark();
-        game.Do("drag UI Root/UIBattleNew/moveStick 0 100");
+        game.Do("drag UI Root/UIBattleNew/move/moveStick 0 100");
         game.WaitForRequest(mark, "BattlePositionSyncReq", "\"aiID\":0", "\"distance\":3");
         game.Do("release");
 
@@ -129,7 +129,7 @@ public class BattleTests : IClassFixture<Lobby>
         game.ServerSays("battle {\"type\":\"BattleTankAttrChangeRsp\",\"fields\":{\"uid\":10001,\"attr\":[{\"key\":9,\"value\":52000}]}}");
         game.WaitFor(screen => screen.Contains("Lab_HP: \"520/520\"") && !screen.Contains("    UIBattleDead"));
         int mark = game.Mark();
-        game.Do("drag UI Root/UIBattleNew/moveStick 0 100");
+        game.Do("drag UI Root/UIBattleNew/move/moveStick 0 100");
         game.WaitForRequest(mark, "BattlePositionSyncReq", "\"aiID\":0", "\"distance\":3");
         game.Do("release");
         BackToLobby();
