@@ -28,6 +28,11 @@ public sealed class Session : IDisposable
     readonly StringBuilder output = new StringBuilder();
 
     /// <summary>
+    /// The game's saved files (UNITY_PERSISTENT_DATA_PATH): GamePlayerPrefs' file is prefs.dat there.
+    /// </summary>
+    public readonly string DataPath;
+
+    /// <summary>
     /// Starts the servers (changeInput rewrites the example's text first) and the game; savedPrefs, when given, is
     /// what the game finds saved from an earlier run (GamePlayerPrefs' file: a "key\tvalue" line a setting).
     /// </summary>
@@ -57,6 +62,7 @@ public sealed class Session : IDisposable
             File.WriteAllText(Path.Combine(data, "prefs.dat"), savedPrefs);
         }
         start.Environment["UNITY_PERSISTENT_DATA_PATH"] = data;
+        DataPath = data;
         game = Process.Start(start);
         game.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
         game.BeginOutputReadLine();
