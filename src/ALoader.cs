@@ -7,8 +7,8 @@ using UnityEngine;
 /// The base of the scenario loaders (Loader_*). SystemLoader opens a scenario with Reset and
 /// LoadResources; LoadResources queues the screen prefabs with AddResToAsyncLoad and runs
 /// StartAsyncLoad, which shows them (a kept prefab is made once and then reused through
-/// LoaderManager, the others are made a frame apart), tells SystemLoader the scenario has loaded
-/// and calls OnFinish. OnClose hides what the scenario showed and destroys what it made.
+/// LoaderManager; a frame passes for each prefab not made yet, then all show in one frame), tells
+/// SystemLoader the scenario has loaded and calls OnFinish. OnClose hides what the scenario showed and destroys what it made.
 /// </summary>
 public abstract class ALoader : ILoader
 {
@@ -97,13 +97,23 @@ public abstract class ALoader : ILoader
         List<LoadRes> list = new List<LoadRes>(resList);
         foreach (LoadRes res in list)
         {
+            // A frame for each prefab not made yet, as an asynchronous load takes.
+            if (!res.keep || Singleton<LoaderManager>.Instance.Get(res.path) == null)
+                yield return null;
+            if (serial != loadSerial)
+                yield break;
+        }
+        // The load ends a frame later at the soonest, after the caller's LoadResources has done;
+        // the screens show in the frame that gives them OnInit, so OnInit runs before their Start.
+        yield return null;
+        if (serial != loadSerial)
+            yield break;
+
+        foreach (LoadRes res in list)
+        {
             GameObject go = res.keep ? Singleton<LoaderManager>.Instance.Get(res.path) : null;
             if (go == null)
             {
-                // A frame between two prefabs, as an asynchronous load takes.
-                yield return null;
-                if (serial != loadSerial)
-                    yield break;
                 go = Common.GenerateResource(res.path, ObjectState.State.Normal);
                 if (go == null)
                     continue;
@@ -125,10 +135,6 @@ public abstract class ALoader : ILoader
             }
             go.SetActive(true);
         }
-        // The load ends a frame later at the soonest, after the caller's LoadResources has done.
-        yield return null;
-        if (serial != loadSerial)
-            yield break;
 
         loaderFinishTime = Time.time;
         SystemLoader.LoadScenarioFinish();

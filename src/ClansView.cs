@@ -25,6 +25,8 @@ public class ClansView : UIController
     /// </summary>
     public UIToggle needApply;
     public GameObject createBtn;
+    // The texts of ClansCreateRsp's codes 1 to 7, as ClansNetHandle's MessageErrorCode names them.
+    static readonly string[] createErrors = { "军团名称长度不符", "军团简称长度不符", "军团名称已存在", "军团公告过长", "军团类型错误", "军团名称含有敏感词", "军团简称含有敏感词" };
 
     public override void Awake()
     {
@@ -68,7 +70,7 @@ public class ClansView : UIController
             byte code = (byte)e.args[0];
             if (code != 0)
             {
-                UIMessageBox.Show("create error " + code, UIMessageBox.BUTTON_SHOW_STYLE.BUTTON_OK);
+                UIMessageBox.Show(code <= createErrors.Length ? createErrors[code - 1] : code.ToString(), UIMessageBox.BUTTON_SHOW_STYLE.BUTTON_OK);
             }
         }
         else if (e.type == GameEventType.PlayerClanBaseInfo)

@@ -89,16 +89,14 @@ public static class Common
     /// <summary>
     /// Sends msg to its server: battle messages on the battle socket, the others on the main one.
     /// An unreliable message (position sync) may be dropped; funcId names the server function the
-    /// gate hands it to, and power_cost is passed on with it.
+    /// gate hands it to, and power_cost is passed on with it. With no socket (a battle's last syncs
+    /// after its socket has closed) msg is dropped.
     /// </summary>
     public static void SendNewProto(Message.BaseMessage msg, bool reliable = true, bool power_cost = true, uint funcId = 254)
     {
         SocketManager socket = msg.majorCmd == Message.Battle.MAJOR_CMD ? SocketFactory.battleSocket : SocketFactory.mainSocket;
         if (socket == null)
-        {
-            Util.LogError("no socket to send " + msg.GetType().Name);
             return;
-        }
         socket.Send(msg, reliable, power_cost, funcId);
     }
 

@@ -4,6 +4,7 @@
 //   click <object path>        sends OnClick to the active object at that path (e.g. "UI Root/UILogin/btnStart")
 //   type <object path> <text>  puts text into the UIInput there (its onChange runs), then submits it; the text may
 //                              hold spaces (the path is the shortest one, up to a space, that names an input)
+//                              or be empty (`type <object path>` empties the field)
 //   press <object path>        presses the object and holds it (OnPress(true)), e.g. a "+" button that repeats
 //   drag <object path> <dx> <dy>
 //                              presses the object (unless it is held already) and drags it by dx, dy screen pixels
@@ -191,8 +192,11 @@ public static class Program
                     GameObject go = null;
                     UIInput input = null;
                     int split = -1;
-                    while (input == null && (split = rest.IndexOf(' ', split + 1)) > 0)
+                    while (input == null && split < rest.Length)
                     {
+                        split = rest.IndexOf(' ', split + 1);
+                        if (split < 0)
+                            split = rest.Length;
                         go = FindPath(rest.Substring(0, split));
                         input = go != null ? go.GetComponent<UIInput>() : null;
                     }
@@ -201,7 +205,7 @@ public static class Program
                         Console.WriteLine("no input at " + rest);
                         break;
                     }
-                    input.value = rest.Substring(split + 1);
+                    input.value = split < rest.Length ? rest.Substring(split + 1) : string.Empty;
                     UICamera.Notify(go, "OnSubmit", null);
                 }
                 break;
