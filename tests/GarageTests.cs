@@ -169,12 +169,12 @@ public class GarageTests : IClassFixture<Lobby>
 
         game.Do("click UI Root/UIBattleItemSelect/pages/bullets");
         game.WaitFor("bulletName: \"APCR\"");
-        game.Do("click UI Root/UIBattleItemSelect/bulletGrid/bulletItem(Clone)/add");
+        game.Do("click UI Root/UIBattleItemSelect/tag3/bulletGrid/bulletItem(Clone)/add");
         game.WaitFor("danjia: \"1*700\"");
-        game.Do("click UI Root/UIBattleItemSelect/apply");
+        game.Do("click UI Root/UIBattleItemSelect/tag3/apply");
         mark = game.Mark();
         ConfirmPrompt("700");
-        game.WaitForRequest(mark, "TankItemSetReqRsp", "\"type\":2", "\"value\":[0,1,0]");
+        game.WaitForRequest(mark, "TankItemSetReqRsp", "\"type\":2", "\"value\":[40,1,0]");
         game.WaitFor("补给弹药成功！");
         BackToLobby();
     }
