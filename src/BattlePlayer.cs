@@ -43,7 +43,8 @@ public class BattlePlayer
             tb.transform.position = pos;
 
             float rotY = Common.PVP_ConvertFloatForFire(basic.rot);
-            tb.transform.localEulerAngles = new Vector3(0, rotY, 0);
+            tb.m_birthRotVec = new Vector3(0, rotY, 0);
+            tb.transform.localEulerAngles = tb.m_birthRotVec;
 
             tb.SetGroup(basic.group.ToString());
             tb.SetPlayerID((uint)basic.userid);

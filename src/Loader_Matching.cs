@@ -8,7 +8,7 @@ public class Loader_Matching : ALoader {
 
     public override void LoadResources(Parameters p) {
         AddResToAsyncLoad("UI/UIPlayerBasicProp", true);
-        AddResToAsyncLoad("UI/Matching/UIMatching", false);
+        AddResToAsyncLoad("UI/Matching/UIMatching", true);
         SystemLoader.Instance.StartCoroutine(StartAsyncLoad(p));
     }
 

@@ -19,6 +19,7 @@ public class SystemConfig
                 m_instance = new SystemConfig();
                 {
                     LuaClient.Instance.LuaScriptManager.lua.DoFile("Config/Parameters");
+                    DataWrapper.PlayerTank.DAMAGERATE = m_instance.GetIntFromNumber("DAMAGERATE");
                     Util.Log("------------;   Config/Parameters  ;");
                 }
             }

@@ -13,8 +13,8 @@ using Xunit.Sdk;
 [TestCaseOrderer("DeclarationOrder", "Tests")]
 public class RoomTests : IClassFixture<Lobby>
 {
-    // The server reports the tank's repair over (a DamageRate holding a repair end that has passed) and shells
-    // loaded: with PlayerTank.DAMAGERATE 0 only such a tank starts. damageRate 30 is a tank 30 % damaged.
+    // The server reports the tank with shells loaded: damageRate 30 is a tank 30 % damaged, 0 one undamaged (as the
+    // example's).
     static string TankUpdate(int damageRate)
     {
         return "gate {\"type\":\"TankInfoUpdateRsp\",\"fields\":{\"tank\":{\"id\":51080,\"BodyID\":51080,\"GunID\":51080,"
@@ -38,10 +38,8 @@ public class RoomTests : IClassFixture<Lobby>
         return game.WaitFor("      readyIcon");
     }
 
-    // The tank update goes first on the gate's connection, so the ready reply shows after it has come.
-    void ReadyWithTank(int damageRate)
+    void Ready()
     {
-        game.ServerSays(TankUpdate(damageRate));
         game.Do("click UI Root/PVP_MainPanel/btn_ready");
         game.WaitFor("cancleReadyIcon");
     }
@@ -49,7 +47,7 @@ public class RoomTests : IClassFixture<Lobby>
     string ToMatching()
     {
         ToRoom("match");
-        ReadyWithTank(1700000000);
+        Ready();
         int mark = game.Mark();
         game.Do("click UI Root/PVP_MainPanel/btn_start");
         game.WaitForRequest(mark, "RoomStartReq", "\"roomid\":101");
@@ -68,7 +66,9 @@ public class RoomTests : IClassFixture<Lobby>
     public void A_damaged_tank_is_refused_at_the_start_and_the_player_sent_to_the_lobby()
     {
         ToRoom("practice");
-        ReadyWithTank(30);
+        // The tank update goes first on the gate's connection, so the ready reply shows after it has come.
+        game.ServerSays(TankUpdate(30));
+        Ready();
         game.Do("click UI Root/PVP_MainPanel/btn_start");
 
         game.WaitFor("\"坦克损坏，请换一辆坦克\"");
@@ -76,6 +76,8 @@ public class RoomTests : IClassFixture<Lobby>
 
         game.Do("click UI Root/UIPlayerBasicProp/battleBtn");
         game.WaitFor("btn_quit");
+        // The repair is over: the tests that follow start with the example's undamaged tank.
+        game.ServerSays(TankUpdate(0));
         LeaveRoom();
     }
 
@@ -117,6 +119,7 @@ public class RoomTests : IClassFixture<Lobby>
         int mark = game.Mark();
         game.ServerSays("gate {\"type\":\"RoomConnBattleInfoRsp\",\"fields\":{\"ip\":\"127.0.0.1:20001\",\"instanceID\":5}}");
         game.WaitForRequest(mark, "BattleFieldInfoReq", "\"instanceID\":5");
+        Assert.DoesNotContain("UIMatching", game.WaitFor("    BattleLoading"));
     }
 }
 

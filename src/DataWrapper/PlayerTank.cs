@@ -27,9 +27,8 @@ namespace DataWrapper
 		private int treeSortId;
 		public bool have = true;
 		/// <summary>
-		/// Threshold for CanUse: a DamageRate below this value counts as usable. While it stays 0,
-		/// no DamageRate in the 0..100 range passes, so only an expired repair timestamp makes the
-		/// tank usable.
+		/// Threshold for CanUse: a DamageRate below this value counts as usable. SystemConfig sets it
+		/// from Config/Parameters (DAMAGERATE) when it loads the config.
 		/// </summary>
 		public static int DAMAGERATE = 0;
 		/// <summary>

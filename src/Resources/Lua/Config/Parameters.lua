@@ -36,3 +36,7 @@ GlobalExpChangeLocalExp = 40
 -- reads, that fires.
 EffortsMin = 30
 EffortsMax = 80
+
+-- Tanks: a DamageRate below this may start a battle. 0 is an undamaged tank; 1..100 is the damage
+-- percent of one waiting for its repair (a larger DamageRate is the repair's end time).
+DAMAGERATE = 1
