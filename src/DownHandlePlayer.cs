@@ -25,13 +25,13 @@ public class DownHandlePlayer : NetInterface
     /// <summary>
     /// Ends the wait and shows the code's message the way the table says; a code the table lacks
     /// is shown as its number. The gate answers the login of a player who has no role on the
-    /// server with the code of the role creation (MessageID.ID_PLAYER_CREATE_ROLE): the start
-    /// screen then shows its name panel.
+    /// server with the code Const.MSG_CODE_PLAYER_NOT_EXISTS: the start screen then shows its
+    /// name panel.
     /// </summary>
     void OnMessageCode(MessageCodeRsp p)
     {
         Common.HideLoading();
-        if (p.code == (int)MessageID.ID_PLAYER_CREATE_ROLE && UIStart.instance != null)
+        if ((uint)p.code == Const.MSG_CODE_PLAYER_NOT_EXISTS && UIStart.instance != null)
         {
             UIStart.instance.OnRequestPlayerLoginError_NoUser();
             return;

@@ -30,6 +30,8 @@ public class LoginLeftoverTests
             PickTheServer(player, "New server", 2);
             string panel = player.WaitFor("m_inputNameFrame");
             Assert.Matches(RolledName, panel);
+            // The gate's answer that opened it: no role (Const.MSG_CODE_PLAYER_NOT_EXISTS).
+            Assert.Matches("sent MessageCodeRsp \\S+ \\{\"code\":2\\}", player.ServerLogSince(mark));
 
             // An emoji is all the name holds: nothing is left of it.
             player.Do("type UI Root/UIStart/m_inputNameFrame/name \U0001F600");
