@@ -1,9 +1,11 @@
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// The battle settings (job 25) from the lobby, in two runs of the game: the second reads back what the first saved.
+/// The battle settings (job 25) from the lobby, in two runs of the game: the second reads back what the first saved;
+/// the language page switches the captions.
 /// </summary>
 public class SettingsTests
 {
@@ -40,6 +42,21 @@ public class SettingsTests
             string settings = OpenSettings(restarted);
             Assert.Contains("aimLock", settings);
             Assert.DoesNotMatch(AimLockOn, settings);
+        }
+    }
+
+    [Fact]
+    public void The_language_page_changes_the_captions_at_once_and_arabic_reads_right_to_left()
+    {
+        using (Session player = new Session())
+        {
+            Assert.Contains("shopBtn: \"\"\n        Label: \"商城\"", OpenSettings(player));
+            player.Do("click UI Root/UIBattleSetting/tabs/language");
+            player.Do("click UI Root/UIBattleSetting/languagePage/russian");
+            player.WaitFor("shopBtn: \"\"\n        Label: \"Магазин\"");
+            // Arabic (region 1) in the visual order of a left-to-right renderer.
+            player.Do("click UI Root/UIBattleSetting/languagePage/arabic");
+            player.WaitFor("shopBtn: \"\"\n        Label: \"" + new string("المتجر".Reverse().ToArray()) + "\"");
         }
     }
 }
