@@ -81,8 +81,8 @@ public class LoginLeftoverTests
         // Russian (30): the texts of Localization/Localization, the tables of Localization/TableBin_30.
         using (Session player = new Session(savedPrefs: "Language\t30\n"))
         {
-            string lobby = player.ToLobby();
-            Assert.Contains("lb_tankName: \"M4", lobby);
+            player.ToLobby();
+            player.WaitFor("lb_tankName: \"M4");
             player.WaitFor("battleLabel: \"В бой\"");
         }
     }
