@@ -77,6 +77,8 @@ public class MailManager
             {
                 mails.Remove(mailInfo);
             }
+            DataWrapper.Player.instance.playerMail.mails.RemoveAll(m => m.id == p.id[i]);
+            Singleton<EventManager>.Instance.FireEvent(GameEventType.MAIL_REMOVE, p.id[i]);
         }
         Singleton<EventManager>.Instance.FireEvent(GameEventType.MAIL_LIST);
     }
@@ -220,6 +222,7 @@ public class MailManager
         // Replies are appended, so a repeated list reply would duplicate entries.
         mails.AddRange(p.list);
         mails.Sort(new MailComparer());
+        DataWrapper.Player.instance.playerMail.Add(p.list);
 
         if (sendMailList)
         {

@@ -225,7 +225,7 @@ public class NewsView : MonoBehaviour {
         {
             BattleResultRsp rsp = BattleResultModel.resultsList[i];
             
-            NewsItemView view = FindView(rsp.instanceID, NewsType.BattleResult);
+            NewsItemView view = FindView(BattleResultModel.GetKey(rsp), NewsType.BattleResult);
             if (view == null)
             {
                 // A result with no info for the current user gets no item.
@@ -250,8 +250,8 @@ public class NewsView : MonoBehaviour {
                     // Gold and experience are always shown as 0.
                     model.content = string.Format("战斗：{0}\r\n 坦克：{1} \r\n 金币：{2} \r\n 经验：{3}", Table.Battlefield.Get((uint)rsp.mapID).Name, Table.Tank.Get((uint)info.tankid).Name, 0, 0);
                     model.type = NewsType.BattleResult;
-                    // The id comes from BattleResultModel.GetKey, while the lookup above uses
-                    // rsp.instanceID; OnViewBattleResult passes this id back.
+                    // The id comes from BattleResultModel.GetKey, as the lookup above;
+                    // OnViewBattleResult passes this id back.
                     model.id = BattleResultModel.GetKey(rsp);
                     NewsItemView newView = (NewsItemView)UnityEngine.GameObject.Instantiate(system);
                     newView.gameObject.SetActive(true);

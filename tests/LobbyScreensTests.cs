@@ -92,8 +92,12 @@ public class LobbyScreensTests : IClassFixture<Lobby>
     }
 
     [Fact]
-    public void Mail_lists_by_age_takes_an_attachment_once_takes_all_until_none_is_left_and_deletes_the_read_ones()
+    public void Mail_lists_by_age_takes_an_attachment_once_takes_all_until_none_is_left_and_deletes_the_read_ones_and_the_news_panel_lists_the_rest()
     {
+        // The lobby's news panel, once opened, takes the mail list when it comes.
+        game.Do("click UI Root/UIMain/newsBtn");
+        game.WaitFor("      news: ");
+        game.Do("click UI Root/UIMain/news/close");
         game.Do("click UI Root/UIMain/btn_mail");
         string mail = game.WaitFor("title: \"Welcome, commander\"");
         // Ages from the server's clock at login (PlayerDetailInfoRsp.time).
@@ -124,6 +128,12 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         Assert.Contains("MailDeleteReq", game.WaitForRequest(mark, "recv Mail"));
         game.WaitFor(s => !s.Contains("Maintenance notice"));
         BackToLobby();
+
+        game.Do("click UI Root/UIMain/newsBtn");
+        string news = game.WaitFor("title: \"Welcome, commander\"");
+        Assert.Contains("title: \"Weekly rank reward\"", news);
+        Assert.DoesNotContain("Maintenance notice", news);
+        game.Do("click UI Root/UIMain/news/close");
     }
 
     [Fact]
@@ -208,6 +218,34 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         game.Do("click UI Root/MessagePrompt/ok");
         game.WaitForRequest(mark, "ClansQuitReq");
         game.WaitFor("    UIMain: ");
+    }
+
+    [Fact]
+    public void The_achievement_tab_shows_the_players_own_records_and_a_clan_members_info_asks_for_and_shows_the_members()
+    {
+        int mark = game.Mark();
+        MenuTab("achievement");
+        string own = game.WaitFor("playerName: \"Tom\"\n      fightTimes: \"12\"");
+        Assert.Contains("totalDamage: \"9800\"", own);
+        Assert.DoesNotContain("PlayerRecordInfoReq", game.ServerLogSince(mark));
+
+        MenuTab("clans");
+        game.WaitFor("clansName: \"Iron Wolves\"");
+        game.Do("click UI Root/UIClans/list/grid/item(Clone)/bg");
+        game.WaitFor("    UIClansDetail: ");
+        game.Do("click UI Root/UIClansDetail/tabs/members");
+        string members = game.WaitFor("memberName: \"Greywolf\"");
+        game.Do("click UI Root/UIClansDetail/members/grid/" + Row(members, "item(Clone)", "\"Greywolf\""));
+        game.WaitForRequest(mark, "PlayerRecordInfoReq", "\"uid\":20001");
+        // Greywolf's two tanks summed, the best experience of either, and the medal of the first.
+        string member = game.WaitFor("playerName: \"Greywolf\"\n      fightTimes: \"40\"");
+        Assert.Contains("totalDamage: \"37000\"", member);
+        Assert.Contains("maxExp: \"1100\"", member);
+        Assert.Matches("label: \"Sharpshooter\"\\s+num: \"x3\"", member);
+        game.Do("click UI Root/UIAchievement/medals/medal(Clone)");
+        game.WaitFor("desc: \"Hit with every shell of a battle.\"");
+        game.Do("click UI Root/UIMedalDetail/close");
+        BackToLobby();
     }
 
     [Fact]
