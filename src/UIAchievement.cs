@@ -8,7 +8,7 @@ using Message;
 /// clanID. The records at hand (PlayerInfoModel) show at once when they are that player's (the
 /// login brings the player's own); otherwise they are asked for and show when they come
 /// (OnRecvPlayerRecordInfo). The medals of the player's tanks are listed as UIMedal rows, which
-/// open the medal's detail; the clan button opens the player's clan.
+/// open the medal's detail.
 /// </summary>
 public class UIAchievement : UIController
 {
@@ -26,24 +26,14 @@ public class UIAchievement : UIController
     public UILabel maxDestroy;
     public UIGrid medalGrid;
     public UIMedal medal;
-    public GameObject clanBtn;
 
     private int uid;
-    private int clanID;
     private string playerNameText;
-
-    public override void Awake()
-    {
-        base.Awake();
-        UIEventListener.Get(clanBtn).onClick = (GameObject go) => { SystemLoader.LoadScenerio(EScenario.clansDetail, new Parameters("clanID=" + clanID)); };
-    }
 
     public override void OnInit(Parameters param)
     {
         uid = int.Parse(param["uid"]);
-        clanID = int.Parse(param["clanID"]);
         playerNameText = param["name"];
-        clanBtn.SetActive(clanID != 0);
         EventManager.Instance.Reg(GameEventType.OnRecvPlayerRecordInfo, this);
 
         PlayerRecordInfoRsp records = DataWrapper.Player.instance.playerInfo.player;
