@@ -204,9 +204,12 @@ public class NewsView : MonoBehaviour {
     }
     void OnEnable()
     {
-        // Opening the panel clears the new-mail flag before the lists are rebuilt.
+        // Opening the panel clears the new-mail flag before the lists are rebuilt, and lists the mails already held.
         if (DataWrapper.Player.instance.playerMail != null)
+        {
             DataWrapper.Player.instance.playerMail.isNewComming = false;
+            RefreshMails();
+        }
         RefreshResult();
         RefreshMessage();
         RefreshNews();

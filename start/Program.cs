@@ -331,9 +331,10 @@ public static class Program
         if (!t.gameObject.activeSelf)
             return;
         sb.Append(' ', depth * 2).Append(t.name);
-        UILabel label = t.GetComponent<UILabel>();
-        if (label != null)
-            sb.Append(": \"").Append(label.text).Append('"');
+        // Only looks: GetComponent on a placeholder would add a missing label.
+        UILabel[] labels = t.GetComponents<UILabel>();
+        if (labels.Length > 0)
+            sb.Append(": \"").Append(labels[0].text).Append('"');
         sb.Append('\n');
         for (int i = 0; i < t.childCount; i++)
             Dump(t.GetChild(i), depth + 1, sb);

@@ -39,7 +39,7 @@ public class BattleTests : IClassFixture<Lobby>
     void BackToLobby()
     {
         game.ServerSays(Finish);
-        game.WaitFor(screen => screen.Contains("    UIMain: \"\"") && !screen.Contains("UIBattleNew"));
+        game.WaitFor(screen => screen.Contains("    UIMain\n") && !screen.Contains("UIBattleNew"));
     }
 
     static string Attack(int hp)
@@ -126,6 +126,9 @@ public class BattleTests : IClassFixture<Lobby>
         Assert.Contains("killerName: \"Jerry\"", dead);
         Assert.Contains("Label_EnemySideKill: \"1\"", dead);
 
+        // The revive comes after the dead tank is hidden (4 s), as the game's own does: the next dump follows the frames.
+        game.Do("frames 150");
+        game.WaitFor(screen => true);
         game.ServerSays("battle {\"type\":\"BattleTankAttrChangeRsp\",\"fields\":{\"uid\":10001,\"attr\":[{\"key\":9,\"value\":52000}]}}");
         game.WaitFor(screen => screen.Contains("Lab_HP: \"520/520\"") && !screen.Contains("    UIBattleDead"));
         int mark = game.Mark();
@@ -162,13 +165,13 @@ public class BattleTests : IClassFixture<Lobby>
         Assert.Contains("exp_final: \"820\"", result);
 
         game.Do("click UI Root/UIBattleResult/close");
-        game.WaitFor(screen => screen.Contains("    UIMain: \"\"") && !screen.Contains("UIBattleResult"));
+        game.WaitFor(screen => screen.Contains("    UIMain\n") && !screen.Contains("UIBattleResult"));
         game.Do("click UI Root/UIMain/battleHistroyBtn");
         string history = game.WaitFor("    UIBattleResultHistory");
         Assert.Contains("battleInf: \"Frontier Town 2026/01/01", history);
         Assert.Contains("coin: \"13000\"", history);
         game.Do("click UI Root/UIPlayerBasicProp/backBtn");
-        game.WaitFor(screen => screen.Contains("    UIMain: \"\"") && !screen.Contains("UIBattleResultHistory"));
+        game.WaitFor(screen => screen.Contains("    UIMain\n") && !screen.Contains("UIBattleResultHistory"));
     }
 
     [Fact]
@@ -177,7 +180,7 @@ public class BattleTests : IClassFixture<Lobby>
         Load();
         Start();
         game.ServerSays("battle {\"type\":\"BattleNotExistsRsp\",\"fields\":{\"instanceID\":5}}");
-        game.WaitFor(screen => screen.Contains("    UIMain: \"\"") && !screen.Contains("UIBattleNew"));
+        game.WaitFor(screen => screen.Contains("    UIMain\n") && !screen.Contains("UIBattleNew"));
 
         game.ServerSays(Result(true));
         string lobby = game.WaitFor("7590178733634355205");

@@ -18,7 +18,7 @@ public class GarageTests : IClassFixture<Lobby>
     void BackToLobby()
     {
         game.Do("click UI Root/UIPlayerBasicProp/backBtn");
-        game.WaitFor("\n    UIMain: ");
+        game.WaitFor("\n    UIMain\n");
     }
 
     void ConfirmPrompt(string price)
@@ -54,12 +54,12 @@ public class GarageTests : IClassFixture<Lobby>
         for (int i = 0; i < tabs.GetLength(0); i++)
         {
             // Outside the lobby the menu may be folded away: the menu button opens it.
-            if (!game.WaitFor("\n    UIPlayerBasicProp: ").Contains("\n      menuUI: "))
+            if (!game.WaitFor("\n    UIPlayerBasicProp\n").Contains("\n      menuUI\n"))
             {
                 game.Do("click UI Root/UIPlayerBasicProp/menuBtn");
             }
             game.Do("click UI Root/UIPlayerBasicProp/menuUI/" + tabs[i, 0]);
-            game.WaitFor("\n    " + tabs[i, 1] + ": ");
+            game.WaitFor("\n    " + tabs[i, 1] + "\n");
         }
     }
 
@@ -67,7 +67,7 @@ public class GarageTests : IClassFixture<Lobby>
     public void The_next_tank_is_researched_and_then_bought_from_its_garage_slot()
     {
         game.Do("click UI Root/UIMain/UIMainTankUpgrades/tankGrid/3");
-        game.WaitFor(screen => screen.Contains("\n    TankResearch: ") && screen.Contains("tankName: \"T20\""));
+        game.WaitFor(screen => screen.Contains("\n    TankResearch\n") && screen.Contains("tankName: \"T20\""));
         game.Do("click UI Root/TankEquipDevSell/equipView/detail/button");
         game.WaitFor(screen => screen.Contains("cost: \"1500\"") && screen.Contains("label: \"研发\""));
 
@@ -80,7 +80,7 @@ public class GarageTests : IClassFixture<Lobby>
         mark = game.Mark();
         ConfirmPrompt("20000");
         game.WaitForRequest(mark, "TankUnlockReq", "\"type\":2", "\"tankID\":51100");
-        game.WaitFor("\n      equipView: ");
+        game.WaitFor("\n      equipView\n");
 
         game.Do("click UI Root/TankEquipDevSell/close");
         BackToLobby();
@@ -97,10 +97,10 @@ public class GarageTests : IClassFixture<Lobby>
         game.Do("click UI Root/TankEquipDevSell/equipView/detail/button");
         game.WaitForRequest(mark, "TankComponentEquipReq", "\"tankid\":51080", "\"pos\":0", "\"id\":51081");
         // The panel shows the gun fitted; the garage's gun slot is refitted to the chain's last gun.
-        game.WaitFor(screen => screen.Contains("hasEquip: ") && screen.Contains("progressLabel: \"2/2\""));
+        game.WaitFor(screen => screen.Contains("hasEquip\n") && screen.Contains("progressLabel: \"2/2\""));
 
         game.Do("click UI Root/TankEquipDevSell/close");
-        game.WaitFor(screen => !screen.Contains("\n    TankEquipDevSell: "));
+        game.WaitFor(screen => !screen.Contains("\n    TankEquipDevSell\n"));
 
         // The M4A3E8's second tracks: 1000 experience of its 150 and the 1500 global, and 4000 coins.
         game.Do("click UI Root/UIMain/UIMainSelectTank/tankGrid/51090");
@@ -123,7 +123,7 @@ public class GarageTests : IClassFixture<Lobby>
     public void Equipment_is_bought_and_then_fitted_in_the_tanks_first_slot()
     {
         game.Do("click UI Root/UIMain/map/tankEquipItem1");
-        string screen = game.WaitFor(s => s.Contains("\n    UITankEquipSettings: ") && s.Contains("moneyIconText: \"购买\""));
+        string screen = game.WaitFor(s => s.Contains("\n    UITankEquipSettings\n") && s.Contains("moneyIconText: \"购买\""));
         Assert.Contains("equipname: \"Improved Ventilation\"", screen);
 
         game.Do("click UI Root/UITankEquipSettings/buy");
@@ -143,7 +143,7 @@ public class GarageTests : IClassFixture<Lobby>
     public void A_paint_is_bought_into_the_tanks_first_paint_slot()
     {
         game.Do("click UI Root/UIMain/UIMainSelectTank/btn_coating");
-        game.WaitFor("\n    UICoating: ");
+        game.WaitFor("\n    UICoating\n");
         game.Do("click UI Root/UICoating/normalCoatingGrid/item(Clone)");
         game.WaitFor("moneyCost: \"-1000\"");
 
@@ -202,8 +202,8 @@ public class GarageTests : IClassFixture<Lobby>
 
         // Its only gun is the fitted one.
         game.Do("click UI Root/TankEquipDevSell/equipView/gun");
-        string fitted = game.WaitFor(screen => screen.Contains("tankEquipName: \"主炮  76 mm M1A2\"") && !screen.Contains("\n    AlertBuy: "));
-        Assert.Contains("hasEquip: ", fitted);
+        string fitted = game.WaitFor(screen => screen.Contains("tankEquipName: \"主炮  76 mm M1A2\"") && !screen.Contains("\n    AlertBuy\n"));
+        Assert.Contains("hasEquip\n", fitted);
         Assert.DoesNotContain("\n          button: ", fitted);
 
         game.Do("click UI Root/TankEquipDevSell/close");

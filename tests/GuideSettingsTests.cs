@@ -10,7 +10,7 @@ using Xunit;
 public class SettingsTests
 {
     // A switch shows its child "select" while it is on.
-    static readonly Regex AimLockOn = new Regex("aimLock: \"\"\n +select");
+    static readonly Regex AimLockOn = new Regex("aimLock\n +select");
 
     // The lobby with its first pop-up closed (the next waits while another screen shows), then the settings.
     static string OpenSettings(Session player)
@@ -50,13 +50,13 @@ public class SettingsTests
     {
         using (Session player = new Session())
         {
-            Assert.Contains("shopBtn: \"\"\n        Label: \"商城\"", OpenSettings(player));
+            Assert.Contains("shopBtn\n        Label: \"商城\"", OpenSettings(player));
             player.Do("click UI Root/UIBattleSetting/tabs/language");
             player.Do("click UI Root/UIBattleSetting/languagePage/russian");
-            player.WaitFor("shopBtn: \"\"\n        Label: \"Магазин\"");
+            player.WaitFor("shopBtn\n        Label: \"Магазин\"");
             // Arabic (region 1) in the visual order of a left-to-right renderer.
             player.Do("click UI Root/UIBattleSetting/languagePage/arabic");
-            player.WaitFor("shopBtn: \"\"\n        Label: \"" + new string("المتجر".Reverse().ToArray()) + "\"");
+            player.WaitFor("shopBtn\n        Label: \"" + new string("المتجر".Reverse().ToArray()) + "\"");
         }
     }
 }

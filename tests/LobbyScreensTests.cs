@@ -21,7 +21,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
     /// </summary>
     void MenuTab(string tab)
     {
-        if (!game.WaitFor(s => true).Contains("      menuUI: "))
+        if (!game.WaitFor(s => true).Contains("      menuUI\n"))
             game.Do("click UI Root/UIPlayerBasicProp/menuBtn");
         game.Do("click UI Root/UIPlayerBasicProp/menuUI/" + tab);
     }
@@ -31,9 +31,9 @@ public class LobbyScreensTests : IClassFixture<Lobby>
     /// </summary>
     void BackToLobby()
     {
-        for (int i = 0; i < 5 && !game.WaitFor(s => true).Contains("    UIMain: "); i++)
+        for (int i = 0; i < 5 && !game.WaitFor(s => true).Contains("    UIMain\n"); i++)
             game.Do("click UI Root/UIPlayerBasicProp/backBtn");
-        game.WaitFor("    UIMain: ");
+        game.WaitFor("    UIMain\n");
     }
 
     /// <summary>
@@ -44,7 +44,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         int n = 0;
         foreach (string line in screen.Split('\n'))
         {
-            if (Regex.IsMatch(line, "^\\s*" + Regex.Escape(name) + ": "))
+            if (Regex.IsMatch(line, "^\\s*" + Regex.Escape(name) + "(: |$)"))
                 n++;
             if (line.Contains(text))
                 return name + "#" + n;
@@ -68,7 +68,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         tasks = game.WaitFor("btnLabel: \"已完成\"");
 
         game.Do("click UI Root/UITaskSummary/scroll/grid/" + Row(tasks, "item(Clone)", "\"Win battles\"") + "/btnbg");
-        string detail = game.WaitFor("    UITaskDetail: ");
+        string detail = game.WaitFor("    UITaskDetail\n");
         Assert.Contains("tankName: \"M4\"", detail);
         int mark = game.Mark();
         game.Do("click UI Root/UITaskDetail/tanks/51080");
@@ -80,7 +80,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
     public void Opening_a_reward_box_sends_its_slot_and_shows_what_it_gave()
     {
         MenuTab("rewards");
-        string boxes = game.WaitFor("    UIOpenBox: ");
+        string boxes = game.WaitFor("    UIOpenBox\n");
         Assert.Contains("lblSpendNum: \"150\"", boxes);
         int mark = game.Mark();
         game.Do("click UI Root/UIOpenBox/grid/box2/btnOpen");
@@ -94,10 +94,6 @@ public class LobbyScreensTests : IClassFixture<Lobby>
     [Fact]
     public void Mail_lists_by_age_takes_an_attachment_once_takes_all_until_none_is_left_and_deletes_the_read_ones_and_the_news_panel_lists_the_rest()
     {
-        // The lobby's news panel, once opened, takes the mail list when it comes.
-        game.Do("click UI Root/UIMain/newsBtn");
-        game.WaitFor("      news: ");
-        game.Do("click UI Root/UIMain/news/close");
         game.Do("click UI Root/UIMain/btn_mail");
         string mail = game.WaitFor("title: \"Welcome, commander\"");
         // Ages from the server's clock at login (PlayerDetailInfoRsp.time).
@@ -150,13 +146,13 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         game.WaitFor(s => Regex.IsMatch(s, "rewardDesc: \"Win 5 battles\"\\s+button: \"已领取\""));
 
         game.Do("click UI Root/UIActivityMain/sevendayActivity");
-        string board = game.WaitFor("    UIActivitySevenDays: ");
-        Assert.Matches("day: \"2\"(\\s+\\w+: \"[^\"]*\")*\\s+stateGot", board);
-        Assert.Matches("day: \"3\"(\\s+\\w+: \"[^\"]*\")*\\s+stateAvailable", board);
+        string board = game.WaitFor("    UIActivitySevenDays\n");
+        Assert.Matches("day: \"2\"(\\n {10}\\w+(: \"[^\"]*\")?)*\\n {10}stateGot", board);
+        Assert.Matches("day: \"3\"(\\n {10}\\w+(: \"[^\"]*\")?)*\\n {10}stateAvailable", board);
         mark = game.Mark();
         game.Do("click UI Root/UIActivitySevenDays/grid/3");
         game.WaitForRequest(mark, "ActiveSevenLoginReq", "\"day\":3");
-        game.WaitFor(s => Regex.IsMatch(s, "day: \"3\"(\\s+\\w+: \"[^\"]*\")*\\s+stateGot"));
+        game.WaitFor(s => Regex.IsMatch(s, "day: \"3\"(\\n {10}\\w+(: \"[^\"]*\")?)*\\n {10}stateGot"));
         BackToLobby();
     }
 
@@ -171,7 +167,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         game.Do("type UI Root/UIClans/searchName Nobody Here");
         game.Do("click UI Root/UIClans/searchBtn");
         game.WaitForRequest(mark, "ClansSearchReq", "\"name\":\"Nobody Here\"");
-        game.WaitFor(s => s.Contains("    UIClans: ") && !s.Contains("clansShortName: \"["));
+        game.WaitFor(s => s.Contains("    UIClans\n") && !s.Contains("clansShortName: \"["));
 
         game.Do("type UI Root/UIClans/searchName Iron Wolves");
         game.Do("click UI Root/UIClans/searchBtn");
@@ -194,7 +190,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
     public void A_created_clan_opens_as_the_players_own_its_first_weekly_reward_is_taken_and_leaving_returns_to_the_lobby()
     {
         MenuTab("clans");
-        game.WaitFor("    UIClans: ");
+        game.WaitFor("    UIClans\n");
         int mark = game.Mark();
         game.Do("type UI Root/UIClans/clansName Steel Rain");
         game.Do("type UI Root/UIClans/clansShortName SR");
@@ -202,7 +198,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         game.WaitForRequest(mark, "ClansCreateReq", "\"name\":\"Steel Rain\"", "\"shortName\":\"SR\"");
         string own = game.WaitFor("clansName1: \"Steel Rain\"");
         Assert.Contains("processLabel: \"150/500\"", own);
-        Assert.Contains("quitBtn: ", own);
+        Assert.Contains("quitBtn\n", own);
 
         game.Do("click UI Root/UIClansDetail/iconReward");
         game.WaitFor("okLabel: \"领取\"");
@@ -217,7 +213,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         mark = game.Mark();
         game.Do("click UI Root/MessagePrompt/ok");
         game.WaitForRequest(mark, "ClansQuitReq");
-        game.WaitFor("    UIMain: ");
+        game.WaitFor("    UIMain\n");
     }
 
     [Fact]
@@ -232,7 +228,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         MenuTab("clans");
         game.WaitFor("clansName: \"Iron Wolves\"");
         game.Do("click UI Root/UIClans/list/grid/item(Clone)/bg");
-        game.WaitFor("    UIClansDetail: ");
+        game.WaitFor("    UIClansDetail\n");
         game.Do("click UI Root/UIClansDetail/tabs/members");
         string members = game.WaitFor("memberName: \"Greywolf\"");
         game.Do("click UI Root/UIClansDetail/members/grid/" + Row(members, "item(Clone)", "\"Greywolf\""));
@@ -255,7 +251,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         MenuTab("rank");
         game.WaitForRequest(mark, "RankListReq", "\"type\":0", "\"limit\":9");
         string board = game.WaitFor(s => s.Contains("playerName: \"[FFC600FF][IW][-]Greywolf\"") && s.Contains("selfRank: \"3\""));
-        Assert.Matches("playerName: \"Tom\"\\s+score: \"7\"\\s+self: ", board);
+        Assert.Matches("playerName: \"Tom\"\\s+score: \"7\"\\s+self\n", board);
 
         mark = game.Mark();
         game.Do("click UI Root/UIRankWin/buttonGrid/2");
@@ -263,7 +259,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         game.WaitFor(s => s.Contains("score: \"31\"") && s.Contains("selfRank: \"2\""));
         game.Do("click UI Root/UIRankWin/btn_ShowRewards");
         string rewards = game.WaitFor("rank: \"4-10\"");
-        Assert.Matches("count: \"200\"\\s+reward\\(Clone\\): \"\"\\s+count: \"50000\"\\s+rank: \"2-3\"", rewards);
+        Assert.Matches("count: \"200\"\\s+reward\\(Clone\\)\\s+count: \"50000\"\\s+rank: \"2-3\"", rewards);
 
         mark = game.Mark();
         game.Do("click UI Root/UIRankWin/buttonGrid/4");
@@ -276,7 +272,7 @@ public class LobbyScreensTests : IClassFixture<Lobby>
     [Fact]
     public void Notices_pushed_by_the_server_roll_or_pop_up_as_their_table_rows_say_and_an_unknown_code_shows_its_number()
     {
-        game.WaitFor("    UIMain: ");
+        game.WaitFor("    UIMain\n");
         game.ServerSays("gate {\"type\":\"AfficheRsp\",\"fields\":{\"name\":\"Greywolf\",\"msgID\":1,\"value\":51080}}");
         game.WaitFor("MessageRollItem: \"Greywolf found a M4 in a reward box!\"");
 

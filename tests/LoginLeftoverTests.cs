@@ -38,6 +38,9 @@ public class LoginLeftoverTests
             player.Do("click UI Root/UIStart/m_inputNameFrame/onCreate");
             player.WaitFor("msg: \"昵称为空\"");
             player.Do("click UI Root/MessagePrompt/okCenter");
+            // A name the gate refuses shows the Message table's text for its code (Const.MSG_CODE_NAME_EXISTS).
+            player.ServerSays("gate {\"type\":\"MessageCodeRsp\",\"fields\":{\"code\":5}}");
+            player.WaitFor("MessageWind: \"名称重复\"");
             player.Do("click UI Root/UIStart/m_inputNameFrame/onRandomName");
             Match name = Regex.Match(player.WaitFor(s => Regex.IsMatch(s, RolledName) && !s.Contains("MessagePrompt")), RolledName);
             player.Do("click UI Root/UIStart/m_inputNameFrame/onCreate");

@@ -24,7 +24,7 @@ public class LoginTests
             player.ToLobby();
             string lobby = player.WaitFor(screen => screen.Contains("lb_tankName: \"M4"));
 
-            Assert.Contains("    UIMain: \"\"", lobby);
+            Assert.Contains("    UIMain\n", lobby);
             Assert.Contains("goldLabel: \"1200\"", lobby);
             Assert.Contains("coinLabel: \"35000\"", lobby);
         }

@@ -20,9 +20,9 @@ public class ShopTests : IClassFixture<Lobby>
         foreach (string screen in screens)
         {
             game.Do("click UI Root/UIPlayerBasicProp/backBtn");
-            game.WaitFor(s => !s.Contains("    " + screen + ": \"\""));
+            game.WaitFor(s => !s.Contains("    " + screen + "\n"));
         }
-        game.WaitFor("    UIMain: \"\"");
+        game.WaitFor("    UIMain\n");
     }
 
     static int Gold(string screen)
@@ -79,6 +79,9 @@ public class ShopTests : IClassFixture<Lobby>
         game.WaitForRequest(mark, "ExchangeCoinReqRsp", "\"count\":1");
         Assert.Contains("gold: \"0\"", game.WaitFor("playerCoin: \"35400\""));
         game.WaitFor("coinLabel: \"35400\"");
+        // A typed amount shows on the amount it edits, and the other follows.
+        game.Do("type UI Root/UIPlayerChange/coin/gold 2");
+        Assert.Contains("coin: \"800\"", game.WaitFor("gold: \"2\""));
         BackToLobby("UIPlayerChange");
     }
 
