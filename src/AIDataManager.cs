@@ -124,7 +124,8 @@ public class AIDataManager
 
        
 
-        // A missing resource leaves ms null here, and Deserialize is still called with it.
+        // A missing resource leaves ms null here, and no tree is returned.
+        if (ms == null) return null;
         bt.LoadGraphData(Deserialize(ms), true);
         bt.blackboard = null;
 
@@ -187,6 +188,11 @@ public class AIDataManager
         if (!bbs.TryGetValue(name, out bb))
         {
             TextAsset ta = ResManager.Load2(path + name) as TextAsset;
+            if (ta == null)
+            {
+                Debug.LogError("blackboard path error , name = " + path + name);
+                return null;
+            }
 
             MemoryStream m = new MemoryStream(ta.bytes);
             BinaryFormatter bf = UnitySerializationSurrogate.GetBinaryFormatter();
