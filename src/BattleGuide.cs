@@ -366,7 +366,7 @@ public class BattleGuide
 	
 	/// <summary>
 	/// Each step unregisters before the list is cleared, so another Init starts from an empty list.
-	/// stepIdx and currentStep are not reset here.
+	/// stepIdx and currentStep are reset here as well.
 	/// </summary>
 	public static void UnReg()
 	{
@@ -375,6 +375,8 @@ public class BattleGuide
 			steps[i].UnReg();
 		}
 		steps.Clear();
+		stepIdx = -1;
+		currentStep = null;
 	}
 	
 	public static void AddBattleItem(int pos,int itemnum,int itemid)
