@@ -459,7 +459,7 @@ public class BattleSoundManager
 
     public static void PlayWaitTimer(int remainTime)
     {
-        if (!AudioController.IsPlaying("waitingtimer"))
+        if (!AudioController.IsPlaying("waitingtimer1") && !AudioController.IsPlaying("waitingtimer2"))
         {
             // A remaining time of zero or below selects the first timer clip. Any positive time
             // selects the second.
@@ -1378,8 +1378,6 @@ public class BattleSoundManager
         {
             return;
         }
-
-        fileName = string.Empty;
 
         if (fileName != string.Empty)
         {
