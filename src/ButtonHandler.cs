@@ -41,9 +41,16 @@ public class ButtonHandler : MonoBehaviour {
 				catch(System.Exception e) { 
 					Util.Log("Done----" + e.Message);
 				}
+				if(done != null) done();
 			})
 		});
 		Singleton<Timer>.Instance.Run(act);
+	}
+
+	void Update() {
+		if(process == null || esp >= dura || GetComponent<Collider>().enabled) return;
+		esp += Time.deltaTime;
+		process(Mathf.Max(0f, dura - esp));
 	}
 
 	
