@@ -26,6 +26,7 @@ public class CameraUITexture : MonoBehaviour
         mCamera.clearFlags = CameraClearFlags.Color;
         mCamera.backgroundColor = BackColor;
 
+        if (rtex != null) Destroy(rtex);
         rtex = new RenderTexture(Screen.width, Screen.height, 24);
         mCamera.targetTexture = rtex;
         texture.mainTexture = rtex;
@@ -33,7 +34,7 @@ public class CameraUITexture : MonoBehaviour
 
     public void SetCamera(Camera camera) {
         mCamera = camera;
-        // Each call creates a new render texture and never releases the old one; only the last one
+        // Each call creates a new render texture and destroys the previous one; the last one
         // is destroyed in OnDestroy.
         Start();
     }
