@@ -58,7 +58,10 @@ public class ClansRewardItemView :
             {
                 UISprite spr = rewards[i];
                 var v = re[i];
+                // Slots the tier leaves empty (type 0) are hidden.
+                spr.gameObject.SetActive(v.type != 0);
                 spr.spriteName = v.type.ToString();
+                counts[i].gameObject.SetActive(v.type != 0);
                 counts[i].text = Common.GetResourceValue(re[i].type, re[i].value);
             }
 

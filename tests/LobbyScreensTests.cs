@@ -201,7 +201,8 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         Assert.Contains("quitBtn\n", own);
 
         game.Do("click UI Root/UIClansDetail/iconReward");
-        game.WaitFor("okLabel: \"领取\"");
+        // A tier's unused reward slots are hidden, not shown as a reward of 0.
+        Assert.DoesNotContain("count: \"0\"", game.WaitFor("okLabel: \"领取\""));
         mark = game.Mark();
         game.Do("click UI Root/UIClansDetail/rewardPanel/grid/item(Clone)/ok");
         game.WaitForRequest(mark, "ClansGetRewardReq", "\"reward\":0");
