@@ -46,7 +46,7 @@ public class ColliderChecker : MonoBehaviour
 		if(distance < checkDist) {
 			for(int i = 0; i < renderers.Length; i ++) {
 				Renderer r = renderers[i];
-				if(r.enabled == false) {
+				if(r != null && r.enabled == false) {
 					r.enabled = true;
 				}
 			}
