@@ -358,7 +358,7 @@ public class CrewSkillManager
                     var p = players[i].playerTank;
                     // The multiplier applies once, when the second tank in range that passes this
                     // check is found; one tank is not enough.
-                    if (p.IsAlive() && p.GetGroup() != self.GetGroup() && Vector3.Distance(p.transform.position, self.transform.position) < ENCOURAGE_TEAMMATES_RADIUS)
+                    if (p.IsAlive() && !ReferenceEquals(p, self) && p.GetGroup() == self.GetGroup() && Vector3.Distance(p.transform.position, self.transform.position) < ENCOURAGE_TEAMMATES_RADIUS)
                     {
                         count++;
                         if (count == 2)
