@@ -48,10 +48,10 @@ namespace DataWrapper
                     if (tableY.Gold > tableX.Gold)
                         return 1;
 
-                    // Equal gold never returns 0 here: the higher ID sorts after, and equal IDs
-                    // give 1.
+                    // Equal gold orders by ID: the higher ID sorts after, and equal IDs
+                    // give 0.
                     if (tableY.Gold == tableX.Gold)
-                        return tableX.ID >= tableY.ID ? 1 : -1;
+                        return tableX.ID.CompareTo(tableY.ID);
 
                     return 0;
                 }
