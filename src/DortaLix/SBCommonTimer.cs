@@ -302,6 +302,7 @@ namespace DortaLix
         public float timeStart;//开始计时  
         public float timePause;
         public float delta = 1;
+        private bool started;
         #endregion
 
 
@@ -357,6 +358,11 @@ namespace DortaLix
         public override void Update()
         {
             if (isPaused) return;
+            if (!started)
+            {
+                timeStart = Singleton<Timer>.Instance.timeTick;
+                started = true;
+            }
             //delta 是距离结束的时间  
             delta = delay + timeStart - Singleton<Timer>.Instance.timeTick;
             if(!isFinished)
@@ -400,6 +406,7 @@ namespace DortaLix
         /// </summary>
         public override void Resume()
         {
+            if (!isPaused) return;
             var delta = timePause - timeStart;
             timeStart = Singleton<Timer>.Instance.timeTick - delta;
             isPaused = false;
