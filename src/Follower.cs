@@ -124,7 +124,7 @@ public class Follower : MonoBehaviour
             {
                 dalayed = dis / (currentVelo.magnitude * 1.4f);
             }
-            self.transform.position = Vector3.SmoothDamp(self.transform.position, targetPos, ref currentVelo, dalayed, followedObjSpeed * 2);
+            self.transform.position = Vector3.SmoothDamp(self.transform.position, targetPos, ref currentVelo, dalayed, followedObjSpeed > 0 ? followedObjSpeed * 2 : Mathf.Infinity);
 
         }
         else
