@@ -98,9 +98,9 @@ public class GlobalMessageHandle
         //{name} {tank} {count} {day}
         s = s.Replace("{name}", p.name.ToString());
         int spot = s.LastIndexOf('{');
-        int type = int.Parse(s.Substring(spot + 1, 1));
+        int type = spot >= 0 ? int.Parse(s.Substring(spot + 1, 1)) : -1;
 
-        string paramS = s.Substring(spot, 3);
+        string paramS = spot >= 0 ? s.Substring(spot, 3) : string.Empty;
         string resultS = string.Empty;
         switch (type)
         {
@@ -117,7 +117,8 @@ public class GlobalMessageHandle
                 break;
            
         }
-        s = s.Replace(paramS, resultS);
+        if (spot >= 0)
+            s = s.Replace(paramS, resultS);
 
         // If the main UI is showing, the notice rolls at once, localized. Otherwise it is queued
         // unlocalized. The count is checked before adding, so the queue holds at most 11 entries
