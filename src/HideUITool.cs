@@ -10,6 +10,7 @@ public class HideUITool : MonoBehaviour {
 
     float startTime;
     float endTime;
+    bool held;
 
     int orginMask;
 
@@ -24,9 +25,10 @@ public class HideUITool : MonoBehaviour {
         
         if (Input.touchCount ==1)
         {
-             // deltaTime is the time since the touch last changed, so this fires every frame while
-             // held, flipping hide each frame.
-             if( Input.GetTouch(0).deltaTime>time)
+             // deltaTime is the time since the touch last changed, so it stays above time while
+             // held; held makes hide flip only once per hold.
+             bool over = Input.GetTouch(0).deltaTime>time;
+             if( over && !held)
             {
                 hide = !hide;
                 if (UICamera.currentCamera != null)
@@ -37,6 +39,7 @@ public class HideUITool : MonoBehaviour {
                          UICamera.currentCamera.cullingMask = 0;
                 }
             }
+            held = over;
         }
     }
 }
