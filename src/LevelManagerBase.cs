@@ -92,6 +92,7 @@ public class LevelManagerBase : MonoBehaviour
         DortaLix.EventManager.Instance.UnReg(GameEventType.BattleStart, OnRecvBattleEvent);
         DortaLix.EventManager.Instance.UnReg(GameEventType.PlayerDead, OnRecvBattleEvent);
         DortaLix.EventManager.Instance.UnReg(GameEventType.Hit, OnRecvBattleEvent);
+        DortaLix.EventManager.Instance.UnReg(GameEventType.EatCoin, OnRecvBattleEvent);
         DortaLix.EventManager.Instance.UnReg(GameEventType.PlayerHit, OnRecvBattleEvent);
         DortaLix.EventManager.Instance.UnReg(GameEventType.OtherPlayerSpawn, OnRecvBattleEvent);
         DortaLix.EventManager.Instance.UnReg(GameEventType.PlayerSpawn, OnRecvBattleEvent);
