@@ -14,9 +14,9 @@ public class LoaderManager : Singleton<LoaderManager>
         for (int i = 0; i < this.keepList.Count;i++ )
         {
             GameObject go = keepList[i];
-            if (go != null)
+            if (go != null && go != except)
             {
-                // DestroyImmediate removes objects right away, so none stay alive after this call.
+                // DestroyImmediate removes objects right away, so only the except object stays alive after this call.
                 GameObject.DestroyImmediate(keepList[i]);
             }
             
