@@ -235,7 +235,7 @@ public class MailManager
     }
 
     /// <summary>
-    /// Before the list loads, the red-point count stands in; after, any Readed or PickedOff mail
+    /// Before the list loads, the red-point count stands in; after, any Received mail
     /// counts.
     /// </summary>
     public static Boolean HasUnreadedMails()
@@ -245,7 +245,7 @@ public class MailManager
             for (int i = 0; i < mails.Count; i++)
             {
                 Struct.MailInfo info = mails[i];
-                if (info.state == (byte)(Struct.MailInfo.State.Readed) || info.state == (byte)Struct.MailInfo.State.PickedOff)
+                if (info.state == (byte)(Struct.MailInfo.State.Received))
                 {
                     return true;
                 }
