@@ -126,27 +126,31 @@ public class MainSelectTankItemView : UIScrollItemInterface<PlayerTank, UIMainSe
 			st = string.Format(Common.Localized("修理中 {0}s"), playerTank.GetRepairCD());
 			// Ticks once a second for the remaining repair seconds plus one, so one tick can fall
 			// at or after zero and mark the tank repaired.
+			PlayerTank tank = playerTank;
 			DortaLix.ActionRepeat action = new DortaLix.ActionRepeat(playerTank.GetRepairCD() + 1, 
 			                                                           new DortaLix.ActionDelay(1,()=>
 			{
-				if (playerTank != null && state != null)
+				if (tank != null && state != null)
 				{
 					// When repair finishes, the tank is set back to idle with no damage and an
 					// update event is fired so listeners refresh.
-					if (playerTank.GetRepairCD() <= 0)
+					if (tank.GetRepairCD() <= 0)
 					{
 						Debug.Log("self update");
 
-						playerTank.detail.State = Data.TankState.IdleLock;
-						playerTank.detail.DamageRate = 0;
+						tank.detail.State = Data.TankState.IdleLock;
+						tank.detail.DamageRate = 0;
 
-						Singleton<DortaLix.EventManager>.Instance.FireEvent(GameEventType.TankInfoUpdateRsp,playerTank);
+						Singleton<DortaLix.EventManager>.Instance.FireEvent(GameEventType.TankInfoUpdateRsp,tank);
 					}
 					else
 					{
-						int time = playerTank.RepairCDCountingDown();
-						st = string.Format(Common.Localized("修理中 {0}s"), time);
-						state.text = st;
+						int time = tank.RepairCDCountingDown();
+						if (playerTank == tank)
+						{
+							st = string.Format(Common.Localized("修理中 {0}s"), time);
+							state.text = st;
+						}
 					}
 				}
 			}));
