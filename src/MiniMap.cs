@@ -323,10 +323,11 @@ public class MiniMap : MonoBehaviour
                     var temp = FindTank(t.GetPlayerID());
                     if (temp != null)
                     {
+                        temp.ui.gameObject.SetActive(true);
                         if (flag)
                         {
-                            // Revive only recolours the icon. Dead icons were set inactive in
-                            // PlayerDead, and nothing here sets them active again.
+                            // Revive shows the icon again and recolours it. Dead icons were set
+                            // inactive in PlayerDead.
                             temp.ui.color = Color.green;
                         }
                         else
