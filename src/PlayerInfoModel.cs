@@ -59,6 +59,7 @@ public class PlayerInfoModel
                 fightTimes += item.fightTimes;
                 totalExp += item.totalExp;
                 totalDamage += item.totalDamage;
+                totalDestroy += item.totalDestroy;
                 hitTimes += item.hitTimes;
                 totalLight += item.totalLight;
                 if (item.maxExp > maxExp)
