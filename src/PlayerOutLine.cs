@@ -79,7 +79,7 @@ public class PlayerOutLine : MonoBehaviour
     {
         // A one-texel step in UV space, e.g. 1/960 ≈ 0.00104.
         Vector4 uvVectorSize = new Vector4(1.0f / width, 1.0f / height, 0, 0);
-        _renderTextureStretch = RenderTexture.GetTemporary(width, height, 0, RenderTextureFormat.ARGBInt);
+        _renderTextureStretch = RenderTexture.GetTemporary(width, height, 0, RenderTextureFormat.Default);
         _materialStretch.SetVector("_ScreenSize", uvVectorSize);
         Graphics.Blit(_renderTextureDepth, _renderTextureStretch, _materialStretch);
         _materialMix.SetTexture("_StretchTex", _renderTextureStretch);
