@@ -98,6 +98,9 @@ public class PlayerViewManagement : MonoBehaviour
         for (int i = 0; i < p.light.Count; i++) {
             ServerLightTankInfo lightInfo = p.light[i];
             BattlePlayer owner = BattlePlayerManager.GetPlayer((uint)lightInfo.uid);
+            if (owner == null) {
+                continue;
+            }
             // Entries are appended to the received message in place, so processing the same
             // message twice adds duplicates.
             lightInfo.lightUid.Add(lightInfo.uid);
