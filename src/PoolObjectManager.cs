@@ -56,7 +56,8 @@ public class PoolObjectManager
                 {
                     // The retry goes through Spawn, which schedules a despawn after the pool's
                     // lifetime: 100 s if this call added the map entry.
-                    CreateEffectPool(LevelManagerBase.instance.poolManager, name, name, 1, 20, 100f);
+                    if (PoolMaster.GetPool(name) == null)
+                        CreateEffectPool(LevelManagerBase.instance.poolManager, name, name, 1, 20, 100f);
                     go = SpawnEffect(name, parent.transform.position);
                     if (go != null && parent != null)
                     {
@@ -86,7 +87,8 @@ public class PoolObjectManager
             }
             else
             {
-                PoolObjectManager.CreateEffectPool(LevelManagerBase.instance.poolManager, name, name, 1, 20);
+                if (PoolMaster.GetPool(name) == null)
+                    PoolObjectManager.CreateEffectPool(LevelManagerBase.instance.poolManager, name, name, 1, 20);
                 go = SpawnEffect(name, parent.transform.position);
                 if (go != null && parent != null)
                 {
@@ -247,8 +249,8 @@ public class PoolObjectManager
 
     /// <summary>
     /// Coroutine. After one frame it creates the UI pool if none exists, spawns one instance under
-    /// the UI root and schedules its despawn. The callback then gets the instance, or null if no
-    /// pool exists. Lifetimes under 1 s are raised to 1.
+    /// the UI root and schedules its despawn. The callback then gets the instance, or null if none
+    /// could be spawned. Lifetimes under 1 s are raised to 1.
     /// </summary>
     public static IEnumerator SpawnUIAsync(string prefabName, Vector3 pos, Quaternion rot, int preCount, int max, Common.AsyncABCallback callback, float destroyTime = 1f, bool hide = false)
     {
@@ -279,10 +281,13 @@ public class PoolObjectManager
         if (pool != null)
         {
             ui = PoolMaster.SpawnRandomReference(prefabName, pos, rot);
-            ui.SetActive(!hide);
-            Common.AddToUI(ui);
-            // Uses the lifetime passed in, not the mapped value.
-            PoolMaster.Despawn(ui, destroyTime);
+            if (ui != null)
+            {
+                ui.SetActive(!hide);
+                Common.AddToUI(ui);
+                // Uses the lifetime passed in, not the mapped value.
+                PoolMaster.Despawn(ui, destroyTime);
+            }
         }
 
         if (callback != null)

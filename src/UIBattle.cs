@@ -2528,7 +2528,8 @@ public class UIBattle : MonoBehaviour
 			UIBattleDirt.instance.ShowDirt();
 			SystemLoader.Instance.StartCoroutine(PoolObjectManager.SpawnUIAsync("UI/HurtUI/UIDamage_Hit", Vector3.zero, Quaternion.identity, 1, 10, delegate(GameObject arrowDir)
 			{
-				arrowDir.GetComponent<UIDamageIndicator>().SetAttacker(attacker, damage, shootType, bulletType);
+				if (arrowDir != null)
+					arrowDir.GetComponent<UIDamageIndicator>().SetAttacker(attacker, damage, shootType, bulletType);
 			}, 2f, true));
 		}
 	}
