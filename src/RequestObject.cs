@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.IO;
 using System;
+using System.Threading;
 
 /// <summary>
 /// Download queue: each item streams a file to disk on a thread-pool callback, and Update turns its
@@ -188,7 +189,8 @@ public class RequestObject : MonoBehaviour
                 }
             };
 
-            req.BeginGetResponse(new AsyncCallback(ResponseCallback), req);
+            IAsyncResult asyncResult = req.BeginGetResponse(new AsyncCallback(ResponseCallback), req);
+            ThreadPool.RegisterWaitForSingleObject(asyncResult.AsyncWaitHandle, (state, timedOut) => { if (timedOut) req.Abort(); }, null, req.Timeout, true);
         }
 
         //异步加载响应
@@ -338,7 +340,7 @@ public class RequestObject : MonoBehaviour
             {
                 item.m_RequestItemLoading = null;
                 item.RequestItemDownUnZip();
-                item.m_nState = 0;
+                Interlocked.CompareExchange(ref item.m_nState, 0, 1);
             }
             else if (item.m_nState == 2)
             {
