@@ -252,7 +252,7 @@ public class RoomModel
     public void OnUICreated(RoomType mode, bool quickcame = false)
     {
         playerHandle = new PlayerHandle();
-        roomSettingHandle = new RoomHandle(RoomType.RoomType_Training);
+        roomSettingHandle = new RoomHandle((RoomType)roomInfo.type);
 
         switch ((RoomType)roomInfo.type)
         {
