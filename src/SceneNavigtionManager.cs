@@ -19,7 +19,7 @@ public class SceneNavigtionManager : MonoBehaviour {
 
         /// <summary>
         /// A marked point whose four in-grid neighbours are all marked is interior and is left as
-        /// it is. Any other point looks up its nearest navmesh edge and becomes an edge point.
+        /// it is. Any other marked point looks up its nearest navmesh edge and becomes an edge point.
         /// Unmarked points keep a zero position.
         /// </summary>
         public static void RemoveInside(NavigationPoint point, NavigationPoint[,] navPoints) {
@@ -67,7 +67,7 @@ public class SceneNavigtionManager : MonoBehaviour {
                     blockCount++;
                 }
             }
-            if (count == blockCount) return;
+            if (point.position == Vector3.zero || count == blockCount) return;
             NavMeshHit hit;
             if (NavMesh.FindClosestEdge(point.position, out hit, -1)) {
                 point.edgePos = hit.position;
