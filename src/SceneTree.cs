@@ -287,8 +287,8 @@ public class SceneTree : MonoBehaviour
                 {
                     clonedTree.SetActive(false);
                 
-                    // A height scale of 1 is written back here, not orgScale.
-                    instance.heightScale = 1f;
+                    // The original height scale is written back here.
+                    instance.heightScale = orgScale;
                     terrain.terrainData.SetTreeInstance(index, instance);
                 }
             }
