@@ -106,7 +106,7 @@ public class SendPosSync : MonoBehaviour
 		req.posInfo.bodyRotY = Common.PVP_ConvertInt(transform.eulerAngles.y);
 		req.posInfo.bodyRotZ = Common.PVP_ConvertInt(transform.eulerAngles.z);
 		req.distance = (int)tank.motor.movedDistance;
-		req.posInfo.turretY = Common.PVP_ConvertInt(tank.dummy_paota.transform.localEulerAngles.y);
+		req.posInfo.turretY = Common.PVP_ConvertInt(lastPaota);
 		req.posInfo.gunX = Common.PVP_ConvertInt(tank.part_gun.GetTransform().localEulerAngles.x);
 		// Divided by 3.6, the km/h to m/s factor: 36 becomes 10.
 		req.posInfo.speed = Common.PVP_ConvertInt(tank.GetCurrentSpeed() / 3.6f);
