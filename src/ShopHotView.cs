@@ -102,7 +102,7 @@ public class ShopHotView : MonoBehaviour
             {
                  currentIndex++;
                 // The index wraps back to the first gift after the last one.
-                if (currentIndex == data.Count)
+                if (currentIndex >= data.Count)
                 {
                     currentIndex = 0;
                 }
