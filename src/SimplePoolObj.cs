@@ -30,6 +30,7 @@ public class SimplePoolObj:MonoBehaviour, ISimplePoolObj{
 
 		//時限を無限遠に設定
 		time = float.MaxValue;
+		StopAllCoroutines();
 		if(reused){
 			IPoolObj p =  gameObject.GetComponent<IPoolObj>();
 			// On reuse, any leftover IPoolObj component from the earlier use is removed at once,
