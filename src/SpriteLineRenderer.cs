@@ -17,9 +17,9 @@ public class SpriteLineRenderer : MonoBehaviour {
 			sp.width = (int)dis;
 			
 			
-			// Vector3.Angle gives no sign, so the sign comes from the x direction; a vertical line
+			// Vector3.Angle gives no sign, so the sign comes from the y direction; a vertical line
 			// uses the y direction, since x is zero.
-			int angleSign = Vector3.Dot(new Vector3(1,0,0), to-from) <0?-1:1;
+			int angleSign = Vector3.Dot(new Vector3(0,1,0), to-from) <0?-1:1;
 			
 			if(to.x== from.x){
 					
