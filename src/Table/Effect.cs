@@ -122,6 +122,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string text = data;
 			string[] lines = text.Split('\n');
 			// Rows 0 and 1 are header lines, so data starts at the third line. Blank lines are
@@ -166,8 +167,8 @@ namespace Table
 		public static void LoadFromResources()
 		{
 			// Clear runs before the load, so a missing or empty asset leaves the table empty
-			// rather than stale. This path never sets loaded, so a later read of datas still
-			// reloads from the binary resource.
+			// rather than stale. LoadFromString sets loaded, so a later read of datas keeps the
+			// rows loaded from text.
 			Clear();
 			// 加载表格数据
 			string path = string.Empty;
@@ -230,6 +231,7 @@ namespace Table
 			{
 				string path = "Table/Effect.csv";
 				string text = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(text);
 			}
 			catch (Exception ex)
@@ -240,6 +242,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 		public static void Clear()
 		{
