@@ -306,11 +306,11 @@ namespace Table
 				int i = 0;
 				// Subtracts each level's amount while the remainder exceeds it. A count exactly
 				// equal to a level amount stays at that level as full progress. A count beyond the
-				// sum of all amounts runs past the list and throws ArgumentOutOfRangeException.
-				for (; count - levels[i] > 0; count -= levels[i], i++)
+				// sum of all amounts stops at the top level as full progress.
+				for (; i < levels.Count - 1 && count - levels[i] > 0; count -= levels[i], i++)
 				{
 				}
-				this.currentLevel = count;
+				this.currentLevel = Math.Min(count, levels[i]);
 				this.level = i;
 				this.currentLevelTotal = levels[i];
 				this.progress = currentLevel / (float)currentLevelTotal; 
