@@ -71,6 +71,7 @@ namespace Table
         }
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string content = data;
     
             string[] lines = content.Split('\n');
@@ -179,6 +180,7 @@ namespace Table
             {
                 string file_o = "Table/Map.csv";
                 string data = FileUtils.ReadStringFromStreaming(file_o);
+                Clear();
                 LoadFromString(data);
             }
             catch (Exception ex)
@@ -189,6 +191,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
         public static void Clear()
         {
