@@ -61,6 +61,7 @@ namespace Table
         }
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string content = data;
     
             string[] lines = content.Split('\n');
@@ -154,6 +155,7 @@ namespace Table
             {
                 string file_o = "Table/Message.csv";
                 string data = FileUtils.ReadStringFromStreaming(file_o);
+                Clear();
                 LoadFromString(data);
             }
             catch (Exception ex)
@@ -164,6 +166,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
         public static void Clear()
         {
