@@ -64,6 +64,7 @@ namespace Table
         }
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string content = data;
     
             string[] lines = content.Split('\n');
@@ -170,6 +171,7 @@ namespace Table
             {
                 string file_o = "Table/OpenBoxInfo.csv";
                 string data = FileUtils.ReadStringFromStreaming(file_o);
+                Clear();
                 LoadFromString(data);
             }
             catch (Exception ex)
@@ -178,12 +180,13 @@ namespace Table
             }
         }
         /// <summary>
-        /// Clears rows but leaves loaded true, so later reads return an empty table instead of
-        /// reloading.
+        /// Clears rows and resets loaded, so the next read reloads the table instead of returning
+        /// an empty one.
         /// </summary>
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
         public static void Clear()
         {
