@@ -38,6 +38,7 @@ namespace Table
         public static void LoadFromString(string data)
         {
             string content = data;
+            loaded = true;
     
             string[] lines = content.Split('\n');
             // 前2行为表头等，不是数据内容;
@@ -63,8 +64,8 @@ namespace Table
 					throw new System.ArgumentException("数据有误:" + tabs[0] + " to uint 第" + i + "行,第"+ 0 + "列");
 				}
 				v.Value= tabs[1];
-				// This uses datas instead of _datas, so when LoadFromString is called directly on
-				// a fresh table, the first row triggers the full resource load before the check.
+				// This uses datas instead of _datas; loaded is set above, so a direct call on
+				// a fresh table does not trigger the full resource load before the check.
 				if(datas.ContainsKey(v.ID))
 				{
 					throw new System.ArgumentException("数据有误,主键重复:" + v.ID );
@@ -103,6 +104,7 @@ namespace Table
             {
                 string file_o = "Table/Parameters.csv";
                 string data = FileUtils.ReadStringFromStreaming(file_o);
+                Clear();
                 LoadFromString(data);
             }
             catch (Exception ex)
@@ -111,7 +113,7 @@ namespace Table
             }
         }
         /// <summary>
-        /// Resets loaded, unlike the other tables, so the next read reloads from resources.
+        /// Resets loaded, like the other tables, so the next read reloads from resources.
         /// </summary>
         public static void UnLoad()
         {
