@@ -28,8 +28,8 @@ namespace Table
         public static Dictionary<ushort, PropValue> _datas = new Dictionary<ushort, PropValue>();
         public static bool loaded = false;
         /// <summary>
-        /// The first access loads the binary file. Text-only loads leave loaded false, so the first
-        /// access then reloads.
+        /// The first access loads the binary file. Text-only loads also set loaded, so the first
+        /// access then keeps their rows.
         /// </summary>
         public static Dictionary<ushort, PropValue> datas
         {
@@ -82,6 +82,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string str = data;
             string[] rows = str.Split('\n');
             for (int i = 2; i < rows.Length; i++)
@@ -177,7 +178,7 @@ namespace Table
         }
 
         /// <summary>
-        /// Failures are logged, not thrown, and may leave a partial table. It does not clear first.
+        /// Failures are logged, not thrown, and may leave a partial table. It clears first.
         /// </summary>
         public static void LoadFromStreaming()
         {
@@ -185,6 +186,7 @@ namespace Table
             {
                 string filename = "Table/PropValue.csv";
                 string content = FileUtils.ReadStringFromStreaming(filename);
+                Clear();
                 LoadFromString(content);
             }
             catch (Exception exception)
@@ -196,6 +198,7 @@ namespace Table
         public static void UnLoad()
         {
             PropValue.Clear();
+            loaded = false;
         }
 
         public static void Clear()
