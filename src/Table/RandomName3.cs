@@ -27,14 +27,15 @@ namespace Table
         static int memberCount = 2;
         public static Dictionary<int, RandomName3> _datas = new Dictionary<int, RandomName3>();
         /// <summary>
-        /// The first read loads the binary table. Text loads do not set loaded, so a later read
-        /// clears their rows and reloads from the binary file.
+        /// The first read loads the binary table. Text loads also set loaded, so a later read
+        /// keeps their rows.
         /// </summary>
         public static Dictionary<int, RandomName3> datas
         {
             get
             {
-                // Clear and UnLoad leave loaded true. After either one, this returns an empty map.
+                // Clear leaves loaded true. After it, this returns an empty map. UnLoad resets
+                // loaded, so the next read reloads.
                 if (!loaded)
                 {
                     LoadBinFromResources();
@@ -83,6 +84,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             var allData = data;
             var lines = allData.Split('\n');
     
@@ -186,6 +188,7 @@ namespace Table
             {
                 string path = "Table/RandomName3.csv";
                 string data = FileUtils.ReadStringFromStreaming(path);
+                Clear();
                 LoadFromString(data);
             }
             catch(System.Exception e)
@@ -197,6 +200,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 
         public static void Clear()
