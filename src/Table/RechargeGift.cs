@@ -157,6 +157,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string text = data;
             string[] rows = text.Split (new char[]{ '\n' });
             // Row 0 is always skipped even when the description row is missing, which would drop
@@ -233,8 +234,8 @@ namespace Table
 
         /// <summary>
         /// Region 6 uses the shared Table folder; any other region uses
-        /// Localization/Table_&lt;region&gt;. This does not set loaded, so the next read of datas
-        /// clears it and loads the binary table instead.
+        /// Localization/Table_&lt;region&gt;. This sets loaded, so the next read of datas keeps
+        /// the text rows instead of loading the binary table.
         /// </summary>
         public static void LoadFromResources()
         {
@@ -297,6 +298,7 @@ namespace Table
             try {
             string fileName = "Table/RechargeGift.csv";
             string text = FileUtils.ReadStringFromStreaming(fileName);
+            Clear();
             LoadFromString(text);
             } catch (System.Exception e) {
                 UnityEngine.Debug.LogError (string.Format ("表RechargeGift数据有误! ({0})", e.Message));
@@ -306,6 +308,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear ();
+            loaded = false;
         }
 
         public static void Clear()
