@@ -152,6 +152,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string text = data;
             string[] rows = text.Split (new char[]{ '\n' });
             // Rows 0 and 1 are always skipped. If the description row is omitted, the first data
@@ -221,8 +222,8 @@ namespace Table
         /// <summary>
         /// Loads the text table. Region 6 reads the shared Table folder; any other region reads
         /// Localization/Table_&lt;region&gt;, for example region 2 gives
-        /// "Localization/Table_2/Tank.csv". It does not set loaded, so the first read of datas
-        /// afterwards clears it and reloads from the binary table.
+        /// "Localization/Table_2/Tank.csv". It sets loaded as it parses the text rows, so later
+        /// reads of datas keep them instead of reloading from the binary table.
         /// </summary>
         public static void LoadFromResources()
         {
@@ -284,6 +285,7 @@ namespace Table
             try {
             string fileName = "Table/Tank.csv";
             string text = FileUtils.ReadStringFromStreaming(fileName);
+            Clear();
             LoadFromString(text);
             } catch (System.Exception e) {
                 UnityEngine.Debug.LogError (string.Format ("表Tank数据有误! ({0})", e.Message));
@@ -293,6 +295,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear ();
+            loaded = false;
         }
 
         public static void Clear()
