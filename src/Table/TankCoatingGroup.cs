@@ -52,6 +52,7 @@ namespace Table
 
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string[] lines = data.Split('\n');
             // The first two lines are headers. Empty lines after CR removal are skipped.
             for (var i = 2; i < lines.Length; i++)
@@ -122,6 +123,7 @@ namespace Table
 		    {
 		         var tablename = "Table/TankCoatingGroup.csv";
 		         var data = FileUtils.ReadStringFromStreaming(tablename);
+		         Clear();
 		         LoadFromString(data);
 		    }
 		    catch (Exception ex)
