@@ -45,7 +45,7 @@ namespace Table
         public static bool loaded = false;
         /// <summary>
         /// Reading this triggers the binary load only while loaded is false. After a text load,
-        /// loaded stays false, so the next read clears those rows and loads the binary file
+        /// loaded is true, so the next read keeps those rows and does not load the binary file
         /// instead.
         /// </summary>
         public static Dictionary<uint, TankComponentEngine> datas
@@ -102,6 +102,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string _data = data;
             string[] lines = _data.Split('\n');
 
@@ -213,6 +214,7 @@ namespace Table
                 string path = "Table/TankComponentEngine.csv";
                 string tempText = FileUtils.ReadStringFromStreaming(path);
 
+                Clear();
                 LoadFromString(tempText);
             }
             catch (System.Exception e)
@@ -224,6 +226,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 
         public static void Clear()
