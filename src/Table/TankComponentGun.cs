@@ -66,7 +66,7 @@ namespace Table
         public static bool loaded = false;
         /// <summary>
         /// The first read triggers the binary load, which happens once per loaded flag. A text load
-        /// does not set loaded, so the next read here swaps in the binary data.
+        /// also sets loaded, so the next read here keeps the text data.
         /// </summary>
         public static Dictionary<uint, TankComponentGun> datas
         {
@@ -132,6 +132,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string _data = data;
             string[] lines = _data.Split('\n');
 
@@ -262,6 +263,7 @@ namespace Table
                 string path = "Table/TankComponentGun.csv";
                 string tempText = FileUtils.ReadStringFromStreaming(path);
 
+                Clear();
                 LoadFromString(tempText);
             }
             catch (System.Exception e)
@@ -273,6 +275,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 
         public static void Clear()
