@@ -111,6 +111,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string data_string = data;
             string[] lines = data_string.Split('\n');
             for (int i = 2; i < lines.Length; i++)
@@ -236,12 +237,13 @@ namespace Table
         /// </summary>
         public static void LoadFromStreaming()
         {
-            // Failures are logged, not thrown. The table may end up partially filled because
-            // nothing is cleared before parsing.
+            // Failures are logged, not thrown. The table is cleared before parsing, and may end up
+            // partially filled if parsing fails.
             try
             {
                 string path = "Table/TankGun.csv";
                 string data = FileUtils.ReadStringFromStreaming(path);
+                Clear();
                 LoadFromString(data);
             }
             catch (Exception e)
@@ -256,6 +258,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 
         /// <summary>
