@@ -114,6 +114,7 @@ namespace Table
 		/// </summary>
 		public static void LoadFromString(string data)
 		{
+			TankTree.loaded = true;
 			string text = data;
 			string[] array = text.Split(new char[]
 			{
@@ -248,8 +249,8 @@ namespace Table
 			}
 		}
 		/// <summary>
-		/// Reloads from text. Unlike LoadBinFromResources, this does not set loaded, so a later
-		/// read of datas still triggers the binary load, which clears this data.
+		/// Reloads from text. Like LoadBinFromResources, this sets loaded, so a later read of
+		/// datas keeps this data instead of triggering the binary load.
 		/// </summary>
 		public static void LoadFromResources()
 		{
@@ -322,6 +323,7 @@ namespace Table
 			{
 				string path = "Table/TankTree.csv";
 				string data = FileUtils.ReadStringFromStreaming(path);
+				TankTree.Clear();
 				TankTree.LoadFromString(data);
 			}
 			catch (Exception ex)
@@ -332,6 +334,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			TankTree.Clear();
+			TankTree.loaded = false;
 		}
 		public static void Clear()
 		{
