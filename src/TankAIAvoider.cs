@@ -29,12 +29,12 @@ public class TankAIAvoider : MonoBehaviour {
 
 			contactLength = (tank2.tankLength + tank1.tankLength) * 0.6f;
 
-			// Between two AI tanks the lower data.Type avoids; when the types are equal, avoider
-			// stays null and avoidTarget ends up as tank1.
+			// Between two AI tanks the lower data.Type avoids; when the types are equal, tank2
+			// avoids and avoidTarget is tank1.
 			if(tank1.isAI && tank2.isAI){
 				if(tank1.data.Type < tank2.data.Type)
 					avoider = tank1;
-				else if(tank2.data.Type < tank1.data.Type)
+				else
 					avoider = tank2;
 			}else if(tank1.isAI){
 				avoider = tank1;
