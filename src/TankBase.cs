@@ -481,7 +481,7 @@ public class TankBase : ATank
             }
             else
             {
-                this.turret.SetRunningFire(runningFireNum, BattlePlayer.self.pro.LoadBulletNumRemain / 100, dataManager.GetRuntimeAttr(TankAttrEnum.TANK_PRO_LoadBulletCD));
+                this.turret.SetRunningFire(runningFireNum, this.player.pro.LoadBulletNumRemain / 100, dataManager.GetRuntimeAttr(TankAttrEnum.TANK_PRO_LoadBulletCD));
                 this.GetWeapon(0).SetCD(dataManager.GetRuntimeAttr(TankAttrEnum.TANK_PRO_LoadBulletCD));
             }
         }
@@ -884,7 +884,7 @@ public class TankBase : ATank
         if (this.currentHP != this.lastHP)
         {
             this.UpdateBloodUI();
-            this.OnChangeHP(this.currentHP);
+            this.OnChangeHP(this.currentHP - this.lastHP);
             int num = this.currentHP - this.lastHP;
             if (num < 0 && this.tankUI != null)
             {
