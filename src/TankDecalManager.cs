@@ -323,7 +323,7 @@ public class TankDecalManager : MonoBehaviour
         RaycastHit hit;
 
         // The decal is tilted to the hit surface's slope. When the linecast misses, hit is left at
-        // its default, so the position falls back to the default hit point.
+        // its default, so the decal keeps its offset position.
         if (Physics.Linecast(q.transform.position, q.transform.position + orHitDir * 5, out hit))
         {
             float angle = 180 - Vector3.Angle(hit.normal, orHitDir);
@@ -331,7 +331,10 @@ public class TankDecalManager : MonoBehaviour
         }
 
         q.transform.localEulerAngles = localAngle;
-        q.transform.position = hit.point + q.transform.up * 0.1f;
+        if (hit.collider != null)
+        {
+            q.transform.position = hit.point + q.transform.up * 0.1f;
+        }
         q.transform.localScale = new Vector3(w, 1.2f, w);
 
 
