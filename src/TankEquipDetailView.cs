@@ -233,7 +233,7 @@ public class TankEquipDetailView : MonoBehaviour
                 if (TankEquipView.tank.have)
                 {
                     huoliValueUp = TankStatistic.GetFirePowerStrength(TankEquipView.tank);
-                    fanghuValueUp = TankStatistic.GetDefenseStrength(TankEquipView.tank);
+                    fanghuValueUp = TankStatistic.GetDefenseStrength(data4, TankEquipView.tank.turret.data);
                     // Stealth is computed from the chosen hull alone, and mobility from the chosen
                     // hull with the other parts fitted.
                     yinbiValueUp = TankStatistic.GetHideStrength(data4);
@@ -242,7 +242,7 @@ public class TankEquipDetailView : MonoBehaviour
                 else
                 {
                     huoliValueUp = TankStatistic.GetFirePowerStrength(TankEquipView.tank);
-                    fanghuValueUp = TankStatistic.GetDefenseStrength(TankEquipView.tank);
+                    fanghuValueUp = TankStatistic.GetDefenseStrength(data4, TankEquipView.tank.defaultTurret.data);
                     yinbiValueUp = TankStatistic.GetHideStrength(data4);
                     jidongValueUp = TankStatistic.GetMobilityStrength(data4, TankEquipView.tank.defaultEngine.data, TankEquipView.tank.defaultGun.data, TankEquipView.tank.defaultRadio.data, TankEquipView.tank.defaultTrack.data, TankEquipView.tank.defaultTurret.data);
                 }
