@@ -26,6 +26,7 @@ public class TankEquipSettingsView : UIController
     public UILabel equipname;
     public TankEquipSettingsItemView item;
     List<Table.TankEquip> tableData = new List<Table.TankEquip>();
+    private Color? buyColor;
     /// <summary>
     /// Exactly three slots are always drawn; itemList must hold at least three entries. A missing
     /// or zero id in the tank's equip list leaves that slot empty (id 0).
@@ -56,6 +57,11 @@ public class TankEquipSettingsView : UIController
     {
         // The cost label is re-enabled first because each earlier branch may have hidden it.
         moneyCost.gameObject.SetActive(true);
+        if (buyColor == null)
+        {
+            buyColor = buy.color;
+        }
+        buy.color = buyColor.Value;
         if (currentRightSelect && currentRightSelect.data != null)
         {
             uint cost = TankEquipSettingsItemView.CaculateMoney(currentRightSelect.data);
