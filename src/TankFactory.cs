@@ -221,11 +221,13 @@ public class TankFactory : MonoBehaviour
             
             aiOnline.AddShadowPlayer();
         }
-        // tb stays null when the tank object failed to build, so this line depends on
-        // CreateTankObject succeeding.
-        tb.gameObject.SetActive(true);
+        // tb stays null when the tank object failed to build, so this line is skipped
+        // unless CreateTankObject succeeded.
+        if (tb != null)
+            tb.gameObject.SetActive(true);
 
-        AddLOD(tank);
+        if (tank != null)
+            AddLOD(tank);
 
         return tb;
     }
@@ -260,6 +262,8 @@ public class TankFactory : MonoBehaviour
         Table.Tank data = Table.Tank.datas[tankDataID];
 
         GameObject tank = CreateTankObject(tankDataID,true);
+        if (tank == null)
+            return null;
 
 
         TankPlayer tankPlayer = tank.AddComponent<TankPlayer>();
