@@ -944,16 +944,17 @@ public class TankPart_Motor : APart
 		}
 
 		//takenote　方向盘转动时速度减小
+		float turnMaxSpeed = maxSpeed;
 		if (Mathf.Abs(rotateF) > .5f)
 		{
-			// maxSpeed itself is reduced here, not a copy. Each hard-turn physics step compounds
-			// the 0.8 cut until UpdateParameters or InitGearSpeed resets it.
-			maxSpeed *= .8f;
+			// A copy of maxSpeed is reduced here, so the 0.8 cut applies once per step and does
+			// not compound.
+			turnMaxSpeed *= .8f;
 		}
 
 		if (limitedSpeed < 0)
 		{
-			targetSpeed = maxSpeed * speedFactor;
+			targetSpeed = turnMaxSpeed * speedFactor;
 		}
 		else
 		{
