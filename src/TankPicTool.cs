@@ -72,6 +72,7 @@ public class TankPicTool : MonoBehaviour {
 		RenderTexture.active = null;
 		try {
 			byte[] bytes=png.EncodeToPNG();
+			Directory.CreateDirectory(Path.GetDirectoryName(filename));
 			FileStream file=File.OpenWrite(filename);
 			file.Write(bytes,0,bytes.Length);
 			file.Close();
