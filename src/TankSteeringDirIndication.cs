@@ -81,7 +81,7 @@ public class TankSteeringDirIndication  {
 		else 
 		{
 			// Without a player tank the constructor stops here, leaving the lists empty and no
-			// arrows created; the static instance is only ever cleared in this class, never set.
+			// arrows created; the static instance is cleared here and set once the arrows are built.
 			instance = null;
 			return;
 		}
@@ -102,6 +102,7 @@ public class TankSteeringDirIndication  {
 			goArrow.transform.localPosition = Vector3.zero;
 			goArrow.transform.localScale = Vector3.one;
 		}
+		instance = this;
 
 	}
 
