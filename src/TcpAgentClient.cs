@@ -109,7 +109,7 @@ public class TcpAgentClient : MonoBehaviour
                 if (stream != null && stream.CanRead && stream.DataAvailable)
                 {
                     // isReadingHead keeps a second header read from starting while one is in
-                    // flight. It is cleared once the body read begins.
+                    // flight. It is cleared once the whole message has been read.
                     if (!state.isReadingHead)
                     {
                         Debug.Log("read.........");
@@ -171,12 +171,20 @@ public class TcpAgentClient : MonoBehaviour
             // The body buffer starts at most ReceiveBufferSize bytes long and grows in later
             // reads.
             state.buffer = new byte[Math.Min(state.contentLenth, state.client.ReceiveBufferSize)];
-            // A zero-length body starts no read here and leaves isReadingHead set.
+            // A zero-length body starts no read here; the next header is read instead.
             if (dataLen > 0)
             {
                 stream.BeginRead(state.buffer, 0, state.buffer.Length, new AsyncCallback(TCPReadCallBack), state);
+            }
+            else
+            {
+                state.totalBytesRead = 0;
                 state.isReadingHead = false;
             }
+        }
+        else if (numRead > 0 && state.totalBytesRead < 4)
+        {
+            stream.BeginRead(state.buffer, state.totalBytesRead, 4 - state.totalBytesRead, new AsyncCallback(TCPReadCallBack), state);
         }
         else if (numRead > 0 && state.totalBytesRead > 4 && state.totalBytesRead < state.contentLenth + 4)
         {
@@ -207,10 +215,14 @@ public class TcpAgentClient : MonoBehaviour
             }
             else
             {
-                recvDatas.Add(recvData);
+                lock (recvDatas)
+                {
+                    recvDatas.Add(recvData);
+                }
             }
             // Resetting the counter lets the next header start counting from zero.
             state.totalBytesRead = 0;
+            state.isReadingHead = false;
             Debug.Log("read over " + state.totalBytesRead);
 
         }
@@ -231,14 +243,17 @@ public class TcpAgentClient : MonoBehaviour
 
         // index marks the queued payloads already delivered. A payload is not delivered while
         // onRecvData is null, yet index still moves past it, so it is skipped for good.
-        for (int i = index; i < recvDatas.Count; i++)
+        lock (recvDatas)
         {
-            if (onRecvData != null)
+            for (int i = index; i < recvDatas.Count; i++)
             {
-                onRecvData(recvDatas[i]);
-                recvDatas[i] = null;
+                if (onRecvData != null)
+                {
+                    onRecvData(recvDatas[i]);
+                    recvDatas[i] = null;
+                }
+                index = i + 1;
             }
-            index = i + 1;
         }
         // connectEvent is set on the socket thread. Reading starts here, on the main thread, only
         // if a connect callback was given.
