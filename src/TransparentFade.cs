@@ -26,6 +26,7 @@ public class TransparentFade : MonoBehaviour
         Color color = render.material.color;
         color.a = 0;
         render.material.color = color;
+        StartCoroutine(Transparent());
     }
 
     void Update()
