@@ -825,9 +825,8 @@ public class UIAiming : MonoBehaviour {
 		float localEulerAngleX = camDummy.transform.localEulerAngles.x - camrotX;
 		float localEulerAngleY = camDummy.transform.localEulerAngles.y + camrotY;
 
-        // The pitch clamp runs only when there is horizontal movement; pure vertical drags are not
-        // limited here.
-        if (cameraXMove != 0)
+        // The pitch clamp runs whenever there is any drag movement.
+        if (cameraXMove != 0 || cameraYMove != 0)
         {
             // Euler X reads 0..360; values above 300 are negative pitch (looking up) written as
             // 360 minus the angle. Example: 345 means -15, which is then checked against
@@ -899,7 +898,7 @@ public class UIAiming : MonoBehaviour {
             {
                 // Tanks behind the camera are skipped; their projected UI position would still
                 // pass the horizontal test below.
-                if (Vector3.Dot(camera.transform.forward, (tb.transform.position - camera.transform.position)) < 0)
+                if (Vector3.Dot(mainCamera.transform.forward, (tb.transform.position - mainCamera.transform.position)) < 0)
                 {
                     continue;
                 }
