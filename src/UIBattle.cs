@@ -779,7 +779,7 @@ public class UIBattle : MonoBehaviour
 		}
 		// Re-sorts the top icons only for players that have one, so a death greys and reorders
 		// that icon.
-		if (this.playerTankIconDic.ContainsKey(_uid))
+		if (this.playerTankIconDic != null && this.playerTankIconDic.ContainsKey(_uid))
 		{
 			this.SortTopHeadUI();
 		}
