@@ -46,6 +46,7 @@ public class UIBattleDirt : MonoBehaviour {
 	public void ShowDirt()
 	{
 		UITexture dirt = GetDirt();
+		if (dirt == null) return;
 		Vector3 v = dirt.transform.localEulerAngles;
 		// A random roll keeps repeated splashes from looking identical.
 		v.z = Random.Range(-180f,180f);

@@ -110,6 +110,14 @@ public class BattleTests : IClassFixture<Lobby>
 
         game.ServerSays(Attack(40000));
         game.WaitFor("Lab_HP: \"400/520\"");
+
+        // More hits at once than there are dirt splashes: the extra hit shows none, and nothing fails.
+        int printed = game.Output.Length;
+        game.ServerSays(Attack(30000));
+        game.ServerSays(Attack(20000));
+        game.ServerSays(Attack(10000));
+        game.WaitFor("Lab_HP: \"100/520\"");
+        Assert.DoesNotContain("Exception", game.Output.Substring(printed));
         BackToLobby();
     }
 
