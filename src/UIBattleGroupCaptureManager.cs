@@ -58,9 +58,9 @@ public class UIBattleGroupCaptureManager : MonoBehaviour {
 		
 		int a = (int)(p * 100);
 		capture.progress.value = p;
-		// The label shows amount / 100 as an integer division, not the computed percent. For
-		// example 250 shows as "2".
-		capture.percentLabel.text = (amount / 100).ToString();
+		// The label shows the computed percent as an integer. For
+		// example 250 of 1000 shows as "25".
+		capture.percentLabel.text = a.ToString();
 	}
 	public void UpdateSelf(int count, int time)
 	{
