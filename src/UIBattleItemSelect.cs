@@ -35,6 +35,7 @@ public class BattleItemDetailView : MonoBehaviour
     /// </summary>
     private int battleItemIndex = -1;
     int type;
+    private bool autoOnly;
 
     private bool auto = true;
     List<UIMainBattleItemView> leftItems = new List<UIMainBattleItemView>();
@@ -269,8 +270,7 @@ public class BattleItemDetailView : MonoBehaviour
 
     }
     /// <summary>
-    /// Flips auto-buy and sends at once with buy=true, which also writes the currently selected
-    /// right item into the selected slot.
+    /// Flips auto-buy and sends at once, leaving every slot as it is saved.
     /// </summary>
     void OnSend(GameObject go)
     {
@@ -278,7 +278,9 @@ public class BattleItemDetailView : MonoBehaviour
         right.SetActive(auto);
         wrong.SetActive(!auto);
 
+        autoOnly = true;
         SendMsg(auto);
+        autoOnly = false;
     }
 
     /// <summary>
@@ -309,11 +311,11 @@ public class BattleItemDetailView : MonoBehaviour
                     leftItems.Add(0);
                 }
 
-                if (buy)
+                if (buy && !autoOnly)
                 {
                     leftItems[battleItemIndex] = (int)currentRightView.item.ID;
                 }
-                else
+                else if (!autoOnly)
                 {
                     leftItems[battleItemIndex] = 0;
                 }
@@ -344,11 +346,11 @@ public class BattleItemDetailView : MonoBehaviour
                     leftItems.Add(0);
                 }
 
-                if (buy)
+                if (buy && !autoOnly)
                 {
                     leftItems[battleItemIndex] = (int)currentRightView.item.ID;
                 }
-                else
+                else if (!autoOnly)
                 {
                     leftItems[battleItemIndex] = 0;
                 }
@@ -478,7 +480,7 @@ public class BattleItemDetailView : MonoBehaviour
     }
 
     /// <summary>
-    /// Selecting a grid item updates the detail panel against the current slot. When that item is
+    /// Selecting a grid item updates the detail panel against the selected slot. When that item is
     /// already in some slot, the slot highlight jumps there so a later send replaces that same
     /// slot. currentLeftView must already be set.
     /// </summary>
@@ -491,7 +493,6 @@ public class BattleItemDetailView : MonoBehaviour
         currentRightView = go.GetComponent<BattleItemSelectViewItem>();
         currentRightView.select.gameObject.SetActive(true);
         bool have = currentRightView.pos == -1 ? false : true;
-        SetDetail(currentLeftView.item, currentRightView.item, have);
 
         foreach (var item in leftItems)
         {
@@ -507,6 +508,7 @@ public class BattleItemDetailView : MonoBehaviour
                 currentLeftView.select.gameObject.SetActive(true);
             }
         }
+        SetDetail(currentLeftView.item, currentRightView.item, have);
 
     }
 

@@ -161,8 +161,13 @@ public class GarageTests : IClassFixture<Lobby>
     {
         game.Do("click UI Root/UIMain/map/selectItem0");
         game.WaitFor(screen => screen.Contains("battleItemName: \"Small Repair Kit\"") && screen.Contains("battleItemMoney: \"350\""));
-        game.Do("click UI Root/UIBattleItemSelect/tag1/battleItemBuy");
+        // Auto-buy only flips its flag: the slots stay as saved, and nothing is bought unasked.
         int mark = game.Mark();
+        game.Do("click UI Root/UIBattleItemSelect/tag1/battleItemAuto");
+        game.WaitForRequest(mark, "TankItemSetReqRsp", "\"type\":0", "\"value\":[0,0,0]");
+
+        game.Do("click UI Root/UIBattleItemSelect/tag1/battleItemBuy");
+        mark = game.Mark();
         ConfirmPrompt("350");
         game.WaitForRequest(mark, "TankItemSetReqRsp", "\"type\":0", "\"value\":[1,0,0]");
         game.WaitFor("补给道具成功！");
