@@ -49,8 +49,10 @@ public class UIBattleKillInf : MonoBehaviour
             Init();
         }
 
-        // The team badge goes on team1 for allies and team2 for enemies. Once shown it is never
-        // hidden again by this code.
+        // The team badge goes on team1 for allies and team2 for enemies. Both are hidden first
+        // and only the one that applies is shown again.
+        team1.gameObject.SetActive(false);
+        team2.gameObject.SetActive(false);
         if (BattlePlayer.self.basic.group == player.basic.group)
         {
             if (player.basic.team != 0)
