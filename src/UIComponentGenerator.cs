@@ -203,7 +203,7 @@ public class UIComponentGenerator
 
 	public static int GetItemCount(ScrollView scrollView)
 	{
-		return scrollView.gameObject.transform.childCount;
+		return scrollView.GetItemCount();
 	}
 
 	public static void AddScrollViewItem(GameObject item, ScrollView scrollView)
