@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class UICustomJoystick : MonoBehaviour 
 {
@@ -75,7 +76,7 @@ public class UICustomJoystick : MonoBehaviour
 				
 				string[] pos = tempStr.Split(',');
 
-				Vector3 v = new Vector3(float.Parse(pos[0]),float.Parse(pos[1]),float.Parse(pos[2]));
+				Vector3 v = new Vector3(float.Parse(pos[0], CultureInfo.InvariantCulture),float.Parse(pos[1], CultureInfo.InvariantCulture),float.Parse(pos[2], CultureInfo.InvariantCulture));
 
 				poss.Add(v);	
 			}
@@ -96,8 +97,9 @@ public class UICustomJoystick : MonoBehaviour
 	    // GetTarget returns null otherwise.
 	    for(int i = 0 ; i < 7 ; i++)
 		{
-			// Vector3.ToString rounds to one decimal, so saved positions lose finer precision.
-			sValue += GetTarget((UIBattleTarget)i).transform.localPosition;
+			// Positions are written to one decimal, as Vector3.ToString does, so saved positions lose finer precision.
+			Vector3 p = GetTarget((UIBattleTarget)i).transform.localPosition;
+			sValue += string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", p.x, p.y, p.z);
 			if(i < 6)
 			{
 				sValue += "|";
