@@ -62,6 +62,8 @@ public class UIIPServerForSDK : UnityEngine.MonoBehaviour
 
 	private NetworkStream streamToServer;
 
+	private volatile bool reading;
+
 	/// <summary>
 	/// Write failures are only logged here and no reconnect is tried.
 	/// </summary>
@@ -89,8 +91,7 @@ public class UIIPServerForSDK : UnityEngine.MonoBehaviour
 	}
 
 	/// <summary>
-	/// This is called on every frame from Recv. A read is started each time without checking
-	/// whether an earlier one is still pending.
+	/// This is called from Recv on frames where no earlier read is still pending.
 	/// </summary>
 	private void AsyncRead(TcpClient sock)
 	{
@@ -103,10 +104,12 @@ public class UIIPServerForSDK : UnityEngine.MonoBehaviour
 		}
 		try
 		{
+			reading = true;
 			IAsyncResult asyncResult = stream.BeginRead(state.buffer, 0, 1024, TCPReadCallBack, state);
 		}
 		catch (Exception ex)
 		{
+			reading = false;
 			Util.Log(ex.ToString());
 		}
 	}
@@ -129,6 +132,7 @@ public class UIIPServerForSDK : UnityEngine.MonoBehaviour
 		{
 			byte[] array = new byte[num];
 			Array.Copy(stateObject.buffer, 0, array, 0, num);
+			reading = false;
 			OnGetData(array);
 			return;
 		}
@@ -201,7 +205,10 @@ public class UIIPServerForSDK : UnityEngine.MonoBehaviour
 	{
 		while (true)
 		{
-			AsyncRead(client);
+			if (!reading)
+			{
+				AsyncRead(client);
+			}
 			yield return null;
 		}
 	}
