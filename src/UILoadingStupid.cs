@@ -101,7 +101,7 @@ public class UILoadingStupid : MonoBehaviour
 			
 			// The exact comparison works because the value was snapped to completeValue just
 			// before.
-			if(m_progressCurValue == m_completeValue)
+			if(m_flagIsLoading && m_progressCurValue == m_completeValue)
 			{
 				OnComplete();
 				m_flagIsLoading = false;
