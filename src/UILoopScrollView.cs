@@ -53,9 +53,12 @@ public class UILoopScrollView<Data, Type> : MonoBehaviour where Type : UIScrollI
     /// </summary>
     public void CaculateIndex()
     {
-        orignPostion = view.transform.localPosition;
-        pannel = view.GetComponent<UIPanel>();
-        originOffset = pannel.clipOffset;
+        UIPanel viewPanel = view.GetComponent<UIPanel>();
+        if (pannel != viewPanel) {
+            orignPostion = view.transform.localPosition;
+            originOffset = viewPanel.clipOffset;
+        }
+        pannel = viewPanel;
         viewSize = pannel.GetViewSize();
 
         start = 0;
@@ -148,8 +151,10 @@ public class UILoopScrollView<Data, Type> : MonoBehaviour where Type : UIScrollI
                 needReload = true;
             }
         } else if (view.movement == UIScrollView.Movement.Vertical) {
-            // Rounded to a whole row so start always lands at the first item of a line.
+            // Rounded to a whole row so start lands at the first item of a line, except when capped
+            // at the end of the list.
             int index = Mathf.FloorToInt(movePosition.y / grid.cellHeight) * perLine;
+            index = Mathf.Min(index, data.Count - length);
             if (index >= 0 && index <= data.Count - length && start != index) {
                 offset = index - start;
                 start = index;
