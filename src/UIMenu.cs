@@ -75,11 +75,15 @@ public class UIMenu : MonoBehaviour
                 iconSelect.gameObject.SetActive(true);
             }
         }
+        else
+        {
+            current = MenuType.none;
+        }
     }
 
     /// <summary>
-    /// Maps a screen to the tab that owns it. Screens without a tab give none, which leaves the
-    /// current highlight unchanged.
+    /// Maps a screen to the tab that owns it. Screens without a tab give none, which leaves no
+    /// tab current.
     /// </summary>
     public MenuType SceneTypeToMenuType(EScenario type)
     {

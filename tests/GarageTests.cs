@@ -61,6 +61,15 @@ public class GarageTests : IClassFixture<Lobby>
             game.Do("click UI Root/UIPlayerBasicProp/menuUI/" + tabs[i, 0]);
             game.WaitFor("\n    " + tabs[i, 1] + "\n");
         }
+
+        // A screen without a tab (the shop) leaves no tab current, so the home tab still goes home.
+        game.Do("click UI Root/UIPlayerBasicProp/shopBtn");
+        if (!game.WaitFor("\n    UIShop\n").Contains("\n      menuUI\n"))
+        {
+            game.Do("click UI Root/UIPlayerBasicProp/menuBtn");
+        }
+        game.Do("click UI Root/UIPlayerBasicProp/menuUI/home");
+        game.WaitFor("\n    UIMain\n");
     }
 
     [Fact]
