@@ -200,10 +200,15 @@ public class RankWinsManager {
         if (p.list.Count < UIRankWin.pageNum) {
             rankAllReveived[p.type] = true;
         }
-        // The scroll is reset only when the response is for a tab other than the visible one.
-        UIRankWin.instance.OnRankList(ranks[p.type], UIRankWin.instance.currentType != p.type);
-
         Common.HideLoading();
+        // Only the visible tab is drawn; the scroll is reset when its first page arrives. A visible
+        // tab whose request was dropped while this one was pending is asked for now.
+        if (UIRankWin.instance.currentType == p.type) {
+            UIRankWin.instance.OnRankList(ranks[p.type], p.offset == 0);
+        }
+        else if (!ranks.ContainsKey(UIRankWin.instance.currentType)) {
+            SendRankReq(UIRankWin.instance.currentType, 0);
+        }
     }
 
     /// <summary>

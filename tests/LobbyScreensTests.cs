@@ -254,6 +254,13 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         string board = game.WaitFor(s => s.Contains("playerName: \"[FFC600FF][IW][-]Greywolf\"") && s.Contains("selfRank: \"3\""));
         Assert.Matches("playerName: \"Tom\"\\s+score: \"7\"\\s+self\n", board);
 
+        // A tab chosen while another tab's board is still on its way gets its own board.
+        mark = game.Mark();
+        game.Do("click UI Root/UIRankWin/buttonGrid/1");
+        game.Do("click UI Root/UIRankWin/buttonGrid/3");
+        game.WaitForRequest(mark, "RankListReq", "\"type\":3");
+        game.WaitFor(s => s.Contains("score: \"58\"") && !s.Contains("score: \"1250\""));
+
         mark = game.Mark();
         game.Do("click UI Root/UIRankWin/buttonGrid/2");
         game.WaitForRequest(mark, "RankListReq", "\"type\":2");
