@@ -44,7 +44,7 @@ public class UIRedPoint : MonoBehaviour {
 
 		RedPointManager.AddUI (this);
 		ui = gameObject.GetComponent<UIWidget>();
-		Show (false);
+		Show (RedPointManager.redPointState.ContainsKey (module) && RedPointManager.redPointState [module]);
 	}
 
 	void OnDestroy()
