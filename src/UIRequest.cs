@@ -20,8 +20,11 @@ public class UIRequest : MonoBehaviour
     static UIRequestCallback agreeCallback;
     static UIRequestCallback disagreeCallback;
 
+    static UIRequest current;
+
     void Awake()
     {
+        current = this;
         UIEventListener.Get(agreeBtn).onClick = OnClickAgree;
         UIEventListener.Get(disagreeBtn).onClick = OnClickDisAgree;
 
@@ -76,8 +79,11 @@ public class UIRequest : MonoBehaviour
 
     void OnDestroy()
     {
-        // Clearing the statics here means a prompt destroyed later can wipe callbacks that a newer
-        // prompt has just set.
+        // Only the most recent prompt clears the statics, so an older prompt destroyed later
+        // leaves the callbacks of a newer prompt in place.
+        if (current != this)
+            return;
+        current = null;
         disagreeCallback = null;
         agreeCallback = null;
     }
