@@ -80,7 +80,7 @@ public class UIScrollViewListener: MonoBehaviour
             Vector3 curPos = gameObject.transform.localPosition;
             // Horizontal scrolling moves the content leftward, so x is negated for a positive
             // index.
-            f = (-(int)curPos.x - (int)pos.x) / (int)cellWidth;
+            f = (-(int)curPos.x + (int)pos.x) / (int)cellWidth;
         }
 
         if (vertical)
