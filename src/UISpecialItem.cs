@@ -44,7 +44,8 @@ public class UISpecialItem : MonoBehaviour
         // delta is the signed offset from the center slot; indexes past center map to negative
         // offsets, making the ring.
         int center = specialView.childs.Count/2;
-        delta = index > center ? -center + Mathf.Abs(index - center) - 1 : index;
+        int slot = (index % specialView.childs.Count + specialView.childs.Count) % specialView.childs.Count;
+        delta = slot > center ? -center + Mathf.Abs(slot - center) - 1 : slot;
         // A sign flip means the item wrapped to the other side, so it jumps instead of tweening
         // across the view.
         if (delta * oldDelta < 0)
@@ -58,8 +59,8 @@ public class UISpecialItem : MonoBehaviour
                 transform.localPosition = new Vector3(0, specialView.cellHeight*delta + specialView.offset, 0);
             }
             transform.localScale = Vector3.one*(1 - (float) specialView.scale*Mathf.Abs(delta));
-            // Depth falls as delta grows, so items further along draw behind.
-            gameObject.GetComponent<UIWidget>().depth = -delta;
+            // Depth falls as |delta| grows, so items further from the centre draw behind.
+            gameObject.GetComponent<UIWidget>().depth = -Mathf.Abs(delta);
         }
         else
         {
@@ -82,10 +83,9 @@ public class UISpecialItem : MonoBehaviour
             ts.to = Vector3.one*(1 - (float) specialView.scale*Mathf.Abs(delta));
             ts.duration = specialView.duration;
             Destroy(ts, specialView.duration + 0.1f);
-            gameObject.GetComponent<UIWidget>().depth = -delta;
+            gameObject.GetComponent<UIWidget>().depth = -Mathf.Abs(delta);
         }
-        // Index wraps after delta is computed, so the step that reaches Count uses the unwrapped
-        // value.
+        // Index wraps after delta is computed; delta already reduces the index modulo Count.
         if (index >= specialView.childs.Count)
         {
             index = 0;
