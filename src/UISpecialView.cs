@@ -155,7 +155,7 @@ public class UISpecialView : MonoBehaviour
                 childs[i].transform.localPosition = new Vector3(cellWidth * delta + offset, 0, 0);
             }
             // The centre cell (delta 0) gets the highest depth and draws on top of its neighbours.
-            childs[i].gameObject.GetComponent<UIWidget>().depth = -delta;
+            childs[i].gameObject.GetComponent<UIWidget>().depth = -Mathf.Abs(delta);
             childs[i].GetComponent<UISpecialItem>().delta = delta;
             // oldDelta starts equal to delta so that the first move starts from the laid-out
             // position.
