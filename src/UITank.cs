@@ -70,6 +70,7 @@ public class UITank : MonoBehaviour
     private UIWidget rootWidget;
     static int panelCount = 3;
     static TankBase lockedTank = null;
+    static UITank lockedOverlay = null;
     private int currentIdx = 0;
     private static UIPanel[] panelList;
     private Camera mainCamera;
@@ -83,10 +84,10 @@ public class UITank : MonoBehaviour
 	bool isinitlabelNameInfo=false;
     public void SetLocked()
     {
-        // Only the previous overlay should switch back, but this calls ShowLocked on the current
-        // instance.
-        if (lockedTank != null) ShowLocked(false);
+        // The previously locked overlay switches back before this one shows its bar.
+        if (lockedOverlay != null) lockedOverlay.ShowLocked(false);
         lockedTank = target;
+        lockedOverlay = this;
         ShowLocked(true);
     }
 
@@ -243,9 +244,12 @@ public class UITank : MonoBehaviour
             if (target != null)
             {
                 player = LevelManagerBase.GetPlayer(target.GetPlayerID());
-                bool b = IsDigitOrNumber(player.playerTank.data.Name);
+                if (player != null)
+                {
+                    bool b = IsDigitOrNumber(player.playerTank.data.Name);
 
-				SetLabelName(player.playerTank.data.Name);
+				    SetLabelName(player.playerTank.data.Name);
+                }
 
                 labelHealth.text = string.Format("{0}/{1}", target.currentHP, target.maxHP);
 				// The float cast avoids integer division, so 350 HP of 500 gives 0.7.
