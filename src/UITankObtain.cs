@@ -53,6 +53,10 @@ public class UITankObtain : MonoBehaviour
     void OnClose(GameObject go)
     {
         tankCamera.targetTexture = null;
+        if (rt != null)
+        {
+            NGUITools.DestroyImmediate(rt);
+        }
         rt = null;
         tankCamera.enabled = false;
         done = true;
