@@ -97,8 +97,8 @@ public class UITaskDetail : MonoBehaviour
 			req.id = id;
             Common.SendNewProto(req, true, false, 254u);
 			Common.ShowLoading(10f);
-			// The handler is removed only after a success event with one argument, so a failed
-			// change leaves it registered.
+			// The handler is removed after a success event with one argument, or when this screen
+			// is destroyed.
 			Singleton<DortaLix.EventManager>.Instance.Reg(GameEventType.ChangeSelectBattleTankSuccess,OnPlayerChangeBattleTankSucess);	
 		}
 	}
@@ -147,6 +147,11 @@ public class UITaskDetail : MonoBehaviour
 				GoBattle();
 			}
 		}
+	}
+
+	private void OnDestroy()
+	{
+		Singleton<DortaLix.EventManager>.Instance.UnReg(GameEventType.ChangeSelectBattleTankSuccess,OnPlayerChangeBattleTankSucess);
 	}
 
 	public static UITaskDetail instance = null;
