@@ -34,8 +34,9 @@ public class UITaskSummaryItem : MonoBehaviour
         Message.DailyTaskListReq req = new Message.DailyTaskListReq();
 		req.id = (byte)taskID;
         Common.SendNewProto(req, true, false, 254u);
-		// The claim handler is cleared on the label to stop duplicate requests before the reply.
-		UIEventListener.Get(btnLabel.gameObject).onClick = null;
+		// The claim handler is cleared on the item and button background to stop duplicate requests before the reply.
+		UIEventListener.Get(btnbg.gameObject).onClick = null;
+		UIEventListener.Get(this.gameObject).onClick = null;
 	}
 	
 	void Bind(GameObject go,string spriteName,string num)

@@ -61,11 +61,13 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         Assert.Contains("progressLabel: \"1/3\"", tasks);
         Assert.DoesNotContain("Heavy hitter", tasks);
 
-        // The finished task's reward is claimed, and the list shows it done.
+        // The finished task's reward is claimed once, however quick the second tap, and the list shows it done.
         int claim = game.Mark();
+        game.Do("click UI Root/UITaskSummary/scroll/grid/" + Row(tasks, "item(Clone)", "\"Destroy tanks\"") + "/btnbg");
         game.Do("click UI Root/UITaskSummary/scroll/grid/" + Row(tasks, "item(Clone)", "\"Destroy tanks\"") + "/btnbg");
         game.WaitForRequest(claim, "DailyTaskListReq");
         tasks = game.WaitFor("btnLabel: \"已完成\"");
+        Assert.Single(Regex.Matches(game.ServerLogSince(claim), "DailyTaskListReq"));
 
         game.Do("click UI Root/UITaskSummary/scroll/grid/" + Row(tasks, "item(Clone)", "\"Win battles\"") + "/btnbg");
         string detail = game.WaitFor("    UITaskDetail\n");
