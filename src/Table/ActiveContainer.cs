@@ -36,8 +36,8 @@ namespace Table
 		public static bool loaded = false;
 		public static Dictionary<uint,ActiveContainer> datas
 		{
-			// The binary table is the default source; text loaders do not set loaded, so a later
-			// datas read clears their rows and reloads the binary.
+			// The binary table is the default source; text loaders also set loaded, so a later
+			// datas read keeps their rows instead of reloading the binary.
 			get 
 			{
 				if (!loaded)
@@ -84,6 +84,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string[] lineArray = data.Split('\n');
 			// The first two lines are headers; data starts at the third line.
 			for (int n = 2; n < lineArray.Length; ++n)
@@ -205,6 +206,7 @@ namespace Table
 			{
 				string path = "Table/ActiveContainer.csv";
 				string data= FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(data);
 			}
 			catch(Exception ex)
@@ -216,6 +218,7 @@ namespace Table
 		public static void UnLoad ()
 		{
 			Clear ();
+			loaded = false;
 		}
 		
 		public static void Clear()

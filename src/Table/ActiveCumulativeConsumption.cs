@@ -46,8 +46,8 @@ namespace Table
 		{
 			get 
 			{
-				// A read of datas triggers the binary load once; text loading does not mark the
-				// table loaded, so the next read replaces it.
+				// A read of datas triggers the binary load once; text loading also marks the
+				// table loaded, so the next read keeps it.
 				if (!loaded)
 					LoadBinFromResources();
 				return _datas;
@@ -95,6 +95,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string[] lineArray = data.Split('\n');
 			// Starts at the third line, as the first two are header rows.
 			for (int n = 2; n < lineArray.Length; ++n)
@@ -196,8 +197,8 @@ namespace Table
         public static void LoadBinFromResources()
         {
             Clear();
-            // Marked loaded before reading, so a failed lookup leaves the table empty and is never
-            // retried.
+            // Marked loaded before reading, so a failed lookup leaves the table empty and is not
+            // retried until UnLoad.
             loaded = true;
             string path = string.Empty;
             if (SysEnv.region == 6)
@@ -234,6 +235,7 @@ namespace Table
 			{
 				string path = "Table/ActiveCumulativeConsumption.csv";
 				string data= FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(data);
 			}
 			catch(Exception ex)
@@ -245,6 +247,7 @@ namespace Table
 		public static void UnLoad ()
 		{
 			Clear ();
+			loaded = false;
 		}
 		
 		public static void Clear()

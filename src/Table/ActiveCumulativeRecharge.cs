@@ -46,8 +46,8 @@ namespace Table
 		{
 			get 
 			{
-				// The first read of datas runs the binary load; rows from text loaders are cleared
-				// by it if loaded is still false.
+				// The first read of datas runs the binary load if loaded is still false; text
+				// loaders set loaded, so their rows are not cleared by it.
 				if (!loaded)
 					LoadBinFromResources();
 				return _datas;
@@ -95,6 +95,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string[] lineArray = data.Split('\n');
 			// Line index 2 is the first data row; the first two lines are headers.
 			for (int n = 2; n < lineArray.Length; ++n)
@@ -231,6 +232,7 @@ namespace Table
 			{
 				string path = "Table/ActiveCumulativeRecharge.csv";
 				string data= FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(data);
 			}
 			catch(Exception ex)
@@ -242,6 +244,7 @@ namespace Table
 		public static void UnLoad ()
 		{
 			Clear ();
+			loaded = false;
 		}
 		
 		public static void Clear()

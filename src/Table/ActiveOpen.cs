@@ -46,7 +46,7 @@ namespace Table
 		
 		/// <summary>
 		/// First read triggers a binary load. loaded is set before the load runs, so a missing or
-		/// empty resource leaves the table empty and is never retried on later reads.
+		/// empty resource leaves the table empty and is not retried on later reads until UnLoad.
 		/// </summary>
 		public static Dictionary<uint,ActiveOpen> datas
 		{
@@ -107,6 +107,7 @@ namespace Table
 		/// </summary>
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			var theText = data;
 			var lines = theText.Split('\n');
 			for (int i = 2; i < lines.Length; i++)
@@ -144,8 +145,8 @@ namespace Table
 			}
 		}
 		/// <summary>
-		/// Text load from Resources. Unlike the binary load, it does not set loaded, so a later
-		/// datas read will clear this and reload from binary.
+		/// Text load from Resources. Like the binary load, it sets loaded, via LoadFromString, so a
+		/// later datas read will keep this rather than reload from binary.
 		/// </summary>
 		public static void LoadFromResources()
 		{
@@ -216,6 +217,7 @@ namespace Table
 			{
 				string path = "Table/ActiveOpen.csv";
 				string data = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(data);
 			}
 			catch(Exception e)
@@ -227,6 +229,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 
 	    public static void Clear()

@@ -109,6 +109,7 @@ namespace Table
 		/// </summary>
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			var theText = data;
 			var lines = theText.Split('\n');
 			for (int i = 2; i < lines.Length; i++)
@@ -176,8 +177,8 @@ namespace Table
 			}
 		}
 		/// <summary>
-		/// Does not set loaded, so the next datas read replaces this text data with the binary
-		/// table.
+		/// Sets loaded through LoadFromString, so the next datas read keeps this text data instead
+		/// of the binary table.
 		/// </summary>
 		public static void LoadFromResources()
 		{
@@ -250,6 +251,7 @@ namespace Table
 			{
 				string path = "Table/ActiveRewards.csv";
 				string data = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(data);
 			}
 			catch(Exception e)
@@ -261,6 +263,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 
 	    public static void Clear()

@@ -111,6 +111,7 @@ namespace Table
 		/// </summary>
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			var theText = data;
 			var lines = theText.Split('\n');
 			for (int i = 2; i < lines.Length; i++)
@@ -179,8 +180,8 @@ namespace Table
 			}
 		}
 		/// <summary>
-		/// Does not set loaded; a later datas read clears this and loads the binary resource
-		/// instead.
+		/// Sets loaded through LoadFromString; a later datas read keeps this instead of loading the
+		/// binary resource.
 		/// </summary>
 		public static void LoadFromResources()
 		{
@@ -252,6 +253,7 @@ namespace Table
 			{
 				string path = "Table/ActiveSevenLogin.csv";
 				string data = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(data);
 			}
 			catch(Exception e)
@@ -263,6 +265,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 
 	    public static void Clear()

@@ -82,6 +82,7 @@ namespace Table
 		/// </summary>
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			var theText = data;
 			var lines = theText.Split('\n');
 			for (int i = 2; i < lines.Length; i++)
@@ -180,6 +181,7 @@ namespace Table
 			{
 				string path = "Table/Affiche.csv";
 				string data = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(data);
 			}
 			catch(Exception e)
@@ -191,6 +193,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 
 	    public static void Clear()

@@ -105,8 +105,8 @@ namespace Table
 
 		/// <summary>
 		/// The first read triggers LoadBinFromResources, so the binary asset is the default source.
-		/// After that, loaded stays true, so a text load done earlier is replaced once by the
-		/// binary load, not merged with it.
+		/// After that, loaded stays true until UnLoad. A text load done earlier also sets loaded,
+		/// so its rows are kept rather than replaced by the binary load.
 		/// </summary>
 		public static Dictionary<uint, global::Table.BattleItem> datas
 		{
@@ -181,6 +181,7 @@ namespace Table
 		/// <param name="data"></param>
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string content = data;
  			string[] lines = content.Split(new char[] { '\n' });
  			// The first two lines are header rows and are skipped, so the data has to start on the
@@ -341,6 +342,7 @@ namespace Table
 			{
 				string path = "Table/BattleItem.csv";
 				string content = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(content);
 			}
 			catch (Exception exp)
@@ -354,6 +356,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 		/// <summary>
 		/// 清空_datas

@@ -82,7 +82,7 @@ namespace Table
 				if(! loaded)
 				{
 					// The first access loads the binary asset and sets loaded, so later reads
-					// never reload it.
+					// do not reload it until UnLoad.
 					LoadBinFromResources();
 				}
 				return _datas;
@@ -141,6 +141,7 @@ namespace Table
 		/// <param name="data"></param>
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string content = data;
  			string[] lines = content.Split(new char[] { '\n' });
  			// Lines 0 and 1 are headers. Data starts on the third line.
@@ -245,7 +246,7 @@ namespace Table
 		public static void LoadBinFromResources()
 		{
 			Clear();
-			// Set before the file check, so a missing asset leaves the table empty for good
+			// Set before the file check, so a missing asset leaves the table empty until UnLoad
 			// instead of retrying.
 			loaded = true;
 			string path = string.Empty;
@@ -285,6 +286,7 @@ namespace Table
 			{
 				string path = "Table/Battlefield.csv";
 				string content = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(content);
 			}
 			catch (Exception exp)
@@ -298,6 +300,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 		/// <summary>
 		/// 清空_datas

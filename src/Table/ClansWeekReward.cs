@@ -152,6 +152,7 @@ namespace Table
 		/// <param name="data"></param>
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string content = data;
  			string[] lines = content.Split(new char[] { '\n' });
  			// Skips the two header lines.
@@ -305,6 +306,7 @@ namespace Table
 			{
 				string path = "Table/ClansWeekReward.csv";
 				string content = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(content);
 			}
 			catch (Exception exp)
@@ -318,6 +320,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 		/// <summary>
 		/// 清空_datas

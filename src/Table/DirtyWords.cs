@@ -98,6 +98,7 @@ namespace Table
 		/// <param name="data"></param>
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string content = data;
  			string[] lines = content.Split(new char[] { '\n' });
  			// Skips the two header lines. Blank lines are dropped, so no empty word gets in from
@@ -213,6 +214,7 @@ namespace Table
 			{
 				string path = "Table/DirtyWords.csv";
 				string content = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(content);
 			}
 			catch (Exception exp)
@@ -226,6 +228,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 		/// <summary>
 		/// 清空_datas

@@ -86,6 +86,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string text = data;
 			string[] lines = text.Split('\n');
 			// The first two lines are headers. Each data row must have exactly three tab-separated
@@ -182,6 +183,7 @@ namespace Table
 			{
 				string path = "Table/GameTips.csv";
 				string text = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(text);
 			}
 			catch (Exception ex)
@@ -192,6 +194,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 		public static void Clear()
 		{

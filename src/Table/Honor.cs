@@ -121,6 +121,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string text = data;
 			string[] lines = text.Split('\n');
 			// The first two lines are headers. Each data row must have exactly seven tab-separated
@@ -220,6 +221,7 @@ namespace Table
 			{
 				string path = "Table/Honor.csv";
 				string text = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(text);
 			}
 			catch (Exception ex)
@@ -230,6 +232,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 		public static void Clear()
 		{

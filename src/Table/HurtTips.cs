@@ -92,6 +92,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string text = data;
 			string[] lines = text.Split('\n');
 			// The first two lines are headers. Each data row must have exactly four tab-separated
@@ -153,7 +154,7 @@ namespace Table
 		}
 		/// <summary>
 		/// loaded is set before the asset checks, so a missing file leaves the table empty for the
-		/// rest of the session.
+		/// rest of the session unless UnLoad is called.
 		/// </summary>
 		public static void LoadBinFromResources()
 		{
@@ -189,6 +190,7 @@ namespace Table
 			{
 				string path = "Table/HurtTips.csv";
 				string text = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(text);
 			}
 			catch (Exception ex)
@@ -199,6 +201,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 		public static void Clear()
 		{

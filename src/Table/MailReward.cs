@@ -92,6 +92,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string content = data;
     
             string[] lines = content.Split('\n');
@@ -163,8 +164,9 @@ namespace Table
         }
 
         /// <summary>
-        /// This loads the text table and, unlike LoadBinFromResources, leaves loaded unset. The
-        /// next read of datas will therefore clear the text rows and load the binary asset.
+        /// This loads the text table and, like LoadBinFromResources, sets loaded (in
+        /// LoadFromString). The next read of datas will therefore keep the text rows and not load
+        /// the binary asset.
         /// </summary>
         public static void LoadFromResources()
         {
@@ -219,8 +221,8 @@ namespace Table
 			LoadFromBinanry(bytes);
 		}
         /// <summary>
-        /// Parse errors are only logged here. Rows added before the failing line remain, and no
-        /// Clear runs first, so calling this after another load can throw on duplicate keys.
+        /// Parse errors are only logged here. Rows added before the failing line remain, and
+        /// Clear runs first, so calling this after another load does not throw on duplicate keys.
         /// </summary>
         public static void LoadFromStreaming()
         {
@@ -228,6 +230,7 @@ namespace Table
             {
                 string file_o = "Table/MailReward.csv";
                 string data = FileUtils.ReadStringFromStreaming(file_o);
+                Clear();
                 LoadFromString(data);
             }
             catch (Exception ex)
@@ -238,6 +241,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
         public static void Clear()
         {

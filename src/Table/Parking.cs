@@ -34,8 +34,8 @@ namespace Table
         public static Dictionary<uint, Parking> _datas = new Dictionary<uint, Parking>();
         public static bool loaded = false;
         /// <summary>
-        /// The first read loads the binary table. The text loaders never set loaded, so a table
-        /// filled only from text is still replaced by the binary file on first access.
+        /// The first read loads the binary table. The text loaders also set loaded, so a table
+        /// filled only from text is not replaced by the binary file on first access.
         /// </summary>
         public static Dictionary<uint, Parking> datas
         {
@@ -93,6 +93,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string str = data;
             string[] rows = str.Split('\n');
             for (int i = 2; i < rows.Length; i++)
@@ -202,7 +203,7 @@ namespace Table
 
         /// <summary>
         /// Errors are logged and swallowed, so a bad file can leave the table partly filled.
-        /// Nothing is cleared first, so calling it twice raises a duplicate-key error.
+        /// The table is cleared first, so calling it twice raises no duplicate-key error.
         /// </summary>
         public static void LoadFromStreaming()
         {
@@ -210,6 +211,7 @@ namespace Table
             {
                 string filename = "Table/Parking.csv";
                 string content = FileUtils.ReadStringFromStreaming(filename);
+                Clear();
                 LoadFromString(content);
             }
             catch (Exception exception)
@@ -221,6 +223,7 @@ namespace Table
         public static void UnLoad()
         {
             Parking.Clear();
+            loaded = false;
         }
 
         public static void Clear()

@@ -53,8 +53,8 @@ namespace Table
         public static Dictionary<uint, PilotSkill> _datas = new Dictionary<uint, PilotSkill>();
         public static bool loaded = false;
         /// <summary>
-        /// The first read loads the binary file. The text loaders leave loaded unset, so a later
-        /// read reloads from binary.
+        /// The first read loads the binary file. The text loaders also set loaded, so a later
+        /// read keeps their rows.
         /// </summary>
         public static Dictionary<uint, PilotSkill> datas
         {
@@ -121,6 +121,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string str = data;
             string[] rows = str.Split('\n');
             for (int i = 2; i < rows.Length; i++)
@@ -261,8 +262,8 @@ namespace Table
         }
 
         /// <summary>
-        /// Exceptions are caught and logged only. Since the table is not cleared first, a second
-        /// call fails on duplicate IDs.
+        /// Exceptions are caught and logged only. Since the table is cleared first, a second
+        /// call does not fail on duplicate IDs.
         /// </summary>
         public static void LoadFromStreaming()
         {
@@ -270,6 +271,7 @@ namespace Table
             {
                 string filename = "Table/PilotSkill.csv";
                 string content = FileUtils.ReadStringFromStreaming(filename);
+                Clear();
                 LoadFromString(content);
             }
             catch (Exception exception)
@@ -281,6 +283,7 @@ namespace Table
         public static void UnLoad()
         {
             PilotSkill.Clear();
+            loaded = false;
         }
 
         public static void Clear()

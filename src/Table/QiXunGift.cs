@@ -45,7 +45,7 @@ namespace Table
         public static Dictionary<string, QiXunGift> _datas = new Dictionary<string, QiXunGift>();
         public static bool loaded = false;
         /// <summary>
-        /// Lazily loads the binary file on first read. The text loaders leave loaded false.
+        /// Lazily loads the binary file on first read. The text loaders also set loaded.
         /// </summary>
         public static Dictionary<string, QiXunGift> datas
         {
@@ -106,6 +106,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string str = data;
             string[] rows = str.Split('\n');
             for (int i = 2; i < rows.Length; i++)
@@ -232,8 +233,8 @@ namespace Table
         }
 
         /// <summary>
-        /// Exceptions are only logged. Without a prior Clear, a repeat call fails on duplicate
-        /// Pids.
+        /// Exceptions are only logged. Clear runs first, so a repeat call does not fail on
+        /// duplicate Pids.
         /// </summary>
         public static void LoadFromStreaming()
         {
@@ -241,6 +242,7 @@ namespace Table
             {
                 string filename = "Table/QiXunGift.csv";
                 string content = FileUtils.ReadStringFromStreaming(filename);
+                Clear();
                 LoadFromString(content);
             }
             catch (Exception exception)
@@ -252,6 +254,7 @@ namespace Table
         public static void UnLoad()
         {
             QiXunGift.Clear();
+            loaded = false;
         }
 
         public static void Clear()

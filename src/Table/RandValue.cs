@@ -29,16 +29,16 @@ namespace Table
         static int memberCount = 2;
         public static Dictionary<ushort, RandValue> _datas = new Dictionary<ushort, RandValue>();
         /// <summary>
-        /// The first read loads the binary table. Text loads do not set loaded, so reading this
-        /// after LoadFromResources or LoadFromStreaming clears those rows and reloads from the
-        /// binary file.
+        /// The first read loads the binary table. Text loads also set loaded, so reading this
+        /// after LoadFromResources or LoadFromStreaming keeps those rows and does not reload from
+        /// the binary file.
         /// </summary>
         public static Dictionary<ushort, RandValue> datas
         {
             get
             {
-                // Clear and UnLoad leave loaded true. After either one, this returns an empty map
-                // and does not reload.
+                // Clear leaves loaded true. After it, this returns an empty map and does not
+                // reload. UnLoad resets loaded, so the next read reloads.
                 if (!loaded)
                 {
                     LoadBinFromResources();
@@ -88,6 +88,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             var allData = data;
             var lines = allData.Split('\n');
     
@@ -199,6 +200,7 @@ namespace Table
                 string path = "Table/RandValue.csv";
                 // This always reads the mainland text path, whatever the region.
                 string data = FileUtils.ReadStringFromStreaming(path);
+                Clear();
                 LoadFromString(data);
             }
             catch(System.Exception e)
@@ -210,6 +212,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 
         public static void Clear()

@@ -28,15 +28,15 @@ namespace Table
         static int memberCount = 2;
         public static Dictionary<int, RandomName1> _datas = new Dictionary<int, RandomName1>();
         /// <summary>
-        /// The first read loads the binary table. Text loads do not set loaded, so reading this
-        /// after a text load clears those rows and reloads from the binary file.
+        /// The first read loads the binary table. Text loads also set loaded, so reading this
+        /// after a text load keeps those rows and does not reload from the binary file.
         /// </summary>
         public static Dictionary<int, RandomName1> datas
         {
             get
             {
-                // Clear and UnLoad leave loaded true. After either one, this returns an empty map
-                // and does not reload.
+                // Clear leaves loaded true. After it, this returns an empty map and does not
+                // reload. UnLoad resets loaded, so the next read reloads.
                 if (!loaded)
                 {
                     LoadBinFromResources();
@@ -85,6 +85,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             var allData = data;
             var lines = allData.Split('\n');
     
@@ -189,6 +190,7 @@ namespace Table
             {
                 string path = "Table/RandomName1.csv";
                 string data = FileUtils.ReadStringFromStreaming(path);
+                Clear();
                 LoadFromString(data);
             }
             catch(System.Exception e)
@@ -200,6 +202,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 
         public static void Clear()

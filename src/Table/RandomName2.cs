@@ -28,14 +28,15 @@ namespace Table
         static int memberCount = 2;
         public static Dictionary<int, RandomName2> _datas = new Dictionary<int, RandomName2>();
         /// <summary>
-        /// The first read loads the binary table. Text loads do not set loaded, so a later read
-        /// clears their rows and reloads from the binary file.
+        /// The first read loads the binary table. Text loads also set loaded, so a later read
+        /// keeps their rows.
         /// </summary>
         public static Dictionary<int, RandomName2> datas
         {
             get
             {
-                // Clear and UnLoad leave loaded true. After either one, this returns an empty map.
+                // Clear leaves loaded true. After it, this returns an empty map. UnLoad resets
+                // loaded, so the next read reloads.
                 if (!loaded)
                 {
                     LoadBinFromResources();
@@ -84,6 +85,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             var allData = data;
             var lines = allData.Split('\n');
     
@@ -187,6 +189,7 @@ namespace Table
             {
                 string path = "Table/RandomName2.csv";
                 string data = FileUtils.ReadStringFromStreaming(path);
+                Clear();
                 LoadFromString(data);
             }
             catch(System.Exception e)
@@ -198,6 +201,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 
         public static void Clear()

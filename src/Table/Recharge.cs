@@ -40,15 +40,15 @@ namespace Table
         static int memberCount = 6;
         public static Dictionary<uint, Recharge> _datas = new Dictionary<uint, Recharge>();
         /// <summary>
-        /// The first read loads the binary table. Text loads do not set loaded, so a later read
-        /// clears their rows and reloads from the binary file.
+        /// The first read loads the binary table. Text loads also set loaded, so a later read
+        /// keeps their rows.
         /// </summary>
         public static Dictionary<uint, Recharge> datas
         {
             get
             {
-                // Clear and UnLoad leave loaded true. After either one, this returns an empty map
-                // and Get throws for every ID.
+                // Clear leaves loaded true. After it, this returns an empty map and Get throws for
+                // every ID. UnLoad resets loaded, so the next read reloads.
                 if (!loaded)
                 {
                     LoadBinFromResources();
@@ -102,6 +102,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             var allData = data;
             var lines = allData.Split('\n');
     
@@ -226,6 +227,7 @@ namespace Table
             {
                 string path = "Table/Recharge.csv";
                 string data = FileUtils.ReadStringFromStreaming(path);
+                Clear();
                 LoadFromString(data);
             }
             catch(System.Exception e)
@@ -237,6 +239,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 
         public static void Clear()

@@ -44,8 +44,8 @@ namespace Table
 
         public  static Dictionary<ushort,TankCoating> _datas = new Dictionary<ushort,TankCoating>();
         /// <summary>
-        /// First access loads the binary table. Loading from text does not set loaded, so a later
-        /// read of datas still clears the table and reloads it from binary.
+        /// First access loads the binary table. Loading from text also sets loaded, so a later
+        /// read of datas keeps the table and does not reload it from binary.
         /// </summary>
         public static Dictionary<ushort, TankCoating> datas
         {
@@ -104,6 +104,7 @@ namespace Table
 
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string[] lines = data.Split('\n');
             // Lines 0 and 1 are header lines. Data starts at index 2, which is also the row number
             // shown in error messages.
@@ -237,6 +238,7 @@ namespace Table
 		    {
 		         var tablename = "Table/TankCoating.csv";
 		         var data = FileUtils.ReadStringFromStreaming(tablename);
+		         Clear();
 		         LoadFromString(data);
 		    }
 		    catch (Exception ex)
@@ -248,6 +250,7 @@ namespace Table
 		public static void UnLoad()
 		{
             Clear();
+            loaded = false;
 		}
 
 		public static void Clear()

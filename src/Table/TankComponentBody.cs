@@ -100,9 +100,9 @@ namespace Table
 
         public  static Dictionary<uint,TankComponentBody> _datas = new Dictionary<uint,TankComponentBody>();
         /// <summary>
-        /// First access loads the binary table. LoadFromResources and LoadFromStreaming do not set
-        /// loaded, so the first read of datas after them clears the table and reloads it from
-        /// binary.
+        /// First access loads the binary table. LoadFromResources and LoadFromStreaming also set
+        /// loaded, so the first read of datas after them keeps the table and does not reload it
+        /// from binary.
         /// </summary>
         public static Dictionary<uint, TankComponentBody> datas
         {
@@ -194,6 +194,7 @@ namespace Table
 
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string[] lines = data.Split('\n');
             // Index 2 skips the two header lines. The same index appears in error messages as the
             // row number.
@@ -449,6 +450,7 @@ namespace Table
 		    {
 		         var tablename = "Table/TankComponentBody.csv";
 		         var data = FileUtils.ReadStringFromStreaming(tablename);
+		         Clear();
 		         LoadFromString(data);
 		    }
 		    catch (Exception ex)
@@ -460,6 +462,7 @@ namespace Table
 		public static void UnLoad()
 		{
             Clear();
+            loaded = false;
 		}
 
 		/// <summary>

@@ -41,8 +41,8 @@ namespace Table
         public static Dictionary<uint, TankComponentRadio> _datas = new Dictionary<uint, TankComponentRadio>();
         public static bool loaded = false;
         /// <summary>
-        /// Lazy binary load on the first read. Only the binary path sets loaded, so text-loaded
-        /// data is replaced on the next read.
+        /// Lazy binary load on the first read. The text path sets loaded too, so text-loaded
+        /// data is kept on the next read.
         /// </summary>
         public static Dictionary<uint, TankComponentRadio> datas
         {
@@ -95,6 +95,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string _data = data;
             string[] lines = _data.Split('\n');
 
@@ -201,6 +202,7 @@ namespace Table
                 string path = "Table/TankComponentRadio.csv";
                 string tempText = FileUtils.ReadStringFromStreaming(path);
 
+                Clear();
                 LoadFromString(tempText);
             }
             catch (System.Exception e)
@@ -212,6 +214,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 
         public static void Clear()

@@ -44,8 +44,8 @@ namespace Table
 		public static Dictionary<uint, TankComponentTrack> _datas = new Dictionary<uint, TankComponentTrack>();
 		public static Dictionary<uint, TankComponentTrack> datas
 		{
-			// First access loads the binary table; the text loaders never set loaded, so data
-			// loaded only from text is cleared and replaced by the binary table here.
+			// First access loads the binary table; the text loaders also set loaded, so data
+			// loaded only from text is kept and not replaced by the binary table here.
 			get
 			{
 				if (!loaded)
@@ -121,6 +121,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string s = data;
 			string[] sValues = s.Split('\n');
 			// Rows 0 and 1 are header lines and are skipped, so data starts on the third line. For
@@ -235,8 +236,8 @@ namespace Table
 		}
 		
 		/// <summary>
-		/// Parse errors are logged instead of thrown. Cached rows are not cleared first, so calling
-		/// this after another load can hit duplicate IDs.
+		/// Parse errors are logged instead of thrown. Cached rows are cleared first, so calling
+		/// this after another load does not hit duplicate IDs.
 		/// </summary>
 		public static void LoadFromStreaming()
 		{
@@ -244,6 +245,7 @@ namespace Table
 			{
 				string file = "Table/TankComponentTrack.csv";
 				string data = FileUtils.ReadStringFromStreaming(file);
+				Clear();
 				LoadFromString(data);
 			}
 			catch (Exception e)
@@ -255,6 +257,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 		public static void Clear()
 		{

@@ -46,8 +46,8 @@ namespace Table
 		public static Dictionary<uint, TankComponentTurret> _datas = new Dictionary<uint, TankComponentTurret>();
 		public static Dictionary<uint, TankComponentTurret> datas
 		{
-			// Lazily loads the binary table on first access; the text loaders do not set loaded,
-			// so the binary load still runs and replaces their rows.
+			// Lazily loads the binary table on first access; the text loaders also set loaded,
+			// so the binary load does not run and their rows are kept.
 			get
 			{
 				if (!loaded)
@@ -126,6 +126,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string s = data;
 			string[] sValues = s.Split('\n');
 			// Lines 0 and 1 are headers; CR is stripped to support CRLF files, and empty lines are
@@ -235,8 +236,8 @@ namespace Table
 		}
 		
 		/// <summary>
-		/// Errors are swallowed into the log. Rows are not cleared beforehand, so existing IDs
-		/// would cause duplicate-key failures.
+		/// Errors are swallowed into the log. Rows are cleared beforehand, so existing IDs
+		/// do not cause duplicate-key failures.
 		/// </summary>
 		public static void LoadFromStreaming()
 		{
@@ -244,6 +245,7 @@ namespace Table
 			{
 				string file = "Table/TankComponentTurret.csv";
 				string data = FileUtils.ReadStringFromStreaming(file);
+				Clear();
 				LoadFromString(data);
 			}
 			catch (Exception e)
@@ -255,6 +257,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 		public static void Clear()
 		{

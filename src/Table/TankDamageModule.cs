@@ -39,7 +39,7 @@ namespace Table
 		{
 			get
 			{
-				// On first access the binary table is loaded; loading from text alone does not set
+				// On first access the binary table is loaded; loading from text alone also sets
 				// loaded.
 				if (!loaded)
 				{
@@ -102,6 +102,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string s = data;
 			string[] sValues = s.Split('\n');
 			// Skips the two header lines; only ID and repairTime are parsed, the other columns are
@@ -193,7 +194,7 @@ namespace Table
 		}
 		
 		/// <summary>
-		/// Logs instead of throwing, and does not clear existing rows first.
+		/// Logs instead of throwing, and clears existing rows first.
 		/// </summary>
 		public static void LoadFromStreaming()
 		{
@@ -201,6 +202,7 @@ namespace Table
 			{
 				string file = "Table/TankDamageModule.csv";
 				string data = FileUtils.ReadStringFromStreaming(file);
+				Clear();
 				LoadFromString(data);
 			}
 			catch (Exception e)
@@ -212,6 +214,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 		public static void Clear()
 		{

@@ -39,7 +39,7 @@ namespace Table
 		{
 			get
 			{
-				// Lazy binary load on first access; the text loaders leave loaded false.
+				// Lazy binary load on first access; the text loaders also set loaded.
 				if (!loaded)
 				{
 					LoadBinFromResources();
@@ -100,6 +100,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string s = data;
 			string[] sValues = s.Split('\n');
 			// Data begins at the third line; CR removal handles CRLF files, and blank lines are
@@ -188,7 +189,7 @@ namespace Table
 		}
 		
 		/// <summary>
-		/// Errors are logged, not thrown; it does not clear prior rows.
+		/// Errors are logged, not thrown; it clears prior rows first.
 		/// </summary>
 		public static void LoadFromStreaming()
 		{
@@ -196,6 +197,7 @@ namespace Table
 			{
 				string file = "Table/TankDamagePilot.csv";
 				string data = FileUtils.ReadStringFromStreaming(file);
+				Clear();
 				LoadFromString(data);
 			}
 			catch (Exception e)
@@ -207,6 +209,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 		public static void Clear()
 		{

@@ -119,6 +119,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string data_string = data;
             string[] lines = data_string.Split('\n');
             for (int i = 2; i < lines.Length; i++)
@@ -194,8 +195,9 @@ namespace Table
                 path = "Localization/Table_" + SysEnv.region + "/TankEquip.csv";
             }	
             tableFile = ResManager.Load2(path) as TextAsset;
-            // A missing or empty file only logs; the table is left cleared. This path never sets
-            // loaded, so a later read of datas clears this text data and loads the binary table.
+            // A missing or empty file only logs; the table is left cleared. Otherwise this path
+            // sets loaded, so a later read of datas keeps this text data instead of loading the
+            // binary table.
             if(tableFile == null )
             {
                 Debug.LogError( path + " 不存在！！！！");
@@ -251,11 +253,12 @@ namespace Table
         public static void LoadFromStreaming()
         {
             // Parse errors are logged and swallowed here. Rows added before the bad line remain,
-            // and _datas is not cleared first.
+            // and _datas is cleared first.
             try
             {
                 string path = "Table/TankEquip.csv";
                 string data = FileUtils.ReadStringFromStreaming(path);
+                Clear();
                 LoadFromString(data);
             }
             catch (Exception e)
@@ -270,6 +273,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 
         /// <summary>

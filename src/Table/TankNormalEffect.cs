@@ -189,6 +189,7 @@ namespace Table
         /// </summary>
         public static void LoadFromString(string data)
         {
+            loaded = true;
             string data_string = data;
             string[] lines = data_string.Split('\n');
             for (int i = 2; i < lines.Length; i++)
@@ -388,11 +389,12 @@ namespace Table
         public static void LoadFromStreaming()
         {
             // Exceptions from reading or parsing are logged with their message and not rethrown.
-            // Rows added before the failure remain, and no Clear runs before parsing.
+            // Rows added before the failure remain, and Clear runs before parsing.
             try
             {
                 string path = "Table/TankNormalEffect.csv";
                 string data = FileUtils.ReadStringFromStreaming(path);
+                Clear();
                 LoadFromString(data);
             }
             catch (Exception e)
@@ -407,6 +409,7 @@ namespace Table
         public static void UnLoad()
         {
             Clear();
+            loaded = false;
         }
 
         /// <summary>

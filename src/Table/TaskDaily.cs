@@ -114,6 +114,7 @@ namespace Table
 		/// </summary>
 		public static void LoadFromString(string data)
 		{
+			TaskDaily.loaded = true;
 			string text = data;
 			string[] array = text.Split(new char[]
 			{
@@ -258,8 +259,8 @@ namespace Table
 			}
 		}
 		/// <summary>
-		/// Text reload. It leaves loaded unchanged, so a first read of datas afterwards replaces
-		/// this data with the binary table.
+		/// Text reload. It sets loaded through LoadFromString, so a first read of datas afterwards
+		/// keeps this data instead of the binary table.
 		/// </summary>
 		public static void LoadFromResources()
 		{
@@ -331,6 +332,7 @@ namespace Table
 			{
 				string path = "Table/TaskDaily.csv";
 				string data = FileUtils.ReadStringFromStreaming(path);
+				TaskDaily.Clear();
 				TaskDaily.LoadFromString(data);
 			}
 			catch (Exception ex)
@@ -341,6 +343,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			TaskDaily.Clear();
+			TaskDaily.loaded = false;
 		}
 		public static void Clear()
 		{

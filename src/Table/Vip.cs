@@ -87,6 +87,7 @@ namespace Table
 		/// </summary>
 		public static void LoadFromString(string data)
 		{
+			Vip.loaded = true;
 			string text = data;
 			string[] array = text.Split(new char[]
 			{
@@ -161,8 +162,8 @@ namespace Table
 			}
 		}
 		/// <summary>
-		/// Does not set loaded, so the lazy binary load can still replace this data on the next
-		/// read of datas.
+		/// Sets loaded through LoadFromString, so the lazy binary load does not replace this data
+		/// on the next read of datas.
 		/// </summary>
 		public static void LoadFromResources()
 		{
@@ -232,6 +233,7 @@ namespace Table
 			{
 				string path = "Table/Vip.csv";
 				string data = FileUtils.ReadStringFromStreaming(path);
+				Vip.Clear();
 				Vip.LoadFromString(data);
 			}
 			catch (Exception ex)
@@ -242,6 +244,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Vip.Clear();
+			Vip.loaded = false;
 		}
 		public static void Clear()
 		{
