@@ -61,11 +61,13 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         Assert.Contains("progressLabel: \"1/3\"", tasks);
         Assert.DoesNotContain("Heavy hitter", tasks);
 
-        // The finished task's reward is claimed, and the list shows it done.
+        // The finished task's reward is claimed once, however quick the second tap, and the list shows it done.
         int claim = game.Mark();
+        game.Do("click UI Root/UITaskSummary/scroll/grid/" + Row(tasks, "item(Clone)", "\"Destroy tanks\"") + "/btnbg");
         game.Do("click UI Root/UITaskSummary/scroll/grid/" + Row(tasks, "item(Clone)", "\"Destroy tanks\"") + "/btnbg");
         game.WaitForRequest(claim, "DailyTaskListReq");
         tasks = game.WaitFor("btnLabel: \"已完成\"");
+        Assert.Single(Regex.Matches(game.ServerLogSince(claim), "DailyTaskListReq"));
 
         game.Do("click UI Root/UITaskSummary/scroll/grid/" + Row(tasks, "item(Clone)", "\"Win battles\"") + "/btnbg");
         string detail = game.WaitFor("    UITaskDetail\n");
@@ -201,7 +203,8 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         Assert.Contains("quitBtn\n", own);
 
         game.Do("click UI Root/UIClansDetail/iconReward");
-        game.WaitFor("okLabel: \"领取\"");
+        // A tier's unused reward slots are hidden, not shown as a reward of 0.
+        Assert.DoesNotContain("count: \"0\"", game.WaitFor("okLabel: \"领取\""));
         mark = game.Mark();
         game.Do("click UI Root/UIClansDetail/rewardPanel/grid/item(Clone)/ok");
         game.WaitForRequest(mark, "ClansGetRewardReq", "\"reward\":0");
@@ -252,6 +255,13 @@ public class LobbyScreensTests : IClassFixture<Lobby>
         game.WaitForRequest(mark, "RankListReq", "\"type\":0", "\"limit\":9");
         string board = game.WaitFor(s => s.Contains("playerName: \"[FFC600FF][IW][-]Greywolf\"") && s.Contains("selfRank: \"3\""));
         Assert.Matches("playerName: \"Tom\"\\s+score: \"7\"\\s+self\n", board);
+
+        // A tab chosen while another tab's board is still on its way gets its own board.
+        mark = game.Mark();
+        game.Do("click UI Root/UIRankWin/buttonGrid/1");
+        game.Do("click UI Root/UIRankWin/buttonGrid/3");
+        game.WaitForRequest(mark, "RankListReq", "\"type\":3");
+        game.WaitFor(s => s.Contains("score: \"58\"") && !s.Contains("score: \"1250\""));
 
         mark = game.Mark();
         game.Do("click UI Root/UIRankWin/buttonGrid/2");

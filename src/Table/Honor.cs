@@ -121,6 +121,7 @@ namespace Table
 
 		public static void LoadFromString(string data)
 		{
+			loaded = true;
 			string text = data;
 			string[] lines = text.Split('\n');
 			// The first two lines are headers. Each data row must have exactly seven tab-separated
@@ -220,6 +221,7 @@ namespace Table
 			{
 				string path = "Table/Honor.csv";
 				string text = FileUtils.ReadStringFromStreaming(path);
+				Clear();
 				LoadFromString(text);
 			}
 			catch (Exception ex)
@@ -230,6 +232,7 @@ namespace Table
 		public static void UnLoad()
 		{
 			Clear();
+			loaded = false;
 		}
 		public static void Clear()
 		{
@@ -306,11 +309,11 @@ namespace Table
 				int i = 0;
 				// Subtracts each level's amount while the remainder exceeds it. A count exactly
 				// equal to a level amount stays at that level as full progress. A count beyond the
-				// sum of all amounts runs past the list and throws ArgumentOutOfRangeException.
-				for (; count - levels[i] > 0; count -= levels[i], i++)
+				// sum of all amounts stops at the top level as full progress.
+				for (; i < levels.Count - 1 && count - levels[i] > 0; count -= levels[i], i++)
 				{
 				}
-				this.currentLevel = count;
+				this.currentLevel = Math.Min(count, levels[i]);
 				this.level = i;
 				this.currentLevelTotal = levels[i];
 				this.progress = currentLevel / (float)currentLevelTotal; 
