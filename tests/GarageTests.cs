@@ -2,7 +2,7 @@ using System;
 using Xunit;
 
 /// <summary>
-/// The garage and the side menu (jobs 7 to 13), as a player runs them from the settled lobby of one
+/// The garage and the side menu, as a player runs them from the settled lobby of one
 /// shared login: each test starts from the lobby by clicks, reads the labels and the request the
 /// servers got, and goes back to the lobby with the M4 as the battle tank.
 /// </summary>

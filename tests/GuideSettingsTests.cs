@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// The battle settings (job 25) from the lobby, in two runs of the game: the second reads back what the first saved;
+/// The battle settings from the lobby, in two runs of the game: the second reads back what the first saved;
 /// the language page switches the captions.
 /// </summary>
 public class SettingsTests
@@ -62,7 +62,7 @@ public class SettingsTests
 }
 
 /// <summary>
-/// The GM console (job 37) in the settled lobby, one login for both tests.
+/// The GM console in the settled lobby, one login for both tests.
 /// </summary>
 public class GmTests : IClassFixture<Lobby>
 {
@@ -96,7 +96,7 @@ public class GmTests : IClassFixture<Lobby>
 }
 
 /// <summary>
-/// The guide (job 31) of the example's new player, Sam on the fourth server (guide 0): the two guided battles, their
+/// The guide of the example's new player, Sam on the fourth server (guide 0): the two guided battles, their
 /// steps, and the lobby's guide mask after them; a saved battleGuideFinished skips the battles.
 /// </summary>
 public class GuideTests

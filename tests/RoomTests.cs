@@ -6,7 +6,7 @@ using Xunit.Abstractions;
 using Xunit.Sdk;
 
 /// <summary>
-/// Job 23 from the lobby's battle button: the mode window, the rooms, the matching screen and the hand-on to the
+/// The rooms from the lobby's battle button: the mode window, the rooms, the matching screen and the hand-on to the
 /// battle, with the branches the rooms rest on. One login for all; each test leaves the room for the lobby, but
 /// the job's own test ends in the battle, so the tests run in the order written and it comes last.
 /// </summary>

@@ -2,9 +2,9 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Jobs 14, 15, 16 and 24 as a player runs them from the lobby (one login shared): the shop, the exchange, the crew
-/// and the parking slot, then the branches they rest on: a gold purchase the store leaves unpaid, not enough gold
-/// for parking, not enough coin for the crew. Each test goes back to the lobby when done.
+/// The shop, the exchange, the crew and the parking slot as a player runs them from the lobby (one login shared),
+/// then the branches they rest on: a gold purchase the store leaves unpaid, not enough gold for parking, not
+/// enough coin for the crew. Each test goes back to the lobby when done.
 /// </summary>
 public class ShopTests : IClassFixture<Lobby>
 {
