@@ -367,10 +367,10 @@ public class ActionMove : AIAction {
             // If the other tank is ahead, the escape point is behind, and the avoid move may
             // reverse to reach it.
             if (avoidPos.z > 0) {
-                avoidMove.SetDestination(lst, false);
+                avoidMove.SetDestination(lst, true);
             }
             else {
-                avoidMove.SetDestination(lst, true);
+                avoidMove.SetDestination(lst, false);
             }
         }
         else if (mode == Mode.move) {
