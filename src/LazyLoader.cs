@@ -51,8 +51,10 @@ public class LazyLoader : MonoBehaviour {
     {
         tobeloaded.Clear();
         StopAllCoroutines();
+        // LazyFactory names the object "lazyloader_" + its key, so the key is what follows the
+        // first underscore.
         if (!string.IsNullOrEmpty(name))
-            LazyFactory.Remove(name);
+            LazyFactory.Remove(name.Substring(name.IndexOf('_') + 1));
 
         instance = null;
     }
