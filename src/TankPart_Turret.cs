@@ -73,16 +73,16 @@ public class TankPart_Turret : APart
         Vector3 upDelta = Vector3.Project(lookat - transform.position, transform.forward);
         Vector3 direction = forwardDelta + upDelta;
         Quaternion r = Quaternion.LookRotation(direction, transform.up);
-        // The crew skill may change paotaSpd in place.
-        CrewSkillManager.ProcessSkill(tank, (byte)CrewSkillType.GUNNER_7, ref paotaSpd);
+        // The crew skill and the boost change a copy, so paotaSpd keeps the value UpdateParameters
+        // loaded and the speed does not grow from frame to frame.
+        float spd = paotaSpd;
+        CrewSkillManager.ProcessSkill(tank, (byte)CrewSkillType.GUNNER_7, ref spd);
 
-        // paotaSpd is multiplied in place, so the speed grows by 1.5 every frame until
-        // UpdateParameters reloads it.
-        paotaSpd *= 1.5f;//炮塔转速提升
+        spd *= 1.5f;//炮塔转速提升
 
         float anger = Quaternion.Angle(transform.rotation, r);
         // Seconds left to reach the aim; e.g. 30 degrees at 90 degrees/s gives 0.33 s.
-        float timeSpd = anger / paotaSpd;
+        float timeSpd = anger / spd;
 
         // When the turn finishes within this frame, the lerp factor becomes 1 and it snaps onto
         // the aim.
