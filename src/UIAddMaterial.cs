@@ -48,12 +48,11 @@ public class UIAddMaterial : MonoBehaviour {
 			case 3://蓝色
 				kuang.spriteName=blue;
 				break;
-			// Quality 4 shows the yellow frame and quality 5 shows the purple one.
 			case 4://紫色
-				kuang.spriteName=yellow;
+				kuang.spriteName=purple;
 				break;
 			case 5://黄色
-				kuang.spriteName=purple;
+				kuang.spriteName=yellow;
 				break;
 		}
 
