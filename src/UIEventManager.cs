@@ -107,9 +107,9 @@ public class UIEventManager
                 if(UIBattle.instance)
                 {
                     UIBattle.instance.InitOnBattleStart();
+                    UIBattle.instance.playerKillGroup.Tween(null);
+                    UIBattle.instance.StartCoroutine(DelayCustomJoystick());
                 }
-                UIBattle.instance.playerKillGroup.Tween(null);
-                UIBattle.instance.StartCoroutine(DelayCustomJoystick());
                 // Fired with empty args so listeners reapply the auto-lock setting once the battle
                 // starts.
                 DortaLix.EventManager.Instance.FireEvent(GameEventType.GameSetting_AutoLockChange, new object[0]);
