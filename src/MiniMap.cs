@@ -345,6 +345,8 @@ public class MiniMap : MonoBehaviour
         instance = null;
 		ResManager.RemoveUser(this);
 		Message.Proto.delegate_NotifyMessageRsp -= OnRecvNotifyMessage;
+        Singleton<EventManager>.Instance.UnReg(GameEventType.PlayerDead, OnBattleEvent);
+        Singleton<EventManager>.Instance.UnReg(GameEventType.PlayerRevive, OnBattleEvent);
 
       
     }
