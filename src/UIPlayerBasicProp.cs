@@ -90,6 +90,11 @@ public class UIPlayerBasicProp : MonoBehaviour
 
     protected virtual void OnDestroy()
     {
+        // An inert copy (see Awake) leaves the live bar, its events and its tank view alone.
+        if (instance != this)
+        {
+            return;
+        }
         // The shared tank detail view belongs to the bar and is destroyed with it.
         DestroyObject(tankgo);
         Singleton<DortaLix.EventManager>.Instance.UnReg(GameEventType.ResourceChange, OnPlayerChange);
@@ -371,9 +376,9 @@ public class UIPlayerBasicProp : MonoBehaviour
                 battleBtn.SetActive(false);
                 break;
             default:
-				// Hidden when the selected tank's state is 1. This assumes a tank is selected;
-				// OnEnable calls it without the null check used in OnTankInfoUpdate.
-				battleBtn.SetActive(DataWrapper.Player.instance.currentSelectedTank.detail.State != 1);
+				// Hidden when the selected tank's state is 1; with no tank selected it stays as it is.
+				if (DataWrapper.Player.instance.currentSelectedTank != null)
+					battleBtn.SetActive(DataWrapper.Player.instance.currentSelectedTank.detail.State != 1);
                 break;
         }
 
