@@ -255,13 +255,14 @@ public class TcpAgentClient : MonoBehaviour
                 index = i + 1;
             }
         }
-        // connectEvent is set on the socket thread. Reading starts here, on the main thread, only
-        // if a connect callback was given.
+        // connectEvent is set on the socket thread, for a connect that succeeded or failed. The
+        // callback runs here, on the main thread, and reading starts only on a connected client.
         if (connectEvent)
         {
             if (sc.callback != null)
             {
-                StartCoroutine(Recv());
+                if (sc.client.Connected)
+                    StartCoroutine(Recv());
                 sc.callback(sc);
             }
             connectEvent = false;
@@ -353,7 +354,8 @@ public class TcpAgentClient : MonoBehaviour
     }
 
     /// <summary>
-    /// A SocketException raised here is swallowed, so a failed connect gives no callback.
+    /// A failed connect closes the client and still hands it to the callback, which sees it not
+    /// connected.
     /// </summary>
     void ConnectCallback(IAsyncResult ar)
     {
@@ -378,6 +380,8 @@ public class TcpAgentClient : MonoBehaviour
         }
         catch (SocketException)
         {
+            sc.client.Close();
+            connectEvent = true;
         }
     }
 
